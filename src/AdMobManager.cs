@@ -1,0 +1,102 @@
+using UnityEngine;
+using System.Collections;
+
+public class AdMobManager : MonoBehaviour {
+	public static AdMobManager Instance=null;
+
+	public string AndroidAdID;
+	public string IOSAdID;
+	public string AndroideInID;
+	public string IOSInID;
+	public TextAnchor Postion;
+	public GADBannerSize BannerSize;
+	GoogleMobileAdBanner banner1;
+
+	[HideInInspector]
+	public bool IsInterstisialsAdReady = false;
+
+	public static bool isStarted = false;
+
+	void Awake()
+	{
+		if(isStarted)
+		{
+			Destroy(gameObject);
+			return;
+		}
+		DontDestroyOnLoad(gameObject);
+		Instance = this;
+		isStarted = true;
+
+		if(AdManager.isShowAds == false)
+			return;
+
+		GoogleMobileAd.Init (AndroidAdID,IOSAdID);
+		GoogleMobileAd.ChangeInterstisialsUnitID(AndroideInID);
+		GoogleMobileAd.controller.addEventListener ("on_interstitial_ad_loaded",OnInterstisialsLoaded);
+		GoogleMobileAd.controller.addEventListener ("on_interstitial_ad_opened",OnInterstisialsOpen);
+		StartInterstitial();
+		LoadInterstitial();
+	}
+
+
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	public void ShowAd()
+	{
+		if(AdManager.isShowAds == false)
+			return;
+		
+		banner1 = GoogleMobileAd.CreateAdBanner(Postion,BannerSize);
+		banner1.Show ();
+	}
+	
+	public void HideAd()
+	{
+		banner1.Hide();
+	}
+
+	public void StartInterstitial ()
+	{
+		GoogleMobileAd.StartInterstitialAd ();
+
+	}
+	
+	public void LoadInterstitial ()
+	{
+		GoogleMobileAd.LoadInterstitialAd ();
+
+	}
+	
+	public void ShowInterstitial ()
+	{
+		if(AdManager.isShowAds == false)
+			return;
+		
+		if (IsInterstisialsAdReady) {
+			GoogleMobileAd.ShowInterstitialAd ();	
+		}
+		StartCoroutine(LoadAnotherBanner());
+
+	}
+	
+	
+	
+	void OnInterstisialsLoaded () {
+		IsInterstisialsAdReady = true;
+	}
+	void OnInterstisialsOpen () {
+		IsInterstisialsAdReady = false;
+	}
+	
+	IEnumerator LoadAnotherBanner() 
+	{
+		yield return new WaitForSeconds(0.5f);
+		LoadInterstitial();
+	}
+
+}

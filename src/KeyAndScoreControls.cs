@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEditor;
+public class KeyAndScoreControls
+{
+    /// <summary>
+    /// Removes only the total and high score, and every other saved key stays.
+    /// </summary>
+    static void DeleteKeyScroe()
+    {
+        PlayerPrefs.DeleteKey(HexaBeatz.Constents.KeyTotalScore);
+        PlayerPrefs.DeleteKey(HexaBeatz.Constents.KeyHighScore);
+    }
+}

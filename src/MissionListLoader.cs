@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class MissionListLoader : MonoBehaviour {
+
+    public GameObject Template ; 
+    public GameObject Grid;
+    public MyCharacterController2 Character ;
+    public Color MissionCompletedColor = Color.green ;
+
+    /// <summary>
+    /// Adds one row per goal of the current mission each time the panel is enabled.
+    /// </summary>
+    void OnEnable()
+    {
+        clsMisstion CumsObj = MissionEngine.Instance.CurrentMisstion;
+
+        foreach (clsItemsToCollect ITC in CumsObj.ItemsToCollect)
+        {
+            // A goal with no collected entry yet shows as unfinished.
+            clsItemsToCollect _ITC = Character.collectedItems.Find(m => m.Items == ITC.Items);
+
+            bool MisstionComplate = false;
+
+            if (_ITC != null)
+            {
+                if (_ITC.numberOfItemsToCollect >= ITC.numberOfItemsToCollect)
+                    MisstionComplate = true;
+            }
+
+            GameObject go=(GameObject)GameObject.Instantiate(Template);
+            go.transform.parent = Grid.transform;
+            go.transform.localScale = new Vector3(1, 1, 1);
+            go.GetComponent<MissionTemplate>().MisstionLable.text = ITC.LabelDescription;
+
+            // Finished goals are set in italic and in MissionCompletedColor.
+            if (MisstionComplate)
+            {
+                go.GetComponent<MissionTemplate>().MisstionLable.fontStyle = FontStyle.Italic;
+                go.GetComponent<MissionTemplate>().MisstionLable.color = MissionCompletedColor;
+            }
+
+        }
+    
+    }
+}

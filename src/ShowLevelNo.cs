@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder behaviour whose lifecycle methods have empty bodies.
+/// </summary>
+public class ShowLevelNo : MonoBehaviour {
+
+    void Start() {
+
+    }
+
+    void Update() {
+
+    }
+    void OnEnable() {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WordsSpawner : MonoBehaviour {
+	
+	public static WordsSpawner Instance;
+
+}

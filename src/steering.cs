@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class steering : MonoBehaviour {
+
+
+	public float Speed = 10;
+	public float DefaultTime = 10;
+	
+}
