@@ -195,6 +195,7 @@ public class myParseFunction : MonoBehaviour
             }
             else // if Player Playing again after loss
             {
+                globaleChallenge = Chall;
                 CheckWinnning();
                 isGlobaleChallengeOn = false;
             }
@@ -406,18 +407,18 @@ public class myParseFunction : MonoBehaviour
 
     void UpdateChallengeRecord(ParseObject _CR, int Value)
     {
-        int CH1 = globaleChallenge.ChallengeIndex;
+        int CH1 = globaleChallenge.ItemCode;
         switch (CH1)
         {
             case 1: // What The Player Scored The most in one Shout
-                if (_CR.Get<int>("Value") > Value)
+                if (_CR.Get<int>("Value") < Value)
                     _CR["Value"] = Value;
                 break;
             case 2:// the total number of kills without dying
                 _CR["Value"] = _CR.Get<int>("Value") + Value;
                 break;
-            case 3: //Spend the least time to end the level.
-                if (_CR.Get<int>("Value") > Value)
+            case 3: //The most coins in one run.
+                if (_CR.Get<int>("Value") < Value)
                     _CR["Value"] = Value;
                 break;
             case 4:// Accumulated time to finish all levels without restart

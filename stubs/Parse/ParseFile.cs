@@ -1,0 +1,34 @@
+// Stands in for the Parse SDK: a file kept by the Parse service. Saving stores its bytes in the
+// service's file folder on this machine and gives it a file:// Url that WWW can fetch.
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Parse
+{
+	public class ParseFile
+	{
+		static readonly string folder = Path.Combine(Path.GetTempPath(), "parse-files-" + Environment.ProcessId);
+		static int lastId;
+
+		public string Name { get; private set; }
+		public Uri Url { get; private set; }
+		readonly byte[] data;
+
+		public ParseFile(string name, byte[] data)
+		{
+			Name = name;
+			this.data = data;
+		}
+
+		public Task SaveAsync()
+		{
+			Directory.CreateDirectory(folder);
+			string path = Path.Combine(folder, Interlocked.Increment(ref lastId) + "-" + Name);
+			File.WriteAllBytes(path, data ?? new byte[0]);
+			Url = new Uri(path);
+			return Task.CompletedTask;
+		}
+	}
+}

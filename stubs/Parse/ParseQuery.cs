@@ -1,0 +1,82 @@
+// Stands in for the Parse SDK: a query over one class of the in-memory Parse service. Each
+// condition changes this query and returns it, so calls may be chained or made one by one.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Parse
+{
+	public class ParseQuery<T> where T : ParseObject
+	{
+		readonly string className;
+		readonly List<KeyValuePair<string, object>> equals = new List<KeyValuePair<string, object>>();
+		string descendingKey;
+		int limit = -1;
+
+		public ParseQuery(string className)
+		{
+			this.className = className;
+		}
+
+		public ParseQuery<T> WhereEqualTo(string key, object value)
+		{
+			equals.Add(new KeyValuePair<string, object>(key, value));
+			return this;
+		}
+
+		public ParseQuery<T> OrderByDescending(string key)
+		{
+			descendingKey = key;
+			return this;
+		}
+
+		public ParseQuery<T> Limit(int count)
+		{
+			limit = count;
+			return this;
+		}
+
+		public Task<int> CountAsync()
+		{
+			return Task.FromResult(Matches(false).Count);
+		}
+
+		public Task<T> FirstAsync()
+		{
+			return Task.FromResult(Matches(true).FirstOrDefault());
+		}
+
+		public Task<IEnumerable<T>> FindAsync()
+		{
+			return Task.FromResult<IEnumerable<T>>(Matches(true));
+		}
+
+		List<T> Matches(bool orderAndLimit)
+		{
+			lock (ParseObject.Tables)
+			{
+				IEnumerable<ParseObject> rows = ParseObject.Rows(className).Where(po => equals.All(c => Has(po, c.Key, c.Value)));
+				if (orderAndLimit && descendingKey != null)
+					rows = rows.OrderByDescending(po => Field(po, descendingKey), Comparer<object>.Default);
+				if (orderAndLimit && limit >= 0)
+					rows = rows.Take(limit);
+				return rows.Cast<T>().ToList();
+			}
+		}
+
+		static object Field(ParseObject po, string key)
+		{
+			object value;
+			return po.TryGetValue(key, out value) ? value : null;
+		}
+
+		static bool Has(ParseObject po, string key, object wanted)
+		{
+			object value = Field(po, key);
+			if (value is IConvertible && wanted is IConvertible && !(value is string) && !(wanted is string))
+				return Convert.ToDouble(value) == Convert.ToDouble(wanted);
+			return Equals(value, wanted);
+		}
+	}
+}

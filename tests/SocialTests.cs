@@ -1,0 +1,286 @@
+// Facebook log in, friends' leaderboard and invites, the global challenge on Parse, Google Play and
+// Twitter, each from its start through the game's own scripts, with the plugins' local stand-ins.
+using System;
+using System.Linq;
+using System.Threading;
+using Parse;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SocialTests
+{
+	readonly FacebookManager fb;
+
+	public SocialTests()
+	{
+		EngineHost.Reset();
+		FacebookFunctions.ReturnMessage = "";
+		ParseObject.ClearService();
+		GlobaleChallenge.isGlobaleChallengeLoaded = false;
+		MyGamePlayService.isStarted = false;
+		EasySocial.twitterAccount = null;
+		EasySocial.tweets.Clear();
+		fb = FacebookManager.Instance;
+		fb.AddUser("1", "Ann", "Lee", "Paris", null, Png());
+		fb.AddUser("2", "Bo", "Two", null, 600, Png());
+		fb.AddUser("3", "Cy", "Three", null, 400, Png());
+		fb.AddUser("4", "Di", "Four", null, 200, Png());
+		foreach (string friend in new[] { "2", "3", "4" })
+			fb.AddFriend("1", friend);
+		fb.DeviceUserId = "1";
+	}
+
+	// The head of a 64 x 64 PNG, all the engine reads of a picture.
+	static byte[] Png()
+	{
+		byte[] b = new byte[24];
+		b[0] = 0x89; b[1] = (byte)'P'; b[2] = (byte)'N'; b[3] = (byte)'G'; b[19] = 64; b[23] = 64;
+		return b;
+	}
+
+	// Frames go by while the Parse answers come back on other threads.
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !done(); i++)
+		{
+			EngineHost.Step();
+			Thread.Sleep(2);
+		}
+		Assert.True(done());
+	}
+
+	FacebookFunctions LogIn(bool withParse = false)
+	{
+		FacebookFunctions f = new GameObject("Facebook").AddComponent<FacebookFunctions>();
+		f.isTestGUI = false;
+		f.isShowDebugMessage = false;
+		if (withParse)
+		{
+			new GameObject("Parse").AddComponent<myParseFunction>();
+			new GameObject("Challenge").AddComponent<GlobaleChallenge>();
+		}
+		EngineHost.Step(2);
+		fb.AcceptLogin = true;
+		f.LogIN();
+		Until(() => FacebookFunctions.ReturnMessage.StartsWith("Number Of Players"));
+		EngineHost.Step(2);
+		return f;
+	}
+
+	static void AddChallenge(int id, int itemCode, int value, int daysLeft)
+	{
+		ParseObject c = new ParseObject("Challenges");
+		c["ID"] = id;
+		c["Round"] = 1;
+		c["ItemCode"] = itemCode;
+		c["Value"] = value;
+		c["Challenge_Title"] = "Challenge " + id;
+		c["Started_Date_Time"] = DateTime.UtcNow.AddDays(-2);
+		c["Expired_Date_Time"] = DateTime.UtcNow.AddDays(daysLeft);
+		c.SaveAsync();
+	}
+
+	static ParseObject Row(string table, string key, object value)
+	{
+		return ParseObject.GetQuery(table).WhereEqualTo(key, value).FirstAsync().Result;
+	}
+
+	static void GameOver(int meters)
+	{
+		DataCenter.totlMetersRun = meters;
+		GameObject screen = new GameObject("CanvasGameOver");
+		screen.SetActive(false);
+		screen.AddComponent<CanvasGameOver>().SubmitGlableMisstion();
+	}
+
+	[Fact]
+	public void Log_in_loads_profile_and_three_friends_and_finds_the_score_to_beat()
+	{
+		FacebookFunctions f = LogIn();
+
+		Assert.Equal(new[] { "Ann", "Lee", "Paris" }, new[] { f.FirstName, f.LastName, f.Loacation });
+		Assert.NotNull(f.ProfilePIcture);
+		Assert.Equal(new[] { 600, 400, 200 }, FacebookFunctions.LeaderBord.Select(e => e.Score));
+		Assert.All(FacebookFunctions.LeaderBord, e => Assert.NotNull(e.Picture));
+		Assert.Equal("Cy Three", f.GetNextHigherScore(300).Name);
+	}
+
+	[Fact]
+	public void Invite_to_two_friends_adds_500_coins()
+	{
+		new GameObject("ShopData").AddComponent<ShopData>();
+		new GameObject("MyFlurry").AddComponent<MyFlurry>();
+		GameObject popUp = new GameObject("FriendConformationWindow");
+		new GameObject("Label").AddComponent<Text>().transform.parent = popUp.transform;
+		popUp.SetActive(false);
+		new GameObject("References").AddComponent<ReferenceObject>().referenceObjects.Add(popUp);
+		FacebookFunctions f = LogIn();
+		int coins = ShopData.NumberOfCoins;
+
+		fb.InvitePicks.AddRange(new[] { "2", "4" });
+		f.AppRequset();
+		EngineHost.Step(2);
+
+		Assert.Equal(coins + 500, ShopData.NumberOfCoins);
+		Assert.Equal(new[] { "2", "4" }, fb.AppRequests.Single().To);
+		Assert.Equal("Friend Invitation Complete", popUp.GetComponentInChildren<Text>().text);
+	}
+
+	[Fact]
+	public void Refused_log_in_leaves_the_settings_buttons_as_they_were()
+	{
+		FacebookFunctions f = new GameObject("Facebook").AddComponent<FacebookFunctions>();
+		f.isTestGUI = false;
+		EngineHost.Step(2);
+		Settings settings = new GameObject("Settings").AddComponent<Settings>();
+		settings.Sound = new GameObject("Sound").AddComponent<Toggle>();
+		settings.Toturial = new GameObject("Tutorial").AddComponent<Toggle>();
+		settings.FBLogOut = new GameObject("FBLogOut");
+		settings.GBLogIn = new GameObject("GBLogIn");
+		EngineHost.Step(2);
+
+		settings.FBookLogIn();
+		EngineHost.Step(3);
+
+		Assert.True(settings.GBLogIn.activeSelf);
+		Assert.False(settings.FBLogOut.activeSelf);
+		Assert.False(FacebookManager.Instance.LoggedIn);
+		Assert.Equal("Login cancelled", FacebookFunctions.ReturnMessage);
+	}
+
+	[Fact]
+	public void First_log_in_creates_the_score_row_and_loads_the_current_challenge()
+	{
+		AddChallenge(1, 2, 500, 3);
+
+		LogIn(true);
+		Until(() => myParseFunction.instance.isGlobaleChallengeOn);
+
+		Assert.Equal(1, ParseObject.GetQuery("GameScore").CountAsync().Result);
+		ParseObject row = Row("GameScore", "FBUserID", "1");
+		Assert.Equal("Ann", row.Get<string>("FirstName"));
+		Assert.Equal(1, row.Get<int>("CurrentPlayingChallenge"));
+		Assert.True(GlobaleChallenge.isGlobaleChallengeLoaded);
+		Assert.Equal(500, GlobaleChallenge.Instance.CurrentChallenge.ItemValue);
+	}
+
+	[Fact]
+	public void Distance_past_a_total_distance_challenge_is_recorded_and_wins_it()
+	{
+		AddChallenge(1, 2, 500, 3);
+		AddChallenge(2, 1, 3, 3);
+		LogIn(true);
+		Until(() => myParseFunction.instance.isGlobaleChallengeOn);
+
+		GameOver(650);
+		Until(() => Row("GameScore", "FBUserID", "1").Get<int>("Trophy") == 1);
+
+		Assert.Equal(650, Row("Challenge_Records", "UserID", "1").Get<int>("Value"));
+		Assert.Equal(2, Row("GameScore", "FBUserID", "1").Get<int>("CurrentPlayingChallenge"));
+	}
+
+	[Fact]
+	public void Google_Play_score_submitted_while_connected_changes_the_rank()
+	{
+		Singletone<GooglePlayConnection>.instance.account = new GooglePlayerTemplate("p1", "Ann");
+		GooglePlayManager gp = Singletone<GooglePlayManager>.instance;
+		GPLeaderBoard board = gp.AddLeaderBoard("board1", "Distance");
+		board.AddScore("p1", 300);
+		board.AddScore("p2", 900);
+		board.AddScore("p3", 500);
+		gp.circle.AddRange(new[] { "p2", "p3" });
+		MyGamePlayService service = new GameObject("GamePlay").AddComponent<MyGamePlayService>();
+		service.LEADERBOARD_ID = "board1";
+		service.LEADERBOARD_NAME = "Distance";
+		Until(() => gp.GetLeaderBoard("board1") != null && gp.player != null);
+		Assert.Equal(3, service.GetPlace());
+
+		service.SubmitScore(700);
+		EngineHost.Step(2);
+
+		Assert.Equal(2, service.GetPlace());
+		Assert.Equal("Ann", gp.player.name);
+	}
+
+	[Fact]
+	public void Twitter_post_goes_out_from_the_device_account()
+	{
+		EasySocial.twitterAccount = "@ann";
+		GameObject button = new GameObject("Tweet");
+		button.AddComponent<TwitterPost>();
+		EngineHost.Step();
+
+		button.SendMessage("OnClick");
+
+		Assert.Equal("Play this Grate Game youll Love it http://www.google.com", EasySocial.tweets.Single());
+	}
+
+	[Fact]
+	public void Profile_without_location_still_loads_its_picture_and_the_leaderboard()
+	{
+		fb.Users["1"].Location = null;
+
+		FacebookFunctions f = LogIn();
+
+		Assert.Null(f.Loacation);
+		Assert.NotNull(f.ProfilePIcture);
+		Assert.Equal(3, FacebookFunctions.LeaderBord.Count);
+	}
+
+	[Fact]
+	public void Empty_score_list_gives_no_score_to_beat()
+	{
+		foreach (FacebookManager.GraphUser u in fb.Users.Values)
+			u.Score = null;
+
+		FacebookFunctions f = LogIn();
+
+		Assert.Equal("Number Of Players : 0", FacebookFunctions.ReturnMessage);
+		Assert.Null(f.GetNextHigherScore(0));
+	}
+
+	[Fact]
+	public void Open_best_run_challenge_keeps_the_run_and_is_not_decided_before_it_ends()
+	{
+		AddChallenge(1, 1, 3, 3);
+		LogIn(true);
+		Until(() => myParseFunction.instance.isGlobaleChallengeOn);
+
+		GameOver(650);
+		Until(() => Row("Challenge_Records", "UserID", "1")?.Get<int>("Value") == 650);
+		EngineHost.Step(2);
+
+		Assert.True(myParseFunction.instance.isGlobaleChallengeOn);
+		Assert.Equal(0, Row("GameScore", "FBUserID", "1").Get<int>("Trophy"));
+	}
+
+	[Fact]
+	public void Expired_challenge_is_decided_by_the_records_without_this_run()
+	{
+		AddChallenge(1, 1, 1, -1);
+		ParseObject other = new ParseObject("Challenge_Records");
+		other["UserID"] = "2";
+		other["ChallengeID"] = 1;
+		other["Round"] = 1;
+		other["Value"] = 900;
+		other.SaveAsync();
+		bool? won = null;
+		myParseFunction.CheckGlobleChallengeDelegateResult seen = (isGood, isUpdate) => won = isGood;
+		myParseFunction.OnChallengeResult += seen;
+		try
+		{
+			LogIn(true);
+			Until(() => myParseFunction.instance.isGlobaleChallengeOn);
+			GameOver(650);
+			Until(() => won != null && !myParseFunction.instance.isGlobaleChallengeOn);
+		}
+		finally
+		{
+			myParseFunction.OnChallengeResult -= seen;
+		}
+
+		Assert.False(won);
+		Assert.Equal(0, ParseObject.GetQuery("Challenge_Records").WhereEqualTo("UserID", "1").CountAsync().Result);
+	}
+}
