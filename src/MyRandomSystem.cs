@@ -113,6 +113,7 @@ public class MyRandomSystem : MonoBehaviour {
 
 			else {
 				isFind = true;
+				LoopCount = 0;
 				return Sf;
 			}
 		}

@@ -1,0 +1,393 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The tube runner, the T-junction track and the world scripts, each built as its scene would be and stepped.
+public class WorldTests
+{
+	public WorldTests() { EngineHost.Reset(); }
+
+	static GameObject Box(string name, string tag, Vector3 center, Vector3 size, Transform parent = null)
+	{
+		GameObject g = new GameObject(name);
+		g.tag = tag;
+		g.transform.position = center;
+		g.transform.parent = parent;
+		g.AddComponent<BoxCollider>().size = size;
+		return g;
+	}
+
+	static GameObject Point(GameObject parent, string name, Vector3 local)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = local;
+		return g;
+	}
+
+	// The tube: a floor under the bottom lanes and the left face's wall. With deathLeft the floor under the
+	// bottom-left lane is a death tile. The runner stands on the floor at the bottom lane, pivot at its feet.
+	static MyCharacterController Tube(bool deathLeft = false)
+	{
+		new GameObject("Inputs").AddComponent<InPuts>();
+		GUIUpdate gui = new GameObject("GUI").AddComponent<GUIUpdate>();
+		gui.PowerProgressBar = new GameObject("PowerBar");
+		gui.MagnetProgressBar = new GameObject("MagnetBar");
+		gui.ScoreMultiplayerProgressBar = new GameObject("ScoreBar");
+		new GameObject("Shop").AddComponent<ShopData>();
+		// The tube holds still here: MoveStage only carries the stop flag and speeds the runner reads.
+		new GameObject("Stage").AddComponent<MoveStage>().enabled = false;
+		if (deathLeft)
+		{
+			Box("Floor", "Block", new Vector3(1.5f, -3.5f, 0), new Vector3(5, 1, 40));
+			Box("Hole", "DeathZone", new Vector3(-2.5f, -3.5f, 0), new Vector3(3, 1, 40));
+		}
+		else
+			Box("Floor", "Block", new Vector3(0, -3.5f, 0), new Vector3(8, 1, 40));
+		Box("LeftWall", "Block", new Vector3(-3.5f, 0.5f, 0), new Vector3(1, 7, 40));
+
+		GameObject r = new GameObject("Runner");
+		r.transform.position = new Vector3(0, -3, 0);
+		CapsuleCollider cap = r.AddComponent<CapsuleCollider>();
+		cap.height = 2; cap.radius = 0.5f; cap.center = new Vector3(0, 1, 0);
+		r.AddComponent<Rigidbody>();
+		r.AddComponent<Animation>();
+		MyCharacterController mc = r.AddComponent<MyCharacterController>();
+		mc.animatior = r.AddComponent<Animator>();
+		mc.guiRoot = new GameObject("GameOverGUI");
+		mc.guiRoot.SetActive(false);
+		mc.Animations.Add(new AnimationClass { AnimationType = enumAnimationType.Run, AnimationName = "Run" });
+		EngineHost.Step(10);
+		return mc;
+	}
+
+	[Fact]
+	public void TubeRunnerMovesALaneLeftThenRotatesOntoTheLeftFace()
+	{
+		MyCharacterController mc = Tube();
+		GameObject cam = new GameObject("Camera");
+		cam.transform.position = new Vector3(0, 0, -10);
+		CameraOffSet co = cam.AddComponent<CameraOffSet>();
+		co.OffSet = new Vector3(2, 0, 0); co.Speed = 10; co._CharacterController = mc;
+		Assert.True(mc.isGrounded);
+
+		InPuts.Instance.ActionPool.Add(enumInputAction.left);
+		EngineHost.StepSeconds(1);
+		Assert.Equal(enumPos.BottomLeft, mc.CurrentPostion);
+		Assert.Equal(-2, mc.transform.position.x, 1);
+		Assert.Equal(-3, mc.transform.position.y, 1);
+		Assert.Equal(-2, cam.transform.position.x, 1);
+		Assert.Equal(0.18f, cam.transform.position.y, 1);
+
+		InPuts.Instance.ActionPool.Add(enumInputAction.left);
+		EngineHost.StepSeconds(2);
+		Assert.Equal(enumPos.LeftRigt, mc.CurrentPostion);
+		Assert.Equal(270, mc.transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(new Vector3(-mc.Gravity, 0, 0), Physics.gravity);
+		Assert.Equal(-3, mc.transform.position.x, 1);
+		Assert.Equal(-2, mc.transform.position.y, 1);
+		Assert.Empty(InPuts.Instance.ActionPool);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TubeRunnerJumpsOnAQueuedJumpAndLandsOnTheBlock()
+	{
+		MyCharacterController mc = Tube();
+		InPuts.Instance.ActionPool.Add(enumInputAction.jump);
+		EngineHost.Step(5);
+		Assert.False(mc.isGrounded);
+		Assert.Equal(enumAnimationType.Jump, mc.animationType);
+		Assert.True(mc.transform.position.y > -2);
+
+		EngineHost.StepSeconds(4);
+		Assert.True(mc.isGrounded);
+		Assert.Equal(enumAnimationType.Run, mc.animationType);
+		Assert.Equal(-3, mc.transform.position.y, 1);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TubeRunnerDiesOnADeathZoneAndRevivesAtItsDeathPoint()
+	{
+		MyCharacterController mc = Tube(deathLeft: true);
+		InPuts.Instance.ActionPool.Add(enumInputAction.left);
+		EngineHost.StepSeconds(1);
+		Assert.True(mc.isGameOver);
+		Assert.True(MoveStage.Instance.isStopMove);
+		Assert.True(mc.guiRoot.activeSelf);
+		Assert.Equal("Hole", mc.DeadTile.name);
+		Assert.True(mc.DeadTile.collider.isTrigger);
+		mc.transform.position += new Vector3(0, 0, 3);   // wherever the body went
+
+		mc.revive();
+		Assert.Equal(mc.DeadPoint, mc.transform.position);
+		EngineHost.StepSeconds(1);
+		Assert.False(mc.isGameOver);
+		Assert.False(MoveStage.Instance.isStopMove);
+		Assert.False(mc.DeadTile.collider.isTrigger);
+		Assert.Equal(enumCharacterState.PowerMode, mc.ChaState);
+		Assert.Equal(-2, mc.transform.position.x, 1);   // goes on into the lane, standing on the tile
+		Assert.Equal(-3, mc.transform.position.y, 1);
+		EngineHost.StepSeconds(5);
+		Assert.Equal(enumCharacterState.none, mc.ChaState);
+		Assert.False(mc.isGameOver);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	// Block prefabs of the T-junction track: BP/FP ends 10 apart; the T adds LP/RP and its TTrigger.
+	static GameObject TrackPiece(string name, bool isT)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.position = new Vector3(0, -100, 0);
+		Point(g, "BP", new Vector3(0, 0, -5));
+		Point(g, "FP", new Vector3(0, 0, 5));
+		if (isT)
+		{
+			Point(g, "LP", new Vector3(-5, 0, 0));
+			Point(g, "RP", new Vector3(5, 0, 0));
+			GameObject t = Box("T", "TTrigger", g.transform.position, new Vector3(1, 1, 1), g.transform);
+			t.collider.isTrigger = true;
+			t.AddComponent<NodeReference>();
+		}
+		return g;
+	}
+
+	[Fact]
+	public void TJunctionTrackBuildsItsFirstRunAndBothBranchesOfTheChosenSide()
+	{
+		GameObject track = new GameObject("Track");
+		track.AddComponent<PlateformMover>().Speed = 20;
+		GeneratePlateform gp = new GameObject("Generator").AddComponent<GeneratePlateform>();
+		gp.Blocks.Add(TrackPiece("Road", false));
+		gp.TObject = TrackPiece("TBlock", true);
+		gp.ContainerRoot = track.transform;
+		GameObject p = Box("Player", "Player", Vector3.zero, new Vector3(1, 1, 1));
+		p.AddComponent<Rigidbody>().useGravity = false;
+		p.AddComponent<Player>();
+		EngineHost.Step(5);
+
+		clsDirectionNode start = gp.Nodes[0];
+		Assert.InRange(start.Childes.Count, 2, 3);
+		GameObject tBlock = start.Childes.Last();
+		Assert.Same(start, tBlock.GetComponentInChildren<NodeReference>().ReferenceNode);
+		for (int i = 1; i < start.Childes.Count; i++)
+			Assert.Equal(0, Vector3.Distance(start.Childes[i - 1].transform.Find("FP").position, start.Childes[i].transform.Find("BP").position), 2);
+		Assert.Equal(enumDirection.Left, start.LNode.currentDirection);
+		Assert.Equal(enumDirection.Right, start.RNode.currentDirection);
+		Assert.Equal(3, gp.Nodes.Count);
+		Assert.Null(start.LNode.LNode);
+
+		EngineHost.StepSeconds(2);
+		enumDirection turned = PlateformMover.Instance.currentDirection;
+		Assert.NotEqual(enumDirection.Forward, turned);
+		clsDirectionNode chosen = turned == enumDirection.Left ? start.LNode : start.RNode;
+		Assert.Equal(turned, chosen.currentDirection);
+		Assert.InRange(chosen.LNode.Childes.Count, 2, 3);
+		Assert.InRange(chosen.RNode.Childes.Count, 2, 3);
+		Assert.Equal(gp.GetCurrentDirection(turned, true), chosen.LNode.currentDirection);
+		Assert.Equal(gp.GetCurrentDirection(turned, false), chosen.RNode.currentDirection);
+		Assert.Equal(5, gp.Nodes.Count);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void BuildingsFillATile()
+	{
+		GameObject tall = new GameObject("Tall"), small = new GameObject("Small");
+		GameObject tile = new GameObject("Tile");
+		SpawningBulding sb = tile.AddComponent<SpawningBulding>();
+		sb.LStartingPoint = Point(tile, "L", new Vector3(-6, 0, -15)).transform;
+		sb.RStartingPoint = Point(tile, "R", new Vector3(6, 0, -15)).transform;
+		sb.LeftBuldings.Add(new clsBuldings { obj = tall, Dis = 8 });
+		sb.LeftBuldings.Add(new clsBuldings { obj = small, Dis = 5 });
+		// The editor lays out one side; the layout becomes the tile's building prefab.
+		GameObject layout = new GameObject("Layout");
+		sb.LoadBuildingEdtior(true, 30, layout.transform);
+		List<Transform> placed = layout.transform.Cast<Transform>().OrderBy(t => t.localPosition.z).ToList();
+		float z = -15;
+		foreach (Transform b in placed)
+		{
+			Assert.Equal(z, b.localPosition.z, 3);
+			Assert.Equal(-6, b.localPosition.x, 3);
+			z += b.name.StartsWith("Tall") ? 8 : 5;
+		}
+		// Filled until nothing fits the rest of the 30-long tile, or what fits was already placed 3 times.
+		float rest = 30 - (z + 15);
+		Assert.InRange(rest, 0, 30);
+		foreach (clsBuldings b in sb.LeftBuldings)
+			Assert.True(b.Dis > rest || placed.Count(t => t.name.StartsWith(b.obj.name)) == 3);
+		layout.transform.parent = null;
+		layout.transform.position = new Vector3(0, -100, 0);
+		Object.Destroy(tile);   // the editor's tile; play starts below
+		GameObject street = new GameObject("Street");
+		street.transform.position = new Vector3(0, 0, 60);
+		street.AddComponent<SpawningBulding>().Buildings.Add(layout);
+		EngineHost.StepSeconds(0.3f);
+		Transform copy = street.transform.GetChild(0);
+		Assert.Equal(new Vector3(0, 0, 60), copy.position);
+		Assert.Equal(placed.Count, copy.childCount);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void MovingCarStartsWhenTheRunnerComesNearAndStopsWithStopAllRunning()
+	{
+		GameObject runner = new GameObject("Runner");
+		runner.AddComponent<MyCharacterController2>().enabled = false;   // holds still; the car reads its place
+		GameObject car = new GameObject("Car");
+		car.transform.position = new Vector3(0, 0, 10);
+		car.AddComponent<AutoStartMovingForward>().startMovingAt = 3;
+		EngineHost.StepSeconds(0.5f);
+		Assert.Equal(10, car.transform.position.z, 3);
+
+		runner.transform.position = new Vector3(0, 0, 8);
+		EngineHost.StepSeconds(0.5f);
+		float z = car.transform.position.z;
+		Assert.True(z < 7);
+
+		AutoStartMovingForward.StopAllRunning();
+		EngineHost.StepSeconds(0.5f);
+		Assert.Equal(z, car.transform.position.z, 3);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void UpdateCoinsLaysCoinsAtEvenSpacing()
+	{
+		GameObject set = new GameObject("CoinSet");
+		set.transform.position = new Vector3(1, 0, 5);
+		CreateCoinSets cs = set.AddComponent<CreateCoinSets>();
+		cs.SObject = new GameObject("Coin");
+		cs.Distance = new Vector3(0, 0.5f, 2);
+		cs.NumberOfTimes = 4;
+		Point(set, "OldCoin", Vector3.zero);
+		cs.UpdateCoins();
+		EngineHost.Step();
+		Assert.Equal(4, set.transform.childCount);
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(new Vector3(1, 0.5f * i, 5 + 2 * i), set.transform.GetChild(i).position);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void SetMaterialTakesTheSharedMaterialByName()
+	{
+		Material road = new GameObject("Palette").AddComponent<MeshRenderer>().material;
+		GlobaleReferenceScript refs = new GameObject("Refs").AddComponent<GlobaleReferenceScript>();
+		refs.GlobaleReference.Add(new clsGlobaleReference { RefName = "Road", obc = road });
+		GameObject quad = new GameObject("Quad");
+		quad.AddComponent<MeshRenderer>();
+		quad.AddComponent<SetMaterial>().refName = "Road";
+		GameObject shadow = new GameObject("Shadow");
+		shadow.AddComponent<Projector>();
+		shadow.AddComponent<SetMaterial>().refName = "Road";
+		EngineHost.Step();
+		Assert.Same(road, quad.renderer.material);
+		Assert.Same(road, shadow.GetComponent<Projector>().material);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TurnTablesOfTrackMoverAndSpawnerAgree()
+	{
+		GeneratePlateform gp = new GameObject("G").AddComponent<GeneratePlateform>();
+		StageSpawner ss = new GameObject("S").AddComponent<StageSpawner>();
+		PlateformMover pm = new GameObject("M").AddComponent<PlateformMover>();
+		pm.enabled = false;
+		foreach (enumDirection d in new[] { enumDirection.Forward, enumDirection.Left, enumDirection.Backward, enumDirection.Right })
+		{
+			pm.currentDirection = d;
+			foreach (bool left in new[] { true, false })
+			{
+				Assert.Equal(gp.GetCurrentDirection(d, left), ss.GetCurrentDirection(d, left));
+				Assert.Equal(gp.GetCurrentDirection(d, left), pm.GetCurrentDirection(left));
+				Assert.Equal(d, gp.GetCurrentDirection(gp.GetCurrentDirection(d, left), !left));
+			}
+			Assert.Equal(d, gp.GetCurrentDirection(gp.GetCurrentDirection(gp.GetCurrentDirection(gp.GetCurrentDirection(d, true), true), true), true));
+			Assert.Equal(0, Quaternion.Angle(gp.GetRotation(d), ss.GetRotation(d)), 3);
+			// A left turn faces 90° to the left of the heading.
+			Vector3 fwd = gp.GetRotation(d) * Vector3.forward;
+			Vector3 leftFwd = gp.GetRotation(gp.GetCurrentDirection(d, true)) * Vector3.forward;
+			Assert.Equal(-1, Vector3.Cross(fwd, leftFwd).y, 3);
+		}
+	}
+
+	[Fact]
+	public void PlateformMoverScrollsTheWorldAgainstTheHeading()
+	{
+		GeneratePlateform gp = new GameObject("G").AddComponent<GeneratePlateform>();
+		gp.enabled = false;
+		PlateformMover pm = new GameObject("M").AddComponent<PlateformMover>();
+		foreach (enumDirection d in new[] { enumDirection.Forward, enumDirection.Left, enumDirection.Backward, enumDirection.Right })
+		{
+			pm.currentDirection = d;
+			Vector3 before = pm.transform.position;
+			EngineHost.Step();
+			Vector3 moved = (pm.transform.position - before) / (pm.Speed * Time.deltaTime);
+			Assert.Equal(0, Vector3.Distance(-(gp.GetRotation(d) * Vector3.forward), moved), 3);
+		}
+	}
+
+	[Fact]
+	public void FrequencyBandsHonourCapsAndCooldowns()
+	{
+		Assert.Equal(enumSpawnFrequent.veryRare, MyRandomSystem.getFrequentRow(4));
+		Assert.Equal(enumSpawnFrequent.Rare, MyRandomSystem.getFrequentRow(10));
+		Assert.Equal(enumSpawnFrequent.Normal, MyRandomSystem.getFrequentRow(20));
+		Assert.Equal(enumSpawnFrequent.Often, MyRandomSystem.getFrequentRow(45));
+		Assert.Equal(enumSpawnFrequent.VeryOften, MyRandomSystem.getFrequentRow(80));
+		foreach (int edge in new[] { 5, 15, 30, 60 })
+			Assert.Equal(enumSpawnFrequent.VeryOften, MyRandomSystem.getFrequentRow(edge));
+
+		MyRandomSystem.RandomRest();
+		MyRandomSystem rs = new GameObject("Random").AddComponent<MyRandomSystem>();
+		rs.RandomSettings.Add(new clsRandomSettings { requency = enumSpawnFrequent.VeryOften, LevelNo = 2, MaxCanSpawn = 1 });
+		rs.RandomSettings.Add(new clsRandomSettings { requency = enumSpawnFrequent.Normal, LevelNo = 2, nextDelay = 5 });
+		EngineHost.Step();
+		List<enumSpawnFrequent> picks = Enumerable.Range(0, 60).Select(i => MyRandomSystem.getFrequent(2)).ToList();
+		Assert.Equal(1, picks.Count(f => f == enumSpawnFrequent.VeryOften));
+		Assert.Equal(1, picks.Count(f => f == enumSpawnFrequent.Normal));
+		Assert.Contains(enumSpawnFrequent.Often, picks);
+
+		EngineHost.StepSeconds(5.1f);
+		picks = Enumerable.Range(0, 60).Select(i => MyRandomSystem.getFrequent(2)).ToList();
+		Assert.Equal(0, picks.Count(f => f == enumSpawnFrequent.VeryOften));
+		Assert.Equal(1, picks.Count(f => f == enumSpawnFrequent.Normal));
+	}
+
+	[Fact]
+	public void RandomSequencesAndRepeatLimits()
+	{
+		MyRandomSystem.RandomRest();
+		Assert.Equal(new[] { 0, 1, 2, 0, 1 }, Enumerable.Range(0, 5).Select(i => MyRandomSystem.SequenceNext(0, 3, "seq")).ToArray());
+
+		int[] named = Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 3, "named")).ToArray();
+		int[] plain = Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 3)).ToArray();
+		for (int i = 1; i < 40; i++)
+		{
+			Assert.NotEqual(named[i - 1], named[i]);
+			Assert.NotEqual(plain[i - 1], plain[i]);
+		}
+
+		// Repeats are allowed only while the name has fewer than ContinuesNoTime+1 picks.
+		int[] limited = Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 2, 2, "limited")).ToArray();
+		Assert.All(limited, v => Assert.InRange(v, 0, 1));
+		for (int i = 3; i < 40; i++)
+			Assert.NotEqual(limited[i - 1], limited[i]);
+		MyRandomSystem.DeleteRandomEntryINT("limited");
+		Assert.DoesNotContain(MyRandomSystem.HoldRendomSettings, s => s.varibale == "limited");
+	}
+
+	[Fact]
+	public void CalculateAngleGivesTheSlopeInDegrees()
+	{
+		Assert.Equal(45, CalculateAngle.GetAngle(Vector3.zero, new Vector3(1, 1, 0)), 3);
+		Assert.Equal(45, CalculateAngle.GetAngle(Vector3.zero, new Vector3(-1, -1, 0)), 3);
+		Assert.Equal(-45, CalculateAngle.GetAngle(new Vector3(2, 2, 0), new Vector3(3, 1, 9)), 3);
+		Assert.Equal(0, CalculateAngle.GetAngle(new Vector3(1, 5, 0), new Vector3(4, 5, 0)), 3);
+		Assert.Equal(90, CalculateAngle.GetAngle(Vector3.zero, new Vector3(0, 2, 0)), 3);
+		Assert.Equal(180, CalculateAngle.RadToDegree(Mathf.PI), 3);
+	}
+}
