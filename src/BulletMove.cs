@@ -203,7 +203,7 @@ public class BulletMove : MonoBehaviour
                         GameObject GF = (GameObject)Instantiate(gf.Gift);
                         GF.transform.position = ColliderPostion;
                         GF.transform.rotation = ColliderRotation;
-                        transform.parent = PArenteGameObject;
+                        GF.transform.parent = PArenteGameObject;
                     }
                     else
                     {

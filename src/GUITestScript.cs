@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Debug buttons that drop a power-up box on a random spawn point of the first block in
-/// MoveStage.Blockes.
+/// Debug buttons that drop a power-up box on a random spawn point of the oldest block of the track
+/// (StageSpawner.ObjectsInTheScene).
 /// </summary>
 public class GUITestScript : MonoBehaviour
 {
@@ -39,8 +39,8 @@ public GameObject BulletBox;
 		if (GUILayout.Button("Add Powerbox"))
 		{
 
-			// Always the block at index 0; throws if Blockes is empty.
-			GameObject g = MoveStage.Instance.Blockes[0];
+			// Always the block at index 0; throws if the track is empty.
+			GameObject g = StageSpawner.Instance.ObjectsInTheScene[0];
 			SpawnPoints[] Ss = g.transform.GetComponentsInChildren<SpawnPoints>();
 			// A block with no SpawnPoints children gets no box and shows no message.
 			if (Ss.Length !=0)
@@ -58,7 +58,7 @@ public GameObject BulletBox;
 		
 		if (GUILayout.Button("Add Magnet Box"))
 		{
-			GameObject g = MoveStage.Instance.Blockes[0];
+			GameObject g = StageSpawner.Instance.ObjectsInTheScene[0];
 			SpawnPoints[] Ss = g.transform.GetComponentsInChildren<SpawnPoints>();
 			if (Ss.Length !=0)
 			{
@@ -71,7 +71,7 @@ public GameObject BulletBox;
 		
 		if (GUILayout.Button("Coin Multiplayer Box"))
 		{
-			GameObject g = MoveStage.Instance.Blockes[0];
+			GameObject g = StageSpawner.Instance.ObjectsInTheScene[0];
 			SpawnPoints[] Ss = g.transform.GetComponentsInChildren<SpawnPoints>();
 			if (Ss.Length !=0)
 			{
@@ -90,7 +90,7 @@ public GameObject BulletBox;
 		if (GUILayout.Button("Add Fly Box"))
 		{
 
-			GameObject g =MoveStage.Instance.Blockes[0];
+			GameObject g =StageSpawner.Instance.ObjectsInTheScene[0];
 			SpawnPoints[] Ss = g.transform.GetComponentsInChildren<SpawnPoints>();
 			if (Ss.Length !=0)
 			{
@@ -104,7 +104,7 @@ public GameObject BulletBox;
 		if (GUILayout.Button("Add Gun Box"))
 		{
 			
-			GameObject g =MoveStage.Instance.Blockes[0];
+			GameObject g =StageSpawner.Instance.ObjectsInTheScene[0];
 			SpawnPoints[] Ss = g.transform.GetComponentsInChildren<SpawnPoints>();
 			if (Ss.Length !=0)
 			{

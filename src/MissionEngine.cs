@@ -87,8 +87,7 @@ public class MissionEngine : MonoBehaviour {
             clsItemsToCollect _ITC = Character.collectedItems.Find(m => m.Items == ITC.Items);
             if (_ITC != null)
             {
-             if (_ITC.numberOfItemsToCollect >= ITC.numberOfItemsToCollect)
-                    MisstionComplate = true ;
+             MisstionComplate = _ITC.numberOfItemsToCollect >= ITC.numberOfItemsToCollect;
             
             }
             else
