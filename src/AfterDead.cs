@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using HexaBeatz;
 /// <summary>
 /// This class used to Manage the Gameplay after character is Dead. 
 /// </summary>

@@ -112,6 +112,7 @@ public class GameManager : MonoBehaviour
         // The drop happens two seconds after the run ends, and isCreateKey becomes true only after
         // this wait.
         yield return new WaitForSeconds(2);
+        if (isCreateKey == true) yield break;
         isCreateKey = true;
         GameObject mainCharater = player.GetComponent<Player>().MainCharacter;
         // 0 drops the key and coins near the character. Any other value skips the drop and only

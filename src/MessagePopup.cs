@@ -107,6 +107,7 @@ public class MessagePopup : MonoBehaviour {
 			case AndroidDialogResult.YES:
 				if(link != string.Empty)
 					Application.OpenURL(link);
+				MessageResponded();
 			break;
 			case AndroidDialogResult.NO:
 			break;

@@ -104,4 +104,9 @@ public class Player : MonoBehaviour
 		
 
 	}
+
+	/// <summary>
+	/// The character model; the level game places the dropped key and coins around it.
+	/// </summary>
+	public GameObject MainCharacter;
 }

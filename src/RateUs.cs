@@ -170,4 +170,12 @@ public class RateUs : MonoBehaviour {
 			OnNeverRemiendMe();
 		}
 	}
+
+	// Handlers bound in Start leave with this instance, so a later scene's RateUs is the only one answering.
+	void OnDestroy ()
+	{
+		onRateNow -= RateNowHandeler;
+		OnRemiendMeLater -= this.RemiendMeLaterHandeler;
+		OnNeverRemiendMe -= this.NeverRemiendMeHandleter;
+	}
 }

@@ -1,0 +1,38 @@
+// Stands in for the iOS native plugin: a native dialog with up to three buttons (rate, no, later). It waits on
+// screen until the host or a test answers it; the answer goes to the callback and out through the dispatcher's
+// "complete" event (data: the IOSDialogResult as int).
+using UnityEngine;
+using System;
+
+public class IOSDialog : EventDispatcher
+{
+	public string title;
+	public string message;
+	public string[] buttons;
+	public ScreenOrientation orientation;
+	Action<IOSDialogResult> callback;
+
+	public static IOSDialog Create(string title, string message, string yes, string no, string later, Action<IOSDialogResult> callback)
+	{
+		IOSDialog dialog = new GameObject("IOSDialog").AddComponent<IOSDialog>();
+		dialog.title = title;
+		dialog.message = message;
+		dialog.buttons = new string[] { yes, no, later };
+		dialog.callback = callback;
+		return dialog;
+	}
+
+	public void orientationChanged(ScreenOrientation orientation)
+	{
+		this.orientation = orientation;
+	}
+
+	// The player's answer (called by the host or a test).
+	public void Answer(IOSDialogResult result)
+	{
+		if (callback != null)
+			callback(result);
+		dispatch("complete", (int)result);
+		Destroy(gameObject);
+	}
+}
