@@ -62,8 +62,7 @@ public class CanvasUpgrades : MonoBehaviour {
 				MyFlurry.Instance.LogEvent("Upgrade_Vanish_Magnet",LevelNo.ToString());
                 break;
             case enumCoinBuyItems.Bolt:
-                // Bolt calls BuyVanishGun, the same method as the VanishGun case.
-                ShopData.Instance.BuyVanishGun(LevelNo + 1);
+                ShopData.Instance.BuyBolt(LevelNo + 1);
                 GA.API.Design.NewEvent("Upgrade_Vanish_Bolt:" + (LevelNo + 1).ToString(), 1);
 				MyFlurry.Instance.LogEvent("Upgrade_Vanish_Bolt",LevelNo.ToString());
                 break;

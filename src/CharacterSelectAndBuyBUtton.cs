@@ -10,8 +10,7 @@ public class CharacterSelectAndBuyBUtton : MonoBehaviour {
 	public bool isBuyButton =true;
     public void BuyButton()
     {
-        // A strict comparison, so a balance equal to Price is sent to the coin shop instead.
-        if (Price < ShopData.NumberOfCoins)
+        if (Price <= ShopData.NumberOfCoins)
         {
             ShopData.Instance.UseCoin(Price);
             // The key must match what CharacterSelectionMainMenue reads.

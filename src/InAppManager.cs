@@ -89,12 +89,18 @@ public class InAppManager : MonoBehaviour {
 	{
 		if(Item == "ad_free")
 		{
-			int Ads = PlayerPrefs.GetInt("AdStatus",0);
+			PlayerPrefs.SetInt("AdStatus",0);
 
 
 			AndroidNative.showMessage("Ad Free","This App is now Add Free, Restart this App");
 			
 		}
+	}
+
+	void OnDisable()
+	{
+		onInAppPurchase -= HandleonInAppPurchase;
+		onInAppInitFinish -= HandleonInAppInitFinish;
 	}
 	
 }
