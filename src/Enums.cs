@@ -16,7 +16,8 @@ public enum enumAnimationType
 	Fly,
 	Jump,
 	Crash,
-	DoubleJump
+	DoubleJump,
+	none
 }
 
 public enum enumCharacterPostion

@@ -194,7 +194,8 @@ public class StageSpawner : MonoBehaviour
 			}
 			// This aligns the new block's "BP" with startupPos. The block is parented to an empty
 			// object sitting at its BP, the empty is moved onto the target point, and the block is
-			// detached again.
+			// detached again. It first takes the heading of the block before it, past a turn too.
+			BlockGameObject.transform.rotation = ObjectsInTheScene[ObjectsInTheScene.Count - 1].transform.FindChild("FP").rotation;
 			GameObject go2 = new GameObject ();
 			go2.transform.position = BlockGameObject.transform.FindChild ("BP").position;
 			BlockGameObject.transform.parent = go2.transform;
@@ -251,7 +252,8 @@ public class StageSpawner : MonoBehaviour
 
 		GameObject go2 = new GameObject();
 		// The new block joins the newest block in the scene, using the same BP-onto-FP alignment
-		// as the opening run.
+		// as the opening run, heading the way that block's FP faces.
+		GeneratesGameobject.transform.rotation = ObjectsInTheScene[ObjectsInTheScene.Count - 1].transform.FindChild("FP").rotation;
 		Vector3 endPos = ObjectsInTheScene[ObjectsInTheScene.Count - 1].transform.FindChild("FP").position;
 	
 		go2.transform.position = GeneratesGameobject.transform.FindChild("BP").position;

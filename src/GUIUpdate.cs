@@ -1,0 +1,87 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The in-run GUI: the distance and coin labels, the power-up bars, and the roots and popups the
+/// buttons open. When a runner dies it offers the revive (ReviveRoot, or LostAtGate when the runner
+/// tripped at a gate); the offer's countdown (Review) ending shows GameOverRoot.
+/// </summary>
+public class GUIUpdate : MonoBehaviour {
+
+	public static GUIUpdate Instance;
+
+	public Text MetersLabel;
+	public Text CoinsLabel;
+	public GameObject PowerProgressBar;
+	public GameObject MagnetProgressBar;
+	public GameObject ScoreMultiplayerProgressBar;
+	public GameObject pauseRoot;
+	public GameObject CountDown;
+	public GameObject ShopRoot;
+	public GameObject BuyPackPopUp;
+	public GameObject ReviveRoot;
+	public GameObject LostAtGate;
+	public GameObject GameOverRoot;
+
+	/// <summary>
+	/// True while the revive offer is open.
+	/// </summary>
+	[HideInInspector]
+	public bool isRevive;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	void OnEnable()
+	{
+		MyEventDelegate.OnGameOver += ShowRevive;
+	}
+
+	void OnDisable()
+	{
+		MyEventDelegate.OnGameOver -= ShowRevive;
+	}
+
+	void Update()
+	{
+		if (MetersLabel != null)
+			MetersLabel.text = DataCenter.totlMetersRun.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+		if (CoinsLabel != null)
+			CoinsLabel.text = DataCenter.totalCoinsGain.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	void ShowRevive()
+	{
+		isRevive = true;
+		MyCharacterController2 runner = MyCharacterController2.Instacne;
+		GameObject popUp = (runner != null && runner.isLostAtGate) ? LostAtGate : ReviveRoot;
+		if (popUp != null)
+			popUp.SetActive(true);
+	}
+
+	/// <summary>
+	/// Stops the revive countdown, so the game over screen does not come while the player is busy
+	/// (buying keys) or after a revive.
+	/// </summary>
+	public void StopReviveFunction()
+	{
+		if (Review.Instance != null)
+			Review.Instance.StopProgress();
+	}
+
+	/// <summary>
+	/// The end of the run: the revive offer closes and the game over screen shows.
+	/// </summary>
+	public void ShowGameOver()
+	{
+		isRevive = false;
+		if (ReviveRoot != null)
+			ReviveRoot.SetActive(false);
+		if (LostAtGate != null)
+			LostAtGate.SetActive(false);
+		if (GameOverRoot != null)
+			GameOverRoot.SetActive(true);
+	}
+}

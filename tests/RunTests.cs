@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The run (issue 3): running on a growing track, steering, dying and reviving, through the run scene.
+/// </summary>
+public class RunTests
+{
+	public RunTests()
+	{
+		EngineHost.Reset();
+	}
+
+	static void StepUntil(Func<bool> done, int maxFrames = 3000)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+			EngineHost.Step();
+		Assert.True(done());
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	static void Click(GameObject popup)
+	{
+		popup.GetComponentInChildren<GUIClick>().SendMessage("OnClick");
+	}
+
+	[Fact]
+	public void Run_RunnerRunsAndTheTrackGrowsAndDropsOldBlocks()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		EngineHost.Step();
+		List<GameObject> track = StageSpawner.Instance.ObjectsInTheScene;
+		GameObject first = track[0];
+		GameObject last = track[track.Count - 1];
+
+		StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 15);
+
+		Assert.True(first == null);
+		Assert.Equal(5, track.Count);
+		Assert.NotSame(last, track[track.Count - 1]);
+		Assert.Equal(Mathf.FloorToInt(runner.TotlMetersWithExtra), DataCenter.totlMetersRun);
+		Assert.True(DataCenter.totlMetersRun >= 2 * Scenes.Tile + 13);
+		Assert.Equal(1f, runner.transform.position.y, 2);
+	}
+
+	[Fact]
+	public void Steer_LaneChangeJumpAndSlideFromQueuedInput()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		CharacterController body = runner.GetComponent<CharacterController>();
+		EngineHost.Step(5);
+
+		EngineHost.PressKey(KeyCode.LeftArrow);
+		StepUntil(() => runner.CurrentPosition == enumCharacterPostion.left && runner.isLineMoveFinish);
+		Assert.Equal(runner.LeftPos, runner.transform.position.x, 1);
+
+		EngineHost.PressKey(KeyCode.UpArrow);
+		StepUntil(() => runner.transform.position.y > 1 + runner.JumpHeight * 0.9f, 100);
+		StepUntil(() => body.isGrounded, 100);
+
+		EngineHost.PressKey(KeyCode.DownArrow);
+		EngineHost.Step(2);
+		Assert.True(runner.isSliding);
+		Assert.Equal(1f, body.height, 2);
+		StepUntil(() => !runner.isSliding, 100);
+		Assert.Equal(2f, body.height, 2);
+	}
+
+	[Fact]
+	public void Steer_TurnAtAJunctionFollowsTheTrackTheOtherWay()
+	{
+		GameObject turn = Scenes.TurnBlock("LeftTurn", true, new Vector3(300, -500, 0));
+		MyCharacterController2 runner = Scenes.BuildRun(null, new List<clsblocksSetttings> { new clsblocksSetttings { after = 2, obj = turn } });
+		EngineHost.Step();
+		// The start block and one block lead to the turn, at z 60 to 70.
+		StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 2);
+		InPuts.Instance.AddAction(enumInputAction.left);
+		EngineHost.Step();
+
+		Assert.Equal(enumDirection.Left, runner.currentDirection);
+		float x = runner.transform.position.x;
+		StepUntil(() => runner.transform.position.x < x - 40);
+		Assert.False(runner.isGameOver);
+		Assert.Equal(1f, runner.transform.position.y, 2);
+		Assert.Equal(2 * Scenes.Tile + 5, runner.transform.position.z, 1);
+	}
+
+	[Fact]
+	public void Die_OnADeathZone_AndReviveWithKeys()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		EngineHost.Step();
+
+		StepUntil(() => runner.isGameOver);
+		GUIUpdate gui = GUIUpdate.Instance;
+		Assert.True(gui.ReviveRoot.activeSelf);
+		Assert.True(gui.isRevive);
+		Assert.True(MoveStage.Instance.isStopMove);
+		Assert.Equal(5, ShopData.Keys);
+
+		Click(gui.ReviveRoot);
+		StepUntil(() => !runner.isGameOver);
+		Assert.Equal(0, ShopData.Keys);
+		Assert.False(gui.ReviveRoot.activeSelf);
+		Assert.False(gui.isRevive);
+		StepUntil(() => runner.transform.position.z > 30);
+		Assert.False(runner.isGameOver);
+	}
+
+	[Fact]
+	public void Revive_AtAGate_RecoversWhereTheRunnerTripped()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Scenes.Box("Gate", "DeathZoneKillTrip", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		EngineHost.Step();
+		ShopData.Instance.BuyKey(1, enumProductType.none);
+		StepUntil(() => runner.isGameOver);
+		Assert.True(runner.isLostAtGate);
+		Assert.True(GUIUpdate.Instance.LostAtGate.activeSelf);
+		Assert.True(runner.animatior.GetBool("isLoss"));
+
+		Click(GUIUpdate.Instance.LostAtGate);
+		Assert.True(runner.animatior.GetBool("IsRecover"));
+		Assert.False(GUIUpdate.Instance.LostAtGate.activeSelf);
+		Assert.Equal(1, ShopData.Keys);
+		// The recover clip's event.
+		runner.animatior.gameObject.SendMessage("Recover");
+		StepUntil(() => runner.transform.position.z > 30);
+		Assert.False(runner.isGameOver);
+		Assert.False(runner.isLostAtGate);
+	}
+
+	[Fact]
+	public void EndTheRun_WhenTheReviveCountdownRunsOut()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		EngineHost.Step();
+		StepUntil(() => runner.isGameOver);
+		float z = runner.transform.position.z;
+
+		EngineHost.StepSeconds(5.1f);
+
+		Assert.True(GUIUpdate.Instance.GameOverRoot.activeSelf);
+		Assert.False(GUIUpdate.Instance.ReviveRoot.activeSelf);
+		Assert.False(GUIUpdate.Instance.isRevive);
+		Assert.Equal(z, runner.transform.position.z);
+	}
+
+	[Fact]
+	public void NoKeys_ShowsTheBuyPackAndHoldsTheCountdownUntilItCloses()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		EngineHost.Step();
+		ShopData.Instance.UseKey(5);
+		StepUntil(() => runner.isGameOver);
+
+		Click(GUIUpdate.Instance.ReviveRoot);
+		Assert.True(GUIUpdate.Instance.BuyPackPopUp.activeSelf);
+		EngineHost.StepSeconds(6);
+		Assert.False(GUIUpdate.Instance.GameOverRoot.activeSelf);
+		Assert.True(runner.isGameOver);
+
+		GUIClick close = GUIUpdate.Instance.BuyPackPopUp.AddComponent<GUIClick>();
+		close.ButtonType = enumClickType.ClosePopUpBuyPack;
+		close.SendMessage("OnClick");
+		EngineHost.StepSeconds(5.1f);
+		Assert.True(GUIUpdate.Instance.GameOverRoot.activeSelf);
+	}
+
+	[Fact]
+	public void WrongSideAtATurn_ChangesLaneAndRunsIntoTheTurnWall_EvenWithAShield()
+	{
+		GameObject turn = Scenes.TurnBlock("LeftTurn", true, new Vector3(300, -500, 0));
+		MyCharacterController2 runner = Scenes.BuildRun(null, new List<clsblocksSetttings> { new clsblocksSetttings { after = 2, obj = turn } });
+		EngineHost.Step();
+		runner.StartShield(30);
+		StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 2);
+		InPuts.Instance.AddAction(enumInputAction.rihgt);
+
+		StepUntil(() => runner.isGameOver, 200);
+		Assert.Equal(enumDirection.Forward, runner.currentDirection);
+		Assert.Equal(enumCharacterPostion.Right, runner.CurrentPosition);
+		Assert.Equal("TurnBlockKillZone", runner.DeadTile.tag);
+	}
+
+	[Fact]
+	public void AJump_ClearsJumpDistanceAtTheRunSpeed()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		CharacterController body = runner.GetComponent<CharacterController>();
+		EngineHost.Step(60);
+		runner.DefaultSpeed = 25;
+		EngineHost.Step(2);
+		float from = runner.transform.position.z;
+		InPuts.Instance.AddAction(enumInputAction.jump);
+		EngineHost.Step(2);
+		StepUntil(() => body.isGrounded, 200);
+		Assert.InRange(runner.transform.position.z - from, runner.JumpDistance - 0.6f, runner.JumpDistance + 0.6f);
+	}
+
+	[Fact]
+	public void ASwipe_MovesTheRunnerThroughInPuts()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		EngineHost.Step(3);
+		EngineHost.QueueTouch(new Vector2(100, 100), TouchPhase.Began);
+		EngineHost.QueueTouch(new Vector2(300, 120), TouchPhase.Ended);
+		EngineHost.Step(3);
+		Assert.Equal(enumCharacterPostion.Right, runner.CurrentPosition);
+		Assert.True(InPuts.Instance.isRightSwipe);
+	}
+
+	[Fact]
+	public void ALaneChangeIntoAnObstacle_IsTurnedBackByTheSideProbe()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GameObject probe = Scenes.Box("RightProbe", "Untagged", runner.gameObject, new Vector3(0.8f, 0.5f, 0), new Vector3(0.5f, 0.5f, 0.5f), true);
+		probe.AddComponent<Rigidbody>().isKinematic = true;
+		probe.AddComponent<SideCollistionCheck>().MC2 = runner;
+		Scenes.Box("Truck", "Obstical", null, new Vector3(2.5f, 1, 15), new Vector3(2, 2, 30), false);
+		EngineHost.Step(5);
+		InPuts.Instance.AddAction(enumInputAction.rihgt);
+		EngineHost.Step(2);
+		Assert.True(runner.isRightSwipe);
+		StepUntil(() => runner.isLineMoveFinish, 100);
+		Assert.Equal(enumCharacterPostion.Center, runner.CurrentPosition);
+		Assert.Equal(0f, runner.transform.position.x, 2);
+	}
+
+	[Fact]
+	public void ATutorialPause_WaitsForItsGestureOnly()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		EngineHost.Step(5);
+		runner.isTut = true;
+		runner._gester = 2;
+		runner.Finger = Scenes.Child("Finger", null, Vector3.zero);
+		EngineHost.Step();
+		float z = runner.transform.position.z;
+		InPuts.Instance.AddAction(enumInputAction.left);
+		EngineHost.Step(5);
+		Assert.Equal(z, runner.transform.position.z);
+		Assert.Equal(enumCharacterPostion.Center, runner.CurrentPosition);
+
+		InPuts.Instance.AddAction(enumInputAction.jump);
+		EngineHost.Step(5);
+		Assert.False(runner.isTut);
+		Assert.False(runner.Finger.activeSelf);
+		Assert.True(runner.transform.position.y > 1.5f);
+		Assert.True(runner.transform.position.z > z);
+	}
+}
