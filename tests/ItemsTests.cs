@@ -14,14 +14,6 @@ public class ItemsTests
 		EngineHost.Reset();
 	}
 
-	static void StepUntil(Func<bool> done, int maxFrames = 3000)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-			EngineHost.Step();
-		Assert.True(done());
-		Assert.Empty(EngineHost.Errors);
-	}
-
 	// A pickup on the runner's lane, z meters down the track.
 	static Items Pickup(string name, float z, enumSpacailItem kind = enumSpacailItem.none, float x = 0)
 	{
@@ -54,7 +46,7 @@ public class ItemsTests
 		Scenes.Box("Ring", "Untagged", null, new Vector3(0, 1, 16), new Vector3(4, 2, 1), true).AddComponent<Ring>().coins = 20;
 		EngineHost.Step();
 
-		StepUntil(() => runner.transform.position.z > 18);
+		Scenes.StepUntil(() => runner.transform.position.z > 18);
 
 		Assert.Equal(3, DataCenter.totalCoinsGain);
 		Assert.True(coin == null);
@@ -75,7 +67,7 @@ public class ItemsTests
 		Items coin = Pickup("Coin", 20, enumSpacailItem.none, 4.5f);
 		EngineHost.Step();
 
-		StepUntil(() => runner.transform.position.z > 25);
+		Scenes.StepUntil(() => runner.transform.position.z > 25);
 
 		Assert.True(coin == null);
 		Assert.Equal(1, DataCenter.totalCoinsGain);
@@ -90,7 +82,7 @@ public class ItemsTests
 		GameObject barrier = Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
 		EngineHost.Step();
 
-		StepUntil(() => runner.transform.position.z > 25);
+		Scenes.StepUntil(() => runner.transform.position.z > 25);
 
 		Assert.False(runner.isGameOver);
 		Assert.True(runner.isShield);
@@ -106,7 +98,7 @@ public class ItemsTests
 		GameObject rock = Scenes.Box("Rock", "Obstical", null, new Vector3(0, 1, 28), new Vector3(10, 2, 1), false);
 		EngineHost.Step();
 
-		StepUntil(() => runner.transform.position.z > 32);
+		Scenes.StepUntil(() => runner.transform.position.z > 32);
 
 		Assert.True(rock == null);
 		Assert.False(runner.isGameOver);
@@ -127,7 +119,7 @@ public class ItemsTests
 		EngineHost.Step();
 		runner.StartWeapon(5);
 
-		StepUntil(() => truck == null, 200);
+		Scenes.StepUntil(() => truck == null, 200);
 
 		Assert.Equal(1, BulletMove.NumberOfGiftSpawned);
 		Assert.Equal("Key(Clone)", block.transform.GetChild(0).name);
@@ -161,10 +153,10 @@ public class ItemsTests
 		EngineHost.Step();
 		ShopData.Instance.BuyScoreMultiplayer(2);
 
-		StepUntil(() => runner.transform.position.z > 12);
+		Scenes.StepUntil(() => runner.transform.position.z > 12);
 		Assert.Equal(3, DataCenter.totalCoinsGain);
 
-		StepUntil(() => runner.transform.position.z > 42);
+		Scenes.StepUntil(() => runner.transform.position.z > 42);
 		Assert.Equal(4, DataCenter.totalCoinsGain);
 		Assert.Equal(1, runner.CoinMultiplayBy);
 	}
@@ -176,7 +168,7 @@ public class ItemsTests
 		Pickup("ShieldBox", 6, enumSpacailItem.Shield).gameObject.AddComponent<PowerMode>().powerStayLeangth = 10;
 		EngineHost.Step();
 		ShopData.Instance.BuyShield(2);
-		StepUntil(() => runner.isShield);
+		Scenes.StepUntil(() => runner.isShield);
 
 		EngineHost.StepSeconds(13.9f);
 		Assert.True(runner.isShield);

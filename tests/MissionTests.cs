@@ -16,14 +16,6 @@ public class MissionTests
 		tutorials.T1 = tutorials.T2 = tutorials.T3 = tutorials.T4 = tutorials.T5 = false;
 	}
 
-	static void StepUntil(Func<bool> done, int maxFrames = 3000)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-			EngineHost.Step();
-		Assert.True(done());
-		Assert.Empty(EngineHost.Errors);
-	}
-
 	static void Coins(params float[] zs)
 	{
 		foreach (float z in zs)
@@ -77,7 +69,7 @@ public class MissionTests
 	{
 		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 30), new Vector3(10, 2, 1), true);
 		EngineHost.Step();
-		StepUntil(() => runner.isGameOver);
+		Scenes.StepUntil(() => runner.isGameOver);
 		if (atDeath != null)
 			atDeath();
 		EngineHost.StepSeconds(5.1f);
@@ -96,7 +88,7 @@ public class MissionTests
 		Coins(6, 8, 10);
 		EngineHost.Step();
 
-		StepUntil(() => DataCenter.totalCoinsGain == 3);
+		Scenes.StepUntil(() => DataCenter.totalCoinsGain == 3);
 		Assert.False(MissionEngine.Instance.isMisstionComplate);
 		Assert.Equal(0, P31Prefs.getInt("GetCurrentMissionIndex"));
 
@@ -120,7 +112,7 @@ public class MissionTests
 		Coins(6);
 		EngineHost.Step();
 
-		StepUntil(() => MissionEngine.Instance.isMisstionComplate);
+		Scenes.StepUntil(() => MissionEngine.Instance.isMisstionComplate);
 
 		Assert.Equal(1, P31Prefs.getInt("GetCurrentMissionIndex"));
 		Assert.Equal(1, P31Prefs.getInt("LastMissionCompletedIndex"));
@@ -135,7 +127,7 @@ public class MissionTests
 		MissionListLoader list = MissionList(pause, runner);
 		Coins(6, 8, 10);
 		EngineHost.Step();
-		StepUntil(() => DataCenter.totalCoinsGain == 3);
+		Scenes.StepUntil(() => DataCenter.totalCoinsGain == 3);
 
 		pause.SetActive(true);
 		EngineHost.Step();
@@ -249,7 +241,7 @@ public class MissionTests
 		Scenes.Box("Tutorial", "Untagged", null, new Vector3(0, 1, 15), new Vector3(10, 2, 1), true).AddComponent<tutorials>().TIndex = 4;
 		EngineHost.Step();
 
-		StepUntil(() => runner.isTut);
+		Scenes.StepUntil(() => runner.isTut);
 		float z = runner.transform.position.z;
 		EngineHost.Step(10);
 		Assert.Equal(z, runner.transform.position.z);

@@ -13,14 +13,6 @@ public class RunTests
 		EngineHost.Reset();
 	}
 
-	static void StepUntil(Func<bool> done, int maxFrames = 3000)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-			EngineHost.Step();
-		Assert.True(done());
-		Assert.Empty(EngineHost.Errors);
-	}
-
 	static void Click(GameObject popup)
 	{
 		popup.GetComponentInChildren<GUIClick>().SendMessage("OnClick");
@@ -35,7 +27,7 @@ public class RunTests
 		GameObject first = track[0];
 		GameObject last = track[track.Count - 1];
 
-		StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 15);
+		Scenes.StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 15);
 
 		Assert.True(first == null);
 		Assert.Equal(5, track.Count);
@@ -53,18 +45,18 @@ public class RunTests
 		EngineHost.Step(5);
 
 		EngineHost.PressKey(KeyCode.LeftArrow);
-		StepUntil(() => runner.CurrentPosition == enumCharacterPostion.left && runner.isLineMoveFinish);
+		Scenes.StepUntil(() => runner.CurrentPosition == enumCharacterPostion.left && runner.isLineMoveFinish);
 		Assert.Equal(runner.LeftPos, runner.transform.position.x, 1);
 
 		EngineHost.PressKey(KeyCode.UpArrow);
-		StepUntil(() => runner.transform.position.y > 1 + runner.JumpHeight * 0.9f, 100);
-		StepUntil(() => body.isGrounded, 100);
+		Scenes.StepUntil(() => runner.transform.position.y > 1 + runner.JumpHeight * 0.9f, 100);
+		Scenes.StepUntil(() => body.isGrounded, 100);
 
 		EngineHost.PressKey(KeyCode.DownArrow);
 		EngineHost.Step(2);
 		Assert.True(runner.isSliding);
 		Assert.Equal(1f, body.height, 2);
-		StepUntil(() => !runner.isSliding, 100);
+		Scenes.StepUntil(() => !runner.isSliding, 100);
 		Assert.Equal(2f, body.height, 2);
 	}
 
@@ -75,13 +67,13 @@ public class RunTests
 		MyCharacterController2 runner = Scenes.BuildRun(null, new List<clsblocksSetttings> { new clsblocksSetttings { after = 2, obj = turn } });
 		EngineHost.Step();
 		// The start block and one block lead to the turn, at z 60 to 70.
-		StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 2);
+		Scenes.StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 2);
 		InPuts.Instance.AddAction(enumInputAction.left);
 		EngineHost.Step();
 
 		Assert.Equal(enumDirection.Left, runner.currentDirection);
 		float x = runner.transform.position.x;
-		StepUntil(() => runner.transform.position.x < x - 40);
+		Scenes.StepUntil(() => runner.transform.position.x < x - 40);
 		Assert.False(runner.isGameOver);
 		Assert.Equal(1f, runner.transform.position.y, 2);
 		Assert.Equal(2 * Scenes.Tile + 5, runner.transform.position.z, 1);
@@ -94,7 +86,7 @@ public class RunTests
 		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
 		EngineHost.Step();
 
-		StepUntil(() => runner.isGameOver);
+		Scenes.StepUntil(() => runner.isGameOver);
 		GUIUpdate gui = GUIUpdate.Instance;
 		Assert.True(gui.ReviveRoot.activeSelf);
 		Assert.True(gui.isRevive);
@@ -102,11 +94,11 @@ public class RunTests
 		Assert.Equal(5, ShopData.Keys);
 
 		Click(gui.ReviveRoot);
-		StepUntil(() => !runner.isGameOver);
+		Scenes.StepUntil(() => !runner.isGameOver);
 		Assert.Equal(0, ShopData.Keys);
 		Assert.False(gui.ReviveRoot.activeSelf);
 		Assert.False(gui.isRevive);
-		StepUntil(() => runner.transform.position.z > 30);
+		Scenes.StepUntil(() => runner.transform.position.z > 30);
 		Assert.False(runner.isGameOver);
 	}
 
@@ -117,7 +109,7 @@ public class RunTests
 		Scenes.Box("Gate", "DeathZoneKillTrip", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
 		EngineHost.Step();
 		ShopData.Instance.BuyKey(1, enumProductType.none);
-		StepUntil(() => runner.isGameOver);
+		Scenes.StepUntil(() => runner.isGameOver);
 		Assert.True(runner.isLostAtGate);
 		Assert.True(GUIUpdate.Instance.LostAtGate.activeSelf);
 		Assert.True(runner.animatior.GetBool("isLoss"));
@@ -128,7 +120,7 @@ public class RunTests
 		Assert.Equal(1, ShopData.Keys);
 		// The recover clip's event.
 		runner.animatior.gameObject.SendMessage("Recover");
-		StepUntil(() => runner.transform.position.z > 30);
+		Scenes.StepUntil(() => runner.transform.position.z > 30);
 		Assert.False(runner.isGameOver);
 		Assert.False(runner.isLostAtGate);
 	}
@@ -139,7 +131,7 @@ public class RunTests
 		MyCharacterController2 runner = Scenes.BuildRun();
 		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
 		EngineHost.Step();
-		StepUntil(() => runner.isGameOver);
+		Scenes.StepUntil(() => runner.isGameOver);
 		float z = runner.transform.position.z;
 
 		EngineHost.StepSeconds(5.1f);
@@ -157,7 +149,7 @@ public class RunTests
 		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
 		EngineHost.Step();
 		ShopData.Instance.UseKey(5);
-		StepUntil(() => runner.isGameOver);
+		Scenes.StepUntil(() => runner.isGameOver);
 
 		Click(GUIUpdate.Instance.ReviveRoot);
 		Assert.True(GUIUpdate.Instance.BuyPackPopUp.activeSelf);
@@ -179,10 +171,10 @@ public class RunTests
 		MyCharacterController2 runner = Scenes.BuildRun(null, new List<clsblocksSetttings> { new clsblocksSetttings { after = 2, obj = turn } });
 		EngineHost.Step();
 		runner.StartShield(30);
-		StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 2);
+		Scenes.StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 2);
 		InPuts.Instance.AddAction(enumInputAction.rihgt);
 
-		StepUntil(() => runner.isGameOver, 200);
+		Scenes.StepUntil(() => runner.isGameOver, 200);
 		Assert.Equal(enumDirection.Forward, runner.currentDirection);
 		Assert.Equal(enumCharacterPostion.Right, runner.CurrentPosition);
 		Assert.Equal("TurnBlockKillZone", runner.DeadTile.tag);
@@ -199,7 +191,7 @@ public class RunTests
 		float from = runner.transform.position.z;
 		InPuts.Instance.AddAction(enumInputAction.jump);
 		EngineHost.Step(2);
-		StepUntil(() => body.isGrounded, 200);
+		Scenes.StepUntil(() => body.isGrounded, 200);
 		Assert.InRange(runner.transform.position.z - from, runner.JumpDistance - 0.6f, runner.JumpDistance + 0.6f);
 	}
 
@@ -227,7 +219,7 @@ public class RunTests
 		InPuts.Instance.AddAction(enumInputAction.rihgt);
 		EngineHost.Step(2);
 		Assert.True(runner.isRightSwipe);
-		StepUntil(() => runner.isLineMoveFinish, 100);
+		Scenes.StepUntil(() => runner.isLineMoveFinish, 100);
 		Assert.Equal(enumCharacterPostion.Center, runner.CurrentPosition);
 		Assert.Equal(0f, runner.transform.position.x, 2);
 	}

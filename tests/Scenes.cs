@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 /// <summary>
 /// Builds the run scene ("Enviroment_Test") from the game's classes as Unity's scene holds them.
@@ -10,6 +12,15 @@ using UnityEngine.UI;
 public static class Scenes
 {
 	public const float Tile = 30;
+
+	/// <summary>Steps frames until done holds (at most maxFrames), with no script error on the way.</summary>
+	public static void StepUntil(Func<bool> done, int maxFrames = 3000)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+			EngineHost.Step();
+		Assert.True(done());
+		Assert.Empty(EngineHost.Errors);
+	}
 
 	/// <summary>
 	/// The run scene; returns the runner. missions replaces MissionEngine's two missions (coins 3 and
