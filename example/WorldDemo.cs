@@ -31,7 +31,9 @@ public static class WorldDemo
 	{
 		// The tube: floor, death tile under the right lanes, left wall; the runner at the bottom.
 		new GameObject("Inputs").AddComponent<InPuts>();
-		new GameObject("GUI").AddComponent<GUIUpdate>().PowerProgressBar = new GameObject("PowerBar");
+		GUIUpdate gui = new GameObject("GUI").AddComponent<GUIUpdate>();
+		gui.PowerProgressBar = new GameObject("PowerBar");
+		gui.MagnetProgressBar = new GameObject("MagnetBar");
 		new GameObject("Shop").AddComponent<ShopData>();
 		new GameObject("Stage").AddComponent<MoveStage>().enabled = false;
 		Point(null, "Floor", new Vector3(-1.5f, -3.5f, 0), "Block", new Vector3(5, 1, 40));
@@ -50,6 +52,20 @@ public static class WorldDemo
 			EngineHost.StepSeconds(a == A.jump ? 0.5f : a == A.none ? 4 : 2);
 			Console.WriteLine(a + ": " + mc.CurrentPostion + " " + r.transform.position + " z-turn " + r.transform.eulerAngles.z.ToString("0") + (mc.isGrounded ? "" : " airborne") + (mc.isGameOver ? " GAME OVER" : ""));
 		}
+		InPuts.Instance.ActionPool.Add(A.down);
+		EngineHost.Step();
+		Console.Write("down: sliding " + mc.isSliding + ", capsule " + r.GetComponent<CapsuleCollider>().height);
+		EngineHost.StepSeconds(mc.SlidingTime);
+		InPuts.Instance.ActionPool.AddRange(new[] { A.jump, A.jump });
+		EngineHost.Step(6);
+		Console.WriteLine("; jump, jump: " + mc.animationType + " at " + r.transform.position);
+		GameObject box = Point(null, "Magnet", r.transform.position, "Item", Vector3.one);
+		box.collider.isTrigger = true;
+		box.AddComponent<Items>().ItemType = enumItemType.SpacailItems;
+		box.GetComponent<Items>().SpacailItem = enumSpacailItem.Magnet;
+		box.AddComponent<Magnet>();
+		EngineHost.Step(2);
+		Console.WriteLine("magnet box: magnet until " + mc.MagnetStopTime.ToString("0.0") + " s (now " + Time.time.ToString("0.0") + ")");
 
 		EngineHost.Reset();
 		GeneratePlateform gp = new GameObject("Generator").AddComponent<GeneratePlateform>();
@@ -91,5 +107,20 @@ public static class WorldDemo
 		cs.NumberOfTimes = 5;
 		cs.UpdateCoins();
 		Console.WriteLine("Coin set: " + string.Join(" ", cs.transform.Cast<Transform>().Select(t => t.position)));
+
+		Gradient g = new GameObject("Label").AddComponent<Gradient>();
+		RectTransform bar = new GameObject("Bar").AddComponent<RectTransform>();
+		bar.gameObject.AddComponent<UnityUIProgressbar>().CurrentValue = 40;
+		Text3D t3 = new GameObject("Letters").AddComponent<Text3D>();
+		t3.TextList.Add(new clsText3D { Latter = "A", Object = new GameObject("A_3D") });
+		new GameObject("Walker").AddComponent<Pedestrians_Move>();
+		new GameObject("Bus").AddComponent<Animation>().gameObject.AddComponent<Animations_Play>();
+		EngineHost.StepSeconds(1);
+		var verts = new[] { 0f, 4, 8 }.Select(y => new UIVertex { position = new Vector3(0, y, 0) }).ToList();
+		g.ModifyVertices(verts);
+		Console.WriteLine("Gradient reds bottom to top: " + string.Join(" ", verts.Select(v => v.color.r)) + "; progress bar 40%: background x " + bar.localPosition.x);
+		Console.WriteLine("Letter A: " + Text3D.GetTextObject("A").name + "; walker after 1 s at " + GameObject.Find("Walker").transform.position + "; bus plays Bus_Orange: " + GameObject.Find("Bus").animation.IsPlaying("Bus_Orange"));
+		MB2_MenuItems.MyMenuItem();
+		Console.WriteLine("Menu Edit/Play on current: opens " + UnityEditor.EditorApplication.currentScene + ", playing " + UnityEditor.EditorApplication.isPlaying);
 	}
 }

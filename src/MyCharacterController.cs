@@ -830,7 +830,7 @@ public class MyCharacterController : MonoBehaviour
 				isRotateStart = true;
 				isMoving = true;
 				animationType = enumAnimationType.Run;
-				return new Vector3( MoveX , -MoveY , transform.position.z );
+				return new Vector3( MoveY , -MoveX , transform.position.z );
 			}
 			break;
 			case( enumPos.RigitRight ):

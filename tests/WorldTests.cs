@@ -136,6 +136,136 @@ public class WorldTests
 		Assert.Empty(EngineHost.Errors);
 	}
 
+	static T Item<T>(string name, enumSpacailItem kind, MyCharacterController at) where T : Component
+	{
+		GameObject g = Box(name, "Item", at.transform.position + Vector3.up, Vector3.one);
+		g.collider.isTrigger = true;
+		Items it = g.AddComponent<Items>();
+		it.ItemType = kind == enumSpacailItem.none ? enumItemType.Coin : enumItemType.SpacailItems;
+		it.SpacailItem = kind;
+		return g.AddComponent<T>();
+	}
+
+	[Fact]
+	public void TubeRunnerMovesTwoLanesRightOntoTheRightFace()
+	{
+		MyCharacterController mc = Tube();
+		Box("RightWall", "Block", new Vector3(3.5f, 0.5f, 0), new Vector3(1, 7, 40));
+		InPuts.Instance.ActionPool.AddRange(new[] { enumInputAction.rihgt, enumInputAction.rihgt });
+		EngineHost.StepSeconds(3);
+		Assert.Equal(enumPos.RightLeft, mc.CurrentPostion);
+		Assert.Equal(90, mc.transform.rotation.eulerAngles.z, 1);
+		Assert.Equal(3, mc.transform.position.x, 1);
+		Assert.Equal(-2, mc.transform.position.y, 1);   // the lane, as on the left face
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TubeRunnerDoubleJumpsOnceAndKeepsAThirdJumpUntilItLands()
+	{
+		MyCharacterController mc = Tube();
+		InPuts.Instance.ActionPool.Add(enumInputAction.jump);
+		EngineHost.Step(5);
+		InPuts.Instance.ActionPool.Add(enumInputAction.jump);
+		EngineHost.Step();
+		Assert.True(mc.isDoubleJumpStarted);
+		Assert.Equal(mc.jumpPower2, mc.rigidbody.velocity.y, 0);
+		InPuts.Instance.ActionPool.Add(enumInputAction.jump);
+		EngineHost.Step(3);
+		Assert.Single(InPuts.Instance.ActionPool);
+		Scenes.StepUntil(() => InPuts.Instance.ActionPool.Count == 0);
+		Assert.Equal(enumAnimationType.Jump, mc.animationType);   // taken on landing as a ground jump
+	}
+
+	[Fact]
+	public void TubeRunnerSlidesLowForItsSlidingTime()
+	{
+		MyCharacterController mc = Tube();
+		CapsuleCollider cap = mc.GetComponent<CapsuleCollider>();
+		InPuts.Instance.ActionPool.Add(enumInputAction.down);
+		EngineHost.Step();
+		Assert.True(mc.isSliding);
+		Assert.Equal(0.6f, cap.height);
+		EngineHost.StepSeconds(mc.SlidingTime + 0.1f);
+		Assert.False(mc.isSliding);
+		Assert.Equal(2, cap.height);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TubeRunnerTimedPowerUpsLastTheirTimeAndMultiplyCoins()
+	{
+		MyCharacterController mc = Tube();
+		ShopData.ScoreMultiplayer = 2;
+		Item<PowerMode>("Power", enumSpacailItem.PowerMode, mc).powerStayLeangth = 2;
+		Item<Magnet>("Magnet", enumSpacailItem.Magnet, mc).MegnetStayLength = 2;
+		Item<CoinMultiplayer>("Mult", enumSpacailItem.CoinMultiplayerStay, mc).StayTime = 2;
+		EngineHost.Step(2);
+		int coins = DataCenter.totalCoinsGain;
+		Item<Transform>("Coin", enumSpacailItem.none, mc);
+		EngineHost.Step(2);
+		Assert.Equal(coins + 3, DataCenter.totalCoinsGain);
+		Assert.Equal(enumCharacterState.PowerMode, mc.ChaState);
+		Assert.True(mc.isMeganet);
+		EngineHost.StepSeconds(2);
+		Assert.Equal(enumCharacterState.none, mc.ChaState);
+		Assert.False(mc.isMeganet || mc.isCoinMultiplayer);
+		Assert.Equal(1, mc.CoinMultiplayBy);
+		Assert.False(GUIUpdate.Instance.MagnetProgressBar.activeSelf);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void TubeRunnerFliesOverRespawnedBlocksThenFallsBack()
+	{
+		MyCharacterController mc = Tube();
+		StageSpawner ss = new GameObject("Spawner").AddComponent<StageSpawner>();
+		(ss.Char = new GameObject("CityRunner").AddComponent<MyCharacterController2>()).enabled = false;
+		ss.bLoist = new GameObject("List").AddComponent<BlocksList>();
+		ss.bLoist.Blocks.Add(new clsBlockList { BlocksList = new GameObject("TubeBlock") });
+		ss.Coantiner = new GameObject("Track");
+		ss.Depth = 10;
+		ss._LevelDifficulty.Add(new LevelDefuclity());
+		new GameObject("Refs").AddComponent<ReferenceObject>();
+		EngineHost.Step();
+		for (int i = 0; i < 3; i++)
+			ss.Blocks.Add(new GameObject("Old"));
+		Fly fly = Item<Fly>("Fly", enumSpacailItem.FlyMode, mc);
+		fly.FlyHeight = 4; fly.FlyingDuration = 1;
+		EngineHost.Step(2);
+		Object.Destroy(fly.gameObject);
+		Assert.True(mc.isFlying);
+		Assert.Equal(1, mc.transform.position.y, 1);
+		Assert.Equal(new[] { "Old", "TubeBlock", "TubeBlock" }, ss.Blocks.Select(b => b.name));
+		InPuts.Instance.ActionPool.Add(enumInputAction.jump);   // no jumping while flying
+		EngineHost.StepSeconds(0.5f);
+		Assert.Equal(1, mc.transform.position.y, 1);
+		EngineHost.StepSeconds(2.5f);
+		Assert.False(mc.isFlying);
+		Assert.Equal(-3, mc.transform.position.y, 1);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void HeadStartButtonKeepsTheTubeRunnerAliveUntilItsMeters()
+	{
+		MyCharacterController mc = Tube();
+		GUIClick button = new GameObject("HeadStart").AddComponent<GUIClick>();
+		button.ButtonType = enumClickType.HeadStart;
+		ShopData.HeadStart = 2;
+		EngineHost.Step();
+		button.SendMessage("OnClick");
+		Assert.False(button.gameObject.activeSelf);
+		Box("Pit", "DeathZone", mc.transform.position + Vector3.up, new Vector3(3, 3, 3)).collider.isTrigger = true;
+		EngineHost.StepSeconds(1);
+		Assert.False(mc.isGameOver);
+		DataCenter.totlMetersRun = 501;
+		EngineHost.Step(2);
+		Assert.False(mc.isHeadStart);
+		Assert.True(mc.isGameOver);   // the pit's grace time has long run out
+		Assert.Empty(EngineHost.Errors);
+	}
+
 	// Block prefabs of the T-junction track: BP/FP ends 10 apart; the T adds LP/RP and its TTrigger.
 	static GameObject TrackPiece(string name, bool isT)
 	{
@@ -378,6 +508,74 @@ public class WorldTests
 			Assert.NotEqual(limited[i - 1], limited[i]);
 		MyRandomSystem.DeleteRandomEntryINT("limited");
 		Assert.DoesNotContain(MyRandomSystem.HoldRendomSettings, s => s.varibale == "limited");
+	}
+
+	[Fact]
+	public void RecycledBlockBringsBackItsCollectedCoins()
+	{
+		StageSpawner ss = new GameObject("Spawner").AddComponent<StageSpawner>();
+		ss.PoolContainer = new GameObject("Pool");
+		(ss.Char = new GameObject("Runner").AddComponent<MyCharacterController2>()).enabled = false;
+		EngineHost.Step();
+		GameObject block = new GameObject("Block");
+		TurnReset tr = Point(block, "Coins", Vector3.zero).AddComponent<TurnReset>();
+		GameObject coin = Box("Coin", "Item", Vector3.up, Vector3.one, tr.transform);
+		tr.ResetObjects.Add(coin);
+		ss.Blocks.Add(block);
+		coin.collider.enabled = false;
+		coin.SetActive(false);
+		ss.StartCoroutine(ss.RemoveFirstBlock());
+		EngineHost.Step();
+		Assert.True(coin.activeSelf && coin.collider.enabled);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void DemoRideReactsToTheQuadsItPassesAndEndsInTheMenu()
+	{
+		bool menu = false;
+		EngineHost.RegisterScene("MainMenue", () => menu = true);
+		GameObject bike = Box("Bike", "Player", Vector3.zero, Vector3.one);
+		bike.AddComponent<Rigidbody>().useGravity = false;
+		Demo_ActivatePackages demo = bike.AddComponent<Demo_ActivatePackages>();
+		HeySound hey = bike.AddComponent<HeySound>();
+		GameObject[] shown = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+			(shown[i] = new GameObject("Shown" + i)).SetActive(false);
+		demo.Package1 = shown[0]; demo.Package3 = shown[1]; demo.CrashSound = shown[2]; demo.Ohno = shown[3]; hey.HeySound1 = shown[4];
+		string[] quads = { "Quad", "Quad1", "Road_Rock", "Quad2", "Quad3" };
+		for (int i = 0; i < 5; i++)
+		{
+			Box(quads[i], "Untagged", new Vector3(0, 0, 10 * i + 10), Vector3.one).collider.isTrigger = true;
+			bike.transform.position = new Vector3(0, 0, 10 * i + 10);
+			EngineHost.Step();
+			if (i < 4) Assert.Equal(i + 2, shown.Count(g => g.activeSelf));   // Quad also says hey
+		}
+		Assert.True(menu);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void GradientColoursVerticesByHeight()
+	{
+		Gradient g = new GameObject("Label").AddComponent<Gradient>();
+		EngineHost.Step();
+		List<UIVertex> v = new[] { 0f, 10, 5 }.Select(y => new UIVertex { position = new Vector3(0, y, 0) }).ToList();
+		g.ModifyVertices(v);
+		Assert.Equal(new byte[] { 0, 255, 127 }, v.Select(x => x.color.r));
+	}
+
+	[Fact]
+	public void ProgressBarSlidesItsBackgroundByTheValue()
+	{
+		GameObject bar = new GameObject("Bar");
+		RectTransform rt = bar.AddComponent<RectTransform>();
+		rt.sizeDelta = new Vector2(200, 20);
+		rt.localPosition = new Vector3(50, 7, 0);
+		UnityUIProgressbar pb = bar.AddComponent<UnityUIProgressbar>();
+		pb.CurrentValue = 25;
+		EngineHost.StepSeconds(0.2f);
+		Assert.Equal(new Vector3(-100, 7, 0), rt.localPosition);
 	}
 
 	[Fact]
