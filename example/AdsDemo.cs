@@ -21,6 +21,8 @@ public static class AdsDemo
 		EngineHost.StepSeconds(1.1f);
 		ads.ShowInterstitial();
 		Console.WriteLine("after loading, shown " + GoogleMobileAd.instance.InterstitialsShown);
+		ads.ShowAd();
+		Console.WriteLine("banners on screen " + GoogleMobileAd.instance.banners.FindAll(b => b.IsOnScreen).Count);
 	}
 
 	public static void Run()
@@ -38,6 +40,9 @@ public static class AdsDemo
 		Thread.Sleep(300);
 		EngineHost.Step();
 		Console.WriteLine("after the start-up delay: " + rate.isReadyToShow);
+		RateUs.RemiendMeLater();
+		EngineHost.Step();
+		Console.WriteLine("after \"remind me later\": " + rate.isReadyToShow);
 		RateUs.RateNow();
 		Console.WriteLine("Rate now opened " + string.Join(", ", Application.OpenedURLs));
 		rate = new GameObject("RateUs").AddComponent<RateUs>();

@@ -51,11 +51,18 @@ public static class SocialDemo
 		f.AppRequset();
 		EngineHost.Step(2);
 		Console.WriteLine("Invited 2 friends: coins " + coins + " -> " + ShopData.NumberOfCoins);
+		f.PostScore(700);
+		EngineHost.Step(2);
+		f.GetMyScore();
+		EngineHost.Step(2);
+		Console.WriteLine("Posted 700 m: my score on Facebook " + FacebookFunctions.ReturnMessage);
 
 		myParseFunction.instance.SubmitGloableChallenge(650);
 		Until(() => !myParseFunction.instance.isGlobaleChallengeOn);
 		ParseObject row = ParseObject.GetQuery("GameScore").WhereEqualTo("FBUserID", "1").FirstAsync().Result;
 		Console.WriteLine("Ran 650 m in the challenge: trophies " + row.Get<int>("Trophy"));
+		f.FacebookLogOut();
+		Console.WriteLine("Logged out: logged in " + fb.LoggedIn + ", remembered " + PlayerPrefs.GetInt("FBLogIN"));
 
 		Singletone<GooglePlayConnection>.instance.account = new GooglePlayerTemplate("p1", "Ann");
 		GPLeaderBoard board = Singletone<GooglePlayManager>.instance.AddLeaderBoard("board1", "Distance");

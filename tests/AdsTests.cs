@@ -64,6 +64,44 @@ public class AdsTests
 		ads.ShowInterstitial();
 		Assert.Equal(1, GoogleMobileAd.instance.InterstitialsShown);
 		Assert.False(ads.IsInterstisialsAdReady);
+
+		// The next one loads half a second after the show, though the player closes this one later.
+		EngineHost.StepSeconds(0.6f);
+		GoogleMobileAd.instance.CloseInterstitial();
+		EngineHost.StepSeconds(1.1f);
+		ads.ShowInterstitial();
+		Assert.Equal(2, GoogleMobileAd.instance.InterstitialsShown);
+	}
+
+	[Fact]
+	public void PcVersionShowsNoAdsAndTheFrameRateTargetIsSet()
+	{
+		PlayerPrefs.SetInt("AdStatus", 1);
+		new GameObject("AdManager").AddComponent<AdManager>().isPCVerstion = true;
+		new GameObject("TargetFPS").AddComponent<TargetFPS>();
+		AdMobManager ads = new GameObject("AdMobManager").AddComponent<AdMobManager>();
+		EngineHost.StepSeconds(2);
+
+		ads.ShowAd();
+		ads.ShowInterstitial();
+		Assert.False(GoogleMobileAd.instance.IsInited);
+		Assert.Empty(GoogleMobileAd.instance.banners);
+		Assert.Equal(300, Application.targetFrameRate);
+	}
+
+	[Fact]
+	public void BannerIsShownAtItsPlaceAndHidden()
+	{
+		AdMobManager ads = AdScene();
+		ads.Postion = TextAnchor.LowerCenter;
+		ads.ShowAd();
+		GoogleMobileAdBanner banner = Assert.Single(GoogleMobileAd.instance.banners);
+		Assert.True(banner.IsOnScreen);
+		Assert.Equal("banner-unit", banner.UnitID);
+		Assert.Equal(TextAnchor.LowerCenter, banner.anchor);
+
+		ads.HideAd();
+		Assert.False(banner.IsOnScreen);
 	}
 
 	[Fact]
@@ -85,7 +123,7 @@ public class AdsTests
 		readonly HttpListener listener = new HttpListener();
 		public int Requests;
 
-		public MessageServer(string body)
+		public MessageServer(string body, ManualResetEventSlim half = null)
 		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
@@ -105,7 +143,11 @@ public class AdsTests
 						HttpListenerContext c = listener.GetContext();
 						Interlocked.Increment(ref Requests);
 						byte[] b = Encoding.UTF8.GetBytes(body);
-						c.Response.OutputStream.Write(b, 0, b.Length);
+						int sent = half == null ? b.Length : b.Length / 2;
+						c.Response.ContentLength64 = b.Length;
+						c.Response.OutputStream.Write(b, 0, sent);
+						half?.Wait();
+						c.Response.OutputStream.Write(b, sent, b.Length - sent);
 						c.Response.Close();
 					}
 				}
@@ -170,6 +212,46 @@ public class AdsTests
 		Assert.False(next.isReadyToShow);
 	}
 
+	[Fact]
+	public void RemindMeLaterHidesThePromptUntilItsWaitIsOver()
+	{
+		RateUs rate = new GameObject("RateUs").AddComponent<RateUs>();
+		rate.StartUpDelay = 0;
+		rate.RemindMeLater = 0.003f;
+		EngineHost.Step(2);
+		Assert.True(rate.isReadyToShow);
+
+		RateUs.RemiendMeLater();
+		EngineHost.Step();
+		Assert.False(rate.isReadyToShow);
+		Thread.Sleep(300);
+		EngineHost.Step();
+		Assert.True(rate.isReadyToShow);
+	}
+
+	[Fact]
+	public void RateUsPopupComesAtItsMissionUntilAnswered()
+	{
+		P31Prefs.setInt("GetCurrentMissionIndex", 1);
+		Scenes.BuildRun();
+		new GameObject("MyFlurry").AddComponent<MyFlurry>();
+		FriendAndRateUs rate = new GameObject("FriendAndRateUs").AddComponent<FriendAndRateUs>();
+		rate.AndroidAppID = "game.example";
+		rate.RateUsPopUp = new GameObject("RateUsPopUp");
+		rate.GameOverRoot = new GameObject("GameOverRoot");
+		rate.RateUsPopUp.SetActive(false);
+		EngineHost.Step(2);
+		Assert.False(rate.CheckRateUsPopUp());
+
+		rate.MisstionNo = 1;
+		Assert.True(rate.CheckRateUsPopUp());
+		Assert.True(rate.RateUsPopUp.activeSelf);
+		rate.LoadRateUs();
+		Assert.Equal(new[] { "market://details?id=game.example" }, Application.OpenedURLs);
+		Assert.False(rate.RateUsPopUp.activeSelf);
+		Assert.False(rate.CheckRateUsPopUp());
+	}
+
 	class Runner : MonoBehaviour { }
 
 	[Fact]
@@ -229,6 +311,24 @@ public class AdsTests
 		Assert.Equal("MainMenue", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isCashLoaded"));
 		Assert.True(Caching.IsVersionCached(path, 6));
+	}
+
+	[Fact]
+	public void LoadingScreenBarFollowsTheDownload()
+	{
+		using (ManualResetEventSlim half = new ManualResetEventSlim())
+		using (new MessageServer(new string('x', 40000), half))
+		{
+			MyAssetBundeleLoader loader = Loader(NetworkReachability.ReachableViaLocalAreaNetwork, out string path);
+			loader.Path = "http://content.game.example/city.unity3d";
+			for (int i = 0; i < 500 && loader.progress.Value < 0.5f; i++, Thread.Sleep(2))
+				EngineHost.Step();
+			Assert.Equal(0.5f, loader.progress.Value);
+
+			half.Set();
+			StepUntilMainMenu();
+			Assert.Equal("MainMenue", Application.loadedLevelName);
+		}
 	}
 
 	[Fact]

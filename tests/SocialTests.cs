@@ -201,6 +201,8 @@ public class SocialTests
 
 		Assert.Equal(2, service.GetPlace());
 		Assert.Equal("Ann", gp.player.name);
+		service.ShowAchievement();
+		Assert.Equal("achievements", gp.shownUI);
 	}
 
 	[Fact]
@@ -282,5 +284,114 @@ public class SocialTests
 
 		Assert.False(won);
 		Assert.Equal(0, ParseObject.GetQuery("Challenge_Records").WhereEqualTo("UserID", "1").CountAsync().Result);
+	}
+
+	[Fact]
+	public void Remembered_log_in_signs_in_silently_and_log_out_forgets_it()
+	{
+		fb.SessionKept = true;
+		PlayerPrefs.SetInt("FBLogIN", 1);
+		FacebookFunctions f = new GameObject("Facebook").AddComponent<FacebookFunctions>();
+		f.isTestGUI = false;
+		Until(() => FacebookFunctions.ReturnMessage.StartsWith("Number Of Players"));
+		Assert.Equal("Ann", f.FirstName);
+
+		f.FacebookLogOut();
+		Assert.False(fb.LoggedIn);
+		Assert.Equal(0, PlayerPrefs.GetInt("FBLogIN"));
+	}
+
+	[Fact]
+	public void Posted_score_moves_me_up_the_board_and_my_score_reads_it_back()
+	{
+		fb.Users["1"].Score = 100;
+		FacebookFunctions f = LogIn();
+
+		f.PostScore(700);
+		EngineHost.Step(2);
+		Assert.Equal("Ann Lee", FacebookFunctions.LeaderBord[0].Name);
+		f.GetMyScore();
+		EngineHost.Step(2);
+		Assert.Equal("700", FacebookFunctions.ReturnMessage);
+	}
+
+	class ChallengeButton : MonoBehaviour
+	{
+		public int Friends = -1;
+		void FinishChallenegeFriend(int friends) { Friends = friends; }
+	}
+
+	[Fact]
+	public void Friends_not_playing_picked_in_the_dialog_are_counted_to_the_sender()
+	{
+		FacebookFunctions f = LogIn();
+		ChallengeButton button = new GameObject("Challenge").AddComponent<ChallengeButton>();
+		fb.InvitePicks.AddRange(new[] { "3", "4" });
+
+		f.GetFriensNotPlaingGame(button.gameObject);
+		EngineHost.Step(2);
+
+		Assert.Equal(2, button.Friends);
+	}
+
+	[Fact]
+	public void Invite_from_the_popup_logs_in_first_and_adds_1000_coins()
+	{
+		new GameObject("MyFlurry").AddComponent<MyFlurry>();
+		FriendAndRateUs popup = new GameObject("FriendAndRateUs").AddComponent<FriendAndRateUs>();
+		new GameObject("Facebook").AddComponent<FacebookFunctions>().isTestGUI = false;
+		EngineHost.Step(2);
+		fb.AcceptLogin = true;
+		fb.InvitePicks.Add("3");
+		int coins = DataCenter.totalCoinsGain;
+
+		popup.LoadFaceBook();
+		Until(() => DataCenter.totalCoinsGain > coins);
+
+		Assert.True(fb.LoggedIn);
+		Assert.Equal(new[] { "3" }, fb.AppRequests.Single().To);
+		Assert.Equal(coins + 1000, DataCenter.totalCoinsGain);
+	}
+
+	static T Part<T>(GameObject row) where T : Component
+	{
+		GameObject part = new GameObject(typeof(T).Name);
+		part.transform.parent = row.transform;
+		return part.AddComponent<T>();
+	}
+
+	[Fact]
+	public void League_lists_the_top_30_scores_with_pictures_and_trophies()
+	{
+		for (int i = 0; i < 35; i++)
+		{
+			ParseFile photo = new ParseFile(i + ".jpg", Png());
+			photo.SaveAsync();
+			ParseObject score = new ParseObject("GameScore");
+			score["FirstName"] = "P" + i;
+			score["LastName"] = "L";
+			score["Score"] = i * 10;
+			score["Trophy"] = i % 2 * 2;
+			score["Photo"] = photo;
+			score.SaveAsync();
+		}
+		myParseFunction league = new GameObject("Parse").AddComponent<myParseFunction>();
+		league.Grid = new GameObject("Grid");
+		LeaugeStatsTemplate row = new GameObject("Row").AddComponent<LeaugeStatsTemplate>();
+		row.Name = Part<Text>(row.gameObject);
+		row.Score = Part<Text>(row.gameObject);
+		row.Thropy = Part<Image>(row.gameObject);
+		row.Picture = Part<RawImage>(row.gameObject);
+		league.Template = row.gameObject;
+		league.Trophies.Add(new Sprite());
+		Until(() => league.GlobaleScore.Count == 30);
+
+		league.HandleonLoadGlobaleScore();
+		EngineHost.Step();
+
+		LeaugeStatsTemplate[] rows = league.Grid.GetComponentsInChildren<LeaugeStatsTemplate>();
+		Assert.Equal(Enumerable.Range(5, 30).Reverse().Select(i => "P" + i + " L " + i * 10), rows.Select(r => r.Name.text + " " + r.Score.text));
+		Assert.All(rows, r => Assert.NotNull(r.Picture.texture));
+		Assert.Equal(rows.Select(r => int.Parse(r.Score.text) / 10 % 2 == 1), rows.Select(r => r.Thropy.gameObject.activeSelf));
 	}
 }

@@ -1,6 +1,7 @@
 // Stands in for the Google Mobile Ads (AdMob) plugin: initialisation, banners and one interstitial that is
 // prepared, loaded (its "loaded" event is raised LoadSeconds of real time after the request), shown and closed,
-// with its events raised through the plugin's dispatcher. Nothing is shown unless it was loaded first.
+// with its events raised through the plugin's dispatcher. Nothing is shown unless it was loaded first. The next
+// one may load while one is open (the game's frames run on here, where a device would pause it). Banners made are kept.
 using UnityEngine;
 using System.Collections;
 
@@ -15,6 +16,7 @@ public class GoogleMobileAd : Singletone<GoogleMobileAd>
 	public bool IsInterstitialOpen = false;
 	public int InterstitialsShown = 0;
 	public float LoadSeconds = 1f;
+	public System.Collections.Generic.List<GoogleMobileAdBanner> banners = new System.Collections.Generic.List<GoogleMobileAdBanner>();
 
 	public static EventDispatcher controller
 	{
@@ -34,7 +36,9 @@ public class GoogleMobileAd : Singletone<GoogleMobileAd>
 
 	public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
-		return new GoogleMobileAdBanner(instance.BannerUnitID, anchor, size);
+		GoogleMobileAdBanner banner = new GoogleMobileAdBanner(instance.BannerUnitID, anchor, size);
+		instance.banners.Add(banner);
+		return banner;
 	}
 
 	public static void StartInterstitialAd()
@@ -45,7 +49,7 @@ public class GoogleMobileAd : Singletone<GoogleMobileAd>
 	public static void LoadInterstitialAd()
 	{
 		GoogleMobileAd ad = instance;
-		if (!ad.IsInterstitialStarted || ad.IsInterstitialLoading || ad.IsInterstitialLoaded || ad.IsInterstitialOpen)
+		if (!ad.IsInterstitialStarted || ad.IsInterstitialLoading || ad.IsInterstitialLoaded)
 			return;
 		ad.IsInterstitialLoading = true;
 		ad.StartCoroutine(ad.Load());

@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -16,6 +17,7 @@ namespace UnityEngine
 		byte[] data;
 		string err;
 		bool finished;
+		long received, total;
 		public string url { get; private set; }
 		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
@@ -38,9 +40,18 @@ namespace UnityEngine
 				foreach (KeyValuePair<string, string> h in headers)
 					if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null) req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			using (HttpClient client = Client(uri))
-			using (HttpResponseMessage res = await client.SendAsync(req).ConfigureAwait(false))
+			using (HttpResponseMessage res = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false))
 			{
-				byte[] body = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+				// Read in pieces so progress tells the share of the announced length received so far.
+				Interlocked.Exchange(ref total, res.Content.Headers.ContentLength ?? 0);
+				MemoryStream got = new MemoryStream();
+				using (Stream s = await res.Content.ReadAsStreamAsync().ConfigureAwait(false))
+				{
+					byte[] buf = new byte[8192];
+					for (int n; (n = await s.ReadAsync(buf, 0, buf.Length).ConfigureAwait(false)) > 0; Interlocked.Exchange(ref received, got.Length))
+						got.Write(buf, 0, n);
+				}
+				byte[] body = got.ToArray();
 				Dictionary<string, string> rh = new Dictionary<string, string>();
 				foreach (var h in res.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 				foreach (var h in res.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
@@ -74,7 +85,7 @@ namespace UnityEngine
 		internal bool WaitDone() { try { task.Wait(TimeSpan.FromSeconds(35)); } catch (AggregateException) { } Settle(); return finished; }
 
 		public bool isDone { get { Settle(); return finished; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
+		public float progress { get { long t = Interlocked.Read(ref total); return isDone ? 1f : t > 0 ? (float)Interlocked.Read(ref received) / t : 0f; } }
 		public string error { get { Settle(); return err; } }
 		public byte[] bytes { get { Settle(); return data ?? new byte[0]; } }
 		public string text { get { Settle(); return data == null ? "" : Encoding.UTF8.GetString(data); } }
