@@ -38,6 +38,8 @@ public class BlockListRoot : MonoBehaviour
 	{
 		if (isAlreadySpawn)
 			return;
+		// The root's block comes from the block group in play.
+		GroupNo = StageSpawner.Instance.LoadBlockID;
 		StartCoroutine (StartSpawning ());
 	}
 

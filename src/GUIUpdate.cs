@@ -29,6 +29,12 @@ public class GUIUpdate : MonoBehaviour {
 	[HideInInspector]
 	public bool isRevive;
 
+	/// <summary>
+	/// The resume countdown's length in real seconds: play (Time.timeScale) goes on when it ends.
+	/// </summary>
+	public float CountDownTime = 3;
+	float CountDownLeft;
+
 	void Awake()
 	{
 		Instance = this;
@@ -50,6 +56,25 @@ public class GUIUpdate : MonoBehaviour {
 			MetersLabel.text = DataCenter.totlMetersRun.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
 		if (CoinsLabel != null)
 			CoinsLabel.text = DataCenter.totalCoinsGain.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+		UpdateCountDown();
+	}
+
+	/// <summary>
+	/// Resume, or a power-up bought in pause, shows CountDown with the game still paused; it runs on
+	/// real time, then hides and lets play go on.
+	/// </summary>
+	void UpdateCountDown()
+	{
+		if (CountDown == null || !CountDown.activeSelf)
+		{
+			CountDownLeft = CountDownTime;
+			return;
+		}
+		CountDownLeft -= Time.unscaledDeltaTime;
+		if (CountDownLeft > 0)
+			return;
+		CountDown.SetActive(false);
+		Time.timeScale = 1;
 	}
 
 	void ShowRevive()

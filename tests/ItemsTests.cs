@@ -213,4 +213,108 @@ public class ItemsTests
 		Assert.Equal("Meg", point.GetChild(0).name);
 		Assert.Equal(point.position, point.GetChild(0).position);
 	}
+
+	[Fact]
+	public void ASpecialItem_TakesItemSpotsUpToItsLimit_AndIsPickedUp()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GameObject box = Pickup("MagnetBox", 0, enumSpacailItem.Magnet, 300).gameObject;
+		GameObject coin = Pickup("Coin", 0, enumSpacailItem.none, 300).gameObject;
+		foreach (string b in new[] { "BlockA", "BlockB" })
+		{
+			GroupItems spot = Scenes.Child("Spot", GameObject.Find(b), new Vector3(0, 1, 15)).AddComponent<GroupItems>();
+			spot.AlwaysSpawn = true;
+			spot.Items.Add(coin);
+		}
+		foreach (enumFrequent f in Enum.GetValues(typeof(enumFrequent)))
+			GameObject.Find("StageSpawner").GetComponent<StageSpawner>()._LevelDifficulty[0].spawnSpacailItems.Add(new clsSpacailItemsSpawn { Frequent = f, obj = box, Limit = 1 });
+		EngineHost.Step();
+		EngineHost.StepSeconds(0.5f);
+		List<string> spots = StageSpawner.Instance.ObjectsInTheScene.ConvertAll(b => b.GetComponentInChildren<GroupItems>()?.transform.GetChild(0).name);
+		Assert.Equal(new[] { null, "MagnetBox(Clone)", "MagnetBox(Clone)", "Coin(Clone)", "Coin(Clone)" }, spots);
+		Scenes.StepUntil(() => runner.isMagnet);
+	}
+
+	[Fact]
+	public void ATeleporter_TakesTheRunnerAheadWithItsExtraMeters()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Pickup("Teleporter", 10, enumSpacailItem.Teleporter).gameObject.AddComponent<Teleporter>().endpoint = Scenes.Child("End", null, new Vector3(0, 1, 80));
+		EngineHost.Step();
+		Scenes.StepUntil(() => runner.transform.position.z > 12);
+		Assert.InRange(runner.transform.position.z, 80, 81);
+		Assert.InRange(runner.TotlMetersWithExtra, 507, 509);
+	}
+
+	[Fact]
+	public void Flying_PutsOutTheFlyItemsOfTheBlockGroupInPlay_UntilLanding()
+	{
+		PlayerPrefs.SetInt("getBlockId", 1);
+		MyCharacterController2 runner = Scenes.BuildRun();
+		BlocksList list = GameObject.Find("BlocksList").GetComponent<BlocksList>();
+		list.StartUpBlocks[0].GroupNo = 1;
+		list.Blocks.ForEach(b => b.GroupNo = 1);
+		list.FlyItems.Add(new clsBlockList { BlocksList = Scenes.Child("FlyCoins", null, new Vector3(0, -300, 0)), GroupNo = 1 });
+		Scenes.Child("Root", GameObject.Find("BlockA"), new Vector3(0, 6, 15)).AddComponent<BlockListRoot>();
+		Pickup("FlyBox", 10, enumSpacailItem.FlyMode).gameObject.AddComponent<Fly>().FlyingDuration = 3;
+		EngineHost.Step();
+		BlockListRoot[] roots = StageSpawner.Instance.Coantiner.GetComponentsInChildren<BlockListRoot>();
+		Assert.NotEmpty(roots);
+		Scenes.StepUntil(() => runner.isFlying);
+		EngineHost.StepSeconds(1);
+		Assert.InRange(runner.transform.position.y, 5.5f, 6);
+		Assert.All(roots, r => Assert.True(r.FlyItems != null));
+		Scenes.StepUntil(() => !runner.isFlying);
+		EngineHost.Step();
+		Assert.All(roots, r => Assert.True(r.FlyItems == null));
+	}
+
+	[Fact]
+	public void TheBolt_AddsItsSpeedAndSmashesWhatWouldKill()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		steering bolt = Pickup("Bolt", 6, enumSpacailItem.SpeedRun).gameObject.AddComponent<steering>();
+		bolt.Speed = 15;
+		GameObject barrier = Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 30), new Vector3(10, 2, 1), true);
+		EngineHost.Step();
+		Scenes.StepUntil(() => runner.isSteer);
+		float z = runner.transform.position.z;
+		EngineHost.StepSeconds(1);
+		Assert.Equal(30f, runner.transform.position.z - z, 0);
+		Assert.True(barrier == null);
+	}
+
+	[Fact]
+	public void AJumpPad_ThrowsTheRunnerUpAtItsPower_AndStays()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		JumpBox pad = Pickup("Pad", 10, enumSpacailItem.JumpPad).gameObject.AddComponent<JumpBox>();
+		pad.JumpPower = 15;
+		EngineHost.Step();
+		Scenes.StepUntil(() => runner.isJumpPad);
+		float peak = 0;
+		Scenes.StepUntil(() => { peak = Mathf.Max(peak, runner.transform.position.y); return !runner.isJumpPad; });
+		Assert.InRange(peak, 3.5f, 3.8f);
+		Assert.True(pad != null);
+	}
+
+	[Fact]
+	public void ASample_MakesArcSpotsLayCoinsAlongAJump()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Pickup("Sample", 6, enumSpacailItem.GetSample);
+		GroupItems spot = Scenes.Child("Spot", new GameObject("Block"), new Vector3(0, 1, 50)).AddComponent<GroupItems>();
+		spot.isSpawnArc = true;
+		spot.Items.Add(Pickup("Coin", 0, enumSpacailItem.none, 300).gameObject);
+		EngineHost.Step();
+		Scenes.StepUntil(() => runner.isSampleCollected);
+		StageSpawner.Instance.StartCoroutine(StageSpawner.Instance.CheckToSapwnCoins(spot.transform.parent.gameObject));
+		EngineHost.StepSeconds(0.1f);
+		Assert.Equal(8, spot.transform.childCount);
+		Assert.Equal(new Vector3(0, 1, 44), spot.transform.GetChild(0).position);
+		Scenes.StepUntil(() => runner.transform.position.z >= 44);
+		InPuts.Instance.AddAction(enumInputAction.jump);
+		Scenes.StepUntil(() => runner.transform.position.z > 57);
+		Assert.Equal(8, DataCenter.totalCoinsGain);
+	}
 }

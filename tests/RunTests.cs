@@ -246,4 +246,81 @@ public class RunTests
 		Assert.True(runner.transform.position.y > 1.5f);
 		Assert.True(runner.transform.position.z > z);
 	}
+
+	[Fact]
+	public void WallClimb_AndBackToTheLaneWhereTheWallEnds()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GameObject wall = Scenes.Box("Wall", "Untagged", null, new Vector3(-5, 2, 25), new Vector3(1, 4, 30), false);
+		wall.AddComponent<WallExit>();
+		wall.AddComponent<Rigidbody>().useGravity = false;
+		EngineHost.Step(5);
+		InPuts.Instance.AddAction(enumInputAction.left);
+		Scenes.StepUntil(() => runner.transform.position.z > 12);
+		InPuts.Instance.AddAction(enumInputAction.left);
+		Scenes.StepUntil(() => runner.CurrentPosition == enumCharacterPostion.LeftWall && DataCenter.totlClimpWalls == 1);
+		Scenes.StepUntil(() => runner.transform.position.z > 42 && runner.CurrentPosition == enumCharacterPostion.left && runner.isLineMoveFinish);
+	}
+
+	[Fact]
+	public void ACar_SetsOffWhenTheRunnerIsNear_AndStopsWhenTheRunnerDies()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GameObject car = Scenes.Box("Car", "DeathZone", null, new Vector3(0, 1, 40), new Vector3(2, 2, 4), true);
+		car.AddComponent<AutoStartMovingForward>().startMovingAt = 20;
+		EngineHost.Step();
+		Scenes.StepUntil(() => car.transform.position.z < 40);
+		Assert.InRange(runner.transform.position.z, 20, 21);
+		Scenes.StepUntil(() => runner.isGameOver);
+		float z = car.transform.position.z;
+		EngineHost.Step(20);
+		Assert.Equal(z, car.transform.position.z);
+	}
+
+	[Fact]
+	public void ACrossingBar_SlidesAcrossWhenTheRunnerComesNear()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GameObject bar = Scenes.Child("Bar", null, new Vector3(-4, 1, 20));
+		MoveCross cross = bar.AddComponent<MoveCross>();
+		cross.startMovingAt = 8;
+		cross.xPos = 4;
+		Scenes.StepUntil(() => bar.transform.position.x > -4);
+		Assert.InRange(runner.transform.position.z, 13, 14);
+		Scenes.StepUntil(() => bar.transform.position.x == 0, 30);
+	}
+
+	[Fact]
+	public void TheCameras_FollowTheRunner_DuckingUnderACeiling()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		SmoothFollow2 follow = new GameObject("FollowCamera").AddComponent<SmoothFollow2>();
+		follow.target = runner.transform;
+		follow.m2 = runner;
+		Scenes.Box("Roof", "ceiling", null, new Vector3(0, 4, 60), new Vector3(10, 1, 10), false);
+		EngineHost.Step(60);
+		Vector3 at = runner.transform.position;
+		Assert.Equal(at.z - 4, GameObject.Find("Main Camera").transform.position.z, 0);
+		Assert.Equal(at + new Vector3(0, 3, -3), follow.transform.position);
+		Scenes.StepUntil(() => runner.transform.position.z > 52);
+		Assert.InRange(follow.transform.position.y, 2, 3);
+	}
+
+	[Fact]
+	public void Resume_LetsPlayGoOnWhenTheCountDownEnds()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GUIClick button = new GameObject("Pause").AddComponent<GUIClick>();
+		button.ButtonType = enumClickType.Pause;
+		EngineHost.Step();
+		button.SendMessage("OnClick");
+		button.ButtonType = enumClickType.Resume;
+		button.SendMessage("OnClick");
+		float z = runner.transform.position.z;
+		EngineHost.StepSeconds(2.9f);
+		Assert.Equal(z, runner.transform.position.z);
+		EngineHost.StepSeconds(0.2f);
+		Assert.False(GUIUpdate.Instance.CountDown.activeSelf);
+		Assert.True(runner.transform.position.z > z);
+	}
 }
