@@ -46,6 +46,11 @@ public static class ShopDemo
 		buy2.BuyButton();
 		Console.WriteLine("Buy character 2 for 2000: diamonds " + ShopData.NumberOfCoins + ", selected " + P31Prefs.getInt("SelectedCharacter"));
 
+		CanvasMainMenue menu = new GameObject("Menu").AddComponent<CanvasMainMenue>();
+		menu.Coins = Label("Coins"); menu.Health = Label("Lives"); menu.HigherScore = Label("Best"); menu.LevelComplete = Label("Mission");
+		EngineHost.Step(3);
+		Console.WriteLine("Main menu: diamonds " + menu.Coins.text + ", lives " + menu.Health.text + ", mission " + menu.LevelComplete.text);
+
 		new GameObject("FacebookFunctions").AddComponent<FacebookFunctions>();
 		PlayBackgroundSounds music = new GameObject("Music").AddComponent<PlayBackgroundSounds>();
 		music.BackGroundSounds.Add(new clsAudio { Clip = new AudioClip { name = "Run" } });

@@ -53,7 +53,7 @@ public class MyInAppManager : MonoBehaviour {
             case enumProductType.TenHeadStart: shop.BuyHeadStart(10); break;
             case enumProductType.PowerLevel: shop.BuyPOwerUpLevel(ShopData.PowerUpLevel + 1); break;
             case enumProductType.MagnetLevel: shop.BuyMagnet(ShopData.MegnetLevel + 1); break;
-            case enumProductType.MultiplayerStayLevel: shop.BuyScoreMultiplayerStay(ShopData.ScoreMultiplayerStay + 1); break;
+            case enumProductType.MultiplayerStayLevel: shop.BuyScoreMultiplayer(ShopData.ScoreMultiplayer + 1); break;
         }
     }
 }

@@ -147,9 +147,14 @@ public class MissionTests
 		MyCharacterController2 runner = Scenes.BuildRun(new List<clsMisstion> {
 			Scenes.Mission(0, Goal(enumMisstionTask.CollectCoin, 3, "Collect 3 coins")), Scenes.Mission(1, Goal(enumMisstionTask.Run, 500)) });
 		CanvasGameOver screen = GameOverScreen(runner);
+		FacebookManager fb = FacebookManager.Instance;
+		fb.AddUser("1", "A", "B", null, 5);
+		fb.DeviceUserId = "1";
+		fb.SessionKept = true;
 		Coins(6, 8, 10);
 
 		RunToTheEnd(runner);
+		EngineHost.Step();
 
 		int meters = DataCenter.totlMetersRun;
 		Assert.True(meters > 20);
@@ -158,6 +163,7 @@ public class MissionTests
 		Assert.Equal("3", screen.Coin.text);
 		Assert.Equal(meters.ToString(), screen.Score.text);
 		Assert.Equal(meters, P31Prefs.getInt("HigherScore"));
+		Assert.Equal(meters, fb.Users["1"].Score);
 		Assert.True(screen.HigherScore.activeSelf);
 		Assert.False(screen.BonusX.activeSelf);
 		Assert.True(screen.MisstionRoot.activeSelf);

@@ -382,10 +382,13 @@ public class ShopTests : System.IDisposable
 		EngineHost.PressButton("Buy 3 Key 0.99$");
 		EngineHost.PressButton("Buy 10 500M HeadStart");
 		EngineHost.PressButton("Buy Powerup Level-1   0.99$");
+		EngineHost.PressButton("Buy Score Multiplayer Level-1  0.99$");
 		EngineHost.Step();
 		Assert.Equal(keys + 3, ShopData.Keys);
 		Assert.Equal(10, ShopData.HeadStart);
 		Assert.Equal(1, ShopData.PowerUpLevel);
+		// The score multiplier button buys the next level of the multiplier its label shows.
+		Assert.Equal(1, ShopData.ScoreMultiplayer);
 	}
 
 	[Fact]
@@ -458,5 +461,131 @@ public class ShopTests : System.IDisposable
 		Assert.False(dialog.gameObject.activeSelf);
 		Assert.Equal(5000, ShopData.NumberOfCoins);
 		Assert.Equal(0, ShopData.VanishTimeLevelIndex);
+	}
+
+	static GUIClick Click(enumClickType type)
+	{
+		GUIClick b = new GameObject(type.ToString()).AddComponent<GUIClick>();
+		b.ButtonType = type;
+		return b;
+	}
+
+	[Fact]
+	public void SceneButtonsLoadTheirScenesAndTheMenuUnfreezes()
+	{
+		System.Collections.Generic.List<string> loaded = new System.Collections.Generic.List<string>();
+		foreach (string name in new[] { "Enviroment_Test", "Loading", "Shop", "MainMenue" })
+			EngineHost.RegisterScene(name, () => loaded.Add(Application.loadedLevelName));
+		Time.timeScale = 0;
+		foreach (enumClickType t in new[] { enumClickType.Restart, enumClickType.StartGame, enumClickType.Shop, enumClickType.MainMenue })
+		{
+			GUIClick b = Click(t);
+			EngineHost.Step();
+			b.SendMessage("OnClick");
+		}
+		Assert.Equal(new[] { "Enviroment_Test", "Loading", "Shop", "MainMenue" }, loaded);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void InPauseMagnetButtonPays500StartsTheMagnetAndUnpauses()
+	{
+		PlayerPrefs.SetInt("NumberOfCoins", 700);
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GUIClick pause = Click(enumClickType.Pause);
+		GUIClick magnet = Click(enumClickType.BuyMagnetInPause);
+		EngineHost.Step(5);
+		magnet.Parent = GUIUpdate.Instance.pauseRoot;
+
+		pause.SendMessage("OnClick");
+		magnet.SendMessage("OnClick");
+
+		Assert.Equal(200, ShopData.NumberOfCoins);
+		Assert.True(runner.isMagnet);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(GUIUpdate.Instance.pauseRoot.activeSelf);
+	}
+
+	[Fact]
+	public void UnityPauseButtonShowsThePauseMenuAndFreezesAMomentLater()
+	{
+		UnityGUIClick b = new GameObject("Pause").AddComponent<UnityGUIClick>();
+		b.NGUIRoot = new GameObject("NGUI");
+		b.PauseRootClick = new GameObject("PauseRoot");
+		b.NGUIRoot.SetActive(false);
+		b.PauseRootClick.SetActive(false);
+		EngineHost.Step();
+
+		b.PauseClick();
+		Assert.True(b.NGUIRoot.activeSelf);
+		Assert.False(b.PauseRootClick.activeSelf);
+		EngineHost.Step(2);
+		Assert.True(b.PauseRootClick.activeSelf);
+		Assert.Equal(0, Time.timeScale);
+	}
+
+	[Fact]
+	public void MainMenuShowsDiamondsLivesAndTheMissionNumber()
+	{
+		Shop(12345);
+		P31Prefs.setInt("GetCurrentMissionIndex", 4);
+		CanvasMainMenue menu = new GameObject("Menu").AddComponent<CanvasMainMenue>();
+		menu.Coins = Label("Coins");
+		menu.Health = Label("Lives");
+		menu.HigherScore = Label("HigherScore");
+		menu.LevelComplete = Label("Mission");
+		EngineHost.Step(3);
+
+		Assert.Equal("12,345", menu.Coins.text);
+		Assert.Equal("5", menu.Health.text);
+		Assert.Equal("5", menu.LevelComplete.text);
+	}
+
+	[Fact]
+	public void SettingsTurnTheTutorialOffAndLogFacebookInAndOut()
+	{
+		FacebookManager fb = FacebookManager.Instance;
+		fb.AddUser("1", "A", "B");
+		fb.DeviceUserId = "1";
+		fb.AcceptLogin = true;
+		new GameObject("FacebookFunctions").AddComponent<FacebookFunctions>();
+		Settings settings = new GameObject("Settings").AddComponent<Settings>();
+		settings.Sound = new GameObject("Sound").AddComponent<Toggle>();
+		settings.Toturial = new GameObject("Tutorial").AddComponent<Toggle>();
+		settings.FBLogOut = new GameObject("FBLogOut");
+		settings.GBLogIn = new GameObject("FBLogIn");
+		EngineHost.Step();
+		Assert.True(settings.Toturial.isOn);
+
+		settings.Toturial.isOn = false;
+		settings.TutorialOnOFF();
+		Assert.Equal(1, PlayerPrefs.GetInt("IsTutComplete", 0));
+
+		settings.FBookLogIn();
+		EngineHost.Step(2);
+		Assert.True(fb.LoggedIn);
+		Assert.True(settings.FBLogOut.activeSelf);
+		Assert.False(settings.GBLogIn.activeSelf);
+
+		settings.FBookLogOut();
+		Assert.False(fb.LoggedIn);
+		Assert.True(settings.GBLogIn.activeSelf);
+	}
+
+	[Fact]
+	public void ShareButtonPostsTheRunsDistanceToTheWall()
+	{
+		FacebookManager fb = FacebookManager.Instance;
+		fb.AddUser("1", "A", "B");
+		fb.DeviceUserId = "1";
+		fb.SessionKept = true;
+		fb.Initialize(() => { });
+		GUIClick share = Click(enumClickType.Share);
+		EngineHost.Step(2);
+		DataCenter.totlMetersRun = 123;
+
+		share.SendMessage("OnClick");
+
+		Assert.Equal("Ran 123 m", fb.Users["1"].Feed[0]);
 	}
 }
