@@ -31,10 +31,7 @@ public static class ShopDemo
 		Console.WriteLine("  Yes: diamond shop open " + shield.CoinCantiner.activeSelf);
 
 		c1.ButtonClick(); dialog.YesClick();
-		Console.WriteLine("Buy C1, unpaid: diamonds " + ShopData.NumberOfCoins);
-		GameBillingManagerExample.instance.PayPurchases = true;
-		c1.ButtonClick(); dialog.YesClick();
-		Console.WriteLine("Buy C1, paid: diamonds " + ShopData.NumberOfCoins);
+		Console.WriteLine("Buy C1, the store does not pay: diamonds " + ShopData.NumberOfCoins);
 
 		CharacterSelectionMainMenue screen = new GameObject("Characters").AddComponent<CharacterSelectionMainMenue>();
 		screen.BuyCoins = shield.CoinCantiner;
