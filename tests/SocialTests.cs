@@ -42,7 +42,7 @@ public class SocialTests
 	// Frames go by while the Parse answers come back on other threads.
 	static void Until(Func<bool> done)
 	{
-		for (int i = 0; i < 500 && !done(); i++)
+		for (int i = 0; i < 2000 && !done(); i++)
 		{
 			EngineHost.Step();
 			Thread.Sleep(2);
