@@ -1,17 +1,14 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
-/// The in-run GUI: the distance and coin labels, the power-up bars, and the roots and popups the
-/// buttons open. When a runner dies it offers the revive (ReviveRoot, or LostAtGate when the runner
-/// tripped at a gate); the offer's countdown (Review) ending shows GameOverRoot.
+/// The in-run GUI: the power-up bars, and the roots and popups the buttons open. When a runner dies
+/// it offers the revive (ReviveRoot, or LostAtGate when the runner tripped at a gate); the offer's
+/// countdown (Review) ending shows GameOverRoot.
 /// </summary>
 public class GUIUpdate : MonoBehaviour {
 
 	public static GUIUpdate Instance;
 
-	public Text MetersLabel;
-	public Text CoinsLabel;
 	public GameObject PowerProgressBar;
 	public GameObject MagnetProgressBar;
 	public GameObject ScoreMultiplayerProgressBar;
@@ -50,20 +47,11 @@ public class GUIUpdate : MonoBehaviour {
 		MyEventDelegate.OnGameOver -= ShowRevive;
 	}
 
-	void Update()
-	{
-		if (MetersLabel != null)
-			MetersLabel.text = DataCenter.totlMetersRun.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
-		if (CoinsLabel != null)
-			CoinsLabel.text = DataCenter.totalCoinsGain.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
-		UpdateCountDown();
-	}
-
 	/// <summary>
 	/// Resume, or a power-up bought in pause, shows CountDown with the game still paused; it runs on
 	/// real time, then hides and lets play go on.
 	/// </summary>
-	void UpdateCountDown()
+	void Update()
 	{
 		if (CountDown == null || !CountDown.activeSelf)
 		{

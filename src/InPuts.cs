@@ -70,15 +70,10 @@ public class InPuts : MonoBehaviour {
 	public void AddAction(enumInputAction action)
 	{
 		isDumSwip = false;
-		if (action == enumInputAction.left)
+		if (action == enumInputAction.left || action == enumInputAction.rihgt)
 		{
-			isLeftSwipe = true;
-			isRightSwipe = false;
-		}
-		if (action == enumInputAction.rihgt)
-		{
-			isRightSwipe = true;
-			isLeftSwipe = false;
+			isLeftSwipe = action == enumInputAction.left;
+			isRightSwipe = !isLeftSwipe;
 		}
 		ActionPool.Add(action);
 	}

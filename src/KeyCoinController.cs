@@ -12,11 +12,9 @@ namespace HexaBeatz
         /// The coins that fall with the key, kept inactive until the drop.
         /// </summary>
         public GameObject DropCoins;
-        public bool isKeyAndCoinsDropped = false;
 
         public void ActivateDropKeyAndCoints()
         {
-            isKeyAndCoinsDropped = true;
             DropCoins.SetActive(true);
         }
     }

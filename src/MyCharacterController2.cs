@@ -12,12 +12,11 @@ public class MyCharacterController2 : MonoBehaviour
 {
 	public static MyCharacterController2 Instacne;
 
-	public delegate void FlyDelegate();
 	/// <summary>
 	/// Raised when a fly power-up starts and ends; BlockListRoot puts its fly items out meanwhile.
 	/// </summary>
-	public static event FlyDelegate onFlyStarted;
-	public static event FlyDelegate onFlyFinished;
+	public static event System.Action onFlyStarted;
+	public static event System.Action onFlyFinished;
 
 	public List<clsCharacterSelecation> CharacterList = new List<clsCharacterSelecation>();
 	[HideInInspector]
@@ -62,7 +61,6 @@ public class MyCharacterController2 : MonoBehaviour
 
 	// Death and revive.
 	public List<string> DeadZones = new List<string> { "DeathZone", "DeathZoneKillMe", "DeathZoneKillTrip", "TutorialsKillZone", "TurnBlockKillZone" };
-	public string GateZone = "DeathZoneKillTrip";
 	public float ReviveBackDistance = 5;
 	public float ReverseTime = 0.5f;
 	[HideInInspector]
@@ -180,7 +178,7 @@ public class MyCharacterController2 : MonoBehaviour
 
 	void Update()
 	{
-		if (isGameOver || isReversInProgress)
+		if (isGameOver)
 			return;
 		UpdatePowerUps();
 		if (isTut)
@@ -208,17 +206,12 @@ public class MyCharacterController2 : MonoBehaviour
 		switch (action)
 		{
 		case enumInputAction.left:
-			if (CanTurn(true))
-				Turn(true);
-			else
-				MakeLeftSwipe();
-			inputs.isDumSwip = false;
-			break;
 		case enumInputAction.rihgt:
-			if (CanTurn(false))
-				Turn(false);
+			bool isLeft = action == enumInputAction.left;
+			if (CanTurn(isLeft))
+				Turn(isLeft);
 			else
-				MakeRightSwipe();
+				MoveToLane(isLeft);
 			inputs.isDumSwip = false;
 			break;
 		case enumInputAction.jump:
@@ -232,24 +225,24 @@ public class MyCharacterController2 : MonoBehaviour
 
 	/// <summary>
 	/// Gestures 1 to 5 are the tutorials' swipe right, jump, slide, slide and jump; other actions
-	/// are dropped. The right one ends the pause and is then carried out.
+	/// are dropped. The right one ends the pause and stays queued, to be carried out.
 	/// </summary>
 	void WaitForGesture()
 	{
 		if (inputs == null || inputs.ActionPool.Count == 0)
 			return;
-		enumInputAction action = inputs.ActionPool[0];
-		inputs.ActionPool.RemoveAt(0);
 		enumInputAction[] gestures = { enumInputAction.none, enumInputAction.rihgt, enumInputAction.jump, enumInputAction.down, enumInputAction.down, enumInputAction.jump };
-		if (_gester < 1 || _gester >= gestures.Length || gestures[_gester] != action)
+		if (_gester < 1 || _gester >= gestures.Length || gestures[_gester] != inputs.ActionPool[0])
+		{
+			inputs.ActionPool.RemoveAt(0);
 			return;
+		}
 		isTut = false;
 		ShowPart(Finger, false);
 		ShowPart(GuiUpdate, false);
 		if (animatior != null)
 			animatior.enabled = true;
 		BackToNormalSpeed();
-		inputs.ActionPool.Insert(0, action);
 	}
 
 	// ---- lanes ----
@@ -380,8 +373,6 @@ public class MyCharacterController2 : MonoBehaviour
 
 	float CurrentSpeed()
 	{
-		if (isTut)
-			return 0;
 		float speed = DefaultSpeed;
 		// A tutorial slow-down eases the speed to a quarter over its time.
 		if (isSlowDown)
@@ -580,8 +571,6 @@ public class MyCharacterController2 : MonoBehaviour
 	/// </summary>
 	void HitDeadZone(Collider zone)
 	{
-		if (isReversInProgress)
-			return;
 		if ((isShield || isSteer || isHeadStart) && zone.tag != "TurnBlockKillZone")
 		{
 			Smash(zone);
@@ -626,7 +615,7 @@ public class MyCharacterController2 : MonoBehaviour
 	void Die(Collider zone)
 	{
 		isGameOver = true;
-		isLostAtGate = zone.tag == GateZone;
+		isLostAtGate = zone.tag == "DeathZoneKillTrip";
 		DeadPoint = transform.position;
 		DeadTile = zone.gameObject;
 		DeadCollider = zone;
@@ -753,7 +742,7 @@ public class MyCharacterController2 : MonoBehaviour
 			isCoinMultiplayer = true;
 			// The multiplier is the shop value plus one, so level 0 still gives 1.
 			CoinMultiplayBy = ShopData.ScoreMultiplayer + 1;
-			ShowPart(GUIUpdate.Instance != null ? GUIUpdate.Instance.ScoreMultiplayerProgressBar : null, true);
+			ShowBar(g => g.ScoreMultiplayerProgressBar, true);
 			AddMissionCount(enumMisstionTask.CollectCoinMultiplayer, 1);
 			break;
 		case enumSpacailItem.FlyMode:
@@ -823,7 +812,7 @@ public class MyCharacterController2 : MonoBehaviour
 		isShield = true;
 		ShieldStop = Time.time + LevelTime(Seconds, ShopData.ShieldUpLevel);
 		ShowPart(Shield, true);
-		ShowPart(GUIUpdate.Instance != null ? GUIUpdate.Instance.PowerProgressBar : null, true);
+		ShowBar(g => g.PowerProgressBar, true);
 	}
 
 	public void StartWeapon(int Seconds)
@@ -838,7 +827,7 @@ public class MyCharacterController2 : MonoBehaviour
 	{
 		isMagnet = true;
 		MagnetStop = Time.time + LevelTime(Seconds, ShopData.MegnetLevel);
-		ShowPart(GUIUpdate.Instance != null ? GUIUpdate.Instance.MagnetProgressBar : null, true);
+		ShowBar(g => g.MagnetProgressBar, true);
 	}
 
 	/// <summary>
@@ -867,75 +856,46 @@ public class MyCharacterController2 : MonoBehaviour
 
 	void UpdatePowerUps()
 	{
-		float now = Time.time;
 		float left = float.MaxValue;
-		if (isShield)
+		if (Ends(isShield, ShieldStop, ref left))
 		{
-			if (ShieldStop < now)
-			{
-				isShield = false;
-				ShowPart(Shield, false);
-				ShowPart(GUIUpdate.Instance != null ? GUIUpdate.Instance.PowerProgressBar : null, false);
-			}
-			else
-				left = Mathf.Min(left, ShieldStop - now);
+			isShield = false;
+			ShowPart(Shield, false);
+			ShowBar(g => g.PowerProgressBar, false);
 		}
-		if (isWeapon)
+		if (Ends(isWeapon, WeaponStop, ref left))
 		{
-			if (WeaponStop < now)
-			{
-				isWeapon = false;
-				ShowPart(Gun, false);
-			}
-			else
-			{
-				left = Mathf.Min(left, WeaponStop - now);
-				if (NextFire <= now)
-				{
-					NextFire = now + FireRate;
-					Fire();
-				}
-			}
+			isWeapon = false;
+			ShowPart(Gun, false);
 		}
-		if (isMagnet)
+		else if (isWeapon && NextFire <= Time.time)
 		{
-			if (MagnetStop < now)
-			{
-				isMagnet = false;
-				ShowPart(GUIUpdate.Instance != null ? GUIUpdate.Instance.MagnetProgressBar : null, false);
-			}
-			else
-			{
-				left = Mathf.Min(left, MagnetStop - now);
-				PullCoins();
-			}
+			NextFire = Time.time + FireRate;
+			Fire();
 		}
-		if (isSteer)
+		if (Ends(isMagnet, MagnetStop, ref left))
 		{
-			if (SteerStop < now)
-				isSteer = false;
-			else
-				left = Mathf.Min(left, SteerStop - now);
+			isMagnet = false;
+			ShowBar(g => g.MagnetProgressBar, false);
 		}
-		if (isFlying)
+		else if (isMagnet)
+			PullCoins();
+		if (Ends(isSteer, SteerStop, ref left))
+			isSteer = false;
+		if (Ends(isFlying, FlyStop, ref left))
 		{
-			if (FlyStop < now)
-			{
-				isFlying = false;
-				verticalSpeed = 0;
-				fallGravity = Gravity;
-				Anim("IsFlying", false);
-				if (onFlyFinished != null)
-					onFlyFinished();
-			}
-			else
-				left = Mathf.Min(left, FlyStop - now);
+			isFlying = false;
+			verticalSpeed = 0;
+			fallGravity = Gravity;
+			Anim("IsFlying", false);
+			if (onFlyFinished != null)
+				onFlyFinished();
 		}
-		if (isCoinMultiplayer && CoinMultiplayerStop < now)
+		if (isCoinMultiplayer && CoinMultiplayerStop < Time.time)
 		{
 			isCoinMultiplayer = false;
 			CoinMultiplayBy = 1;
-			ShowPart(GUIUpdate.Instance != null ? GUIUpdate.Instance.ScoreMultiplayerProgressBar : null, false);
+			ShowBar(g => g.ScoreMultiplayerProgressBar, false);
 		}
 
 		// The last PowerUpWarningTime seconds of a power-up beep and show the finish indication.
@@ -948,6 +908,19 @@ public class MyCharacterController2 : MonoBehaviour
 		}
 		else if (!warn && isBeeping)
 			StopBeep();
+	}
+
+	/// <summary>
+	/// True when a power-up that is on has run out; while it lasts its time left lowers left.
+	/// </summary>
+	static bool Ends(bool on, float stop, ref float left)
+	{
+		if (!on)
+			return false;
+		if (stop < Time.time)
+			return true;
+		left = Mathf.Min(left, stop - Time.time);
+		return false;
 	}
 
 	void StopBeep()
@@ -1008,8 +981,7 @@ public class MyCharacterController2 : MonoBehaviour
 	/// </summary>
 	void AddMissionCount(enumMisstionTask task, int amount)
 	{
-		MissionEngine me = MissionEngine.Instance;
-		if (me == null || me.CurrentMisstion == null || !me.CurrentMisstion.ItemsToCollect.Exists(m => m.Items == task))
+		if (!IsGoal(task))
 			return;
 		clsItemsToCollect itm = collectedItems.Find(m => m.Items == task);
 		if (itm == null)
@@ -1019,7 +991,7 @@ public class MyCharacterController2 : MonoBehaviour
 			collectedItems.Add(itm);
 		}
 		itm.numberOfItemsToCollect += amount;
-		UpdateCollectedItemsProgress(task);
+		MissionEngine.Instance.CheckIsMisstionComplete();
 	}
 
 	/// <summary>
@@ -1028,10 +1000,14 @@ public class MyCharacterController2 : MonoBehaviour
 	/// </summary>
 	public void UpdateCollectedItemsProgress(enumMisstionTask Task)
 	{
+		if (IsGoal(Task))
+			MissionEngine.Instance.CheckIsMisstionComplete();
+	}
+
+	static bool IsGoal(enumMisstionTask task)
+	{
 		MissionEngine me = MissionEngine.Instance;
-		if (me == null || me.CurrentMisstion == null || !me.CurrentMisstion.ItemsToCollect.Exists(m => m.Items == Task))
-			return;
-		me.CheckIsMisstionComplete();
+		return me != null && me.CurrentMisstion != null && me.CurrentMisstion.ItemsToCollect.Exists(m => m.Items == task);
 	}
 
 	// ---- helpers ----
@@ -1046,5 +1022,11 @@ public class MyCharacterController2 : MonoBehaviour
 	{
 		if (part != null)
 			part.SetActive(on);
+	}
+
+	static void ShowBar(System.Func<GUIUpdate, GameObject> bar, bool on)
+	{
+		if (GUIUpdate.Instance != null)
+			ShowPart(bar(GUIUpdate.Instance), on);
 	}
 }

@@ -1,14 +1,10 @@
 /// <summary>
-/// The run's events. Both runners call GameOver when they die and ItemCollected for coins; the
-/// coins go into DataCenter.totalCoinsGain before the listeners hear of them.
+/// The run's events. Both runners call GameOver when they die and ItemCollected for coins, which
+/// go into DataCenter.totalCoinsGain.
 /// </summary>
 public class MyEventDelegate
 {
-	public delegate void GameOverDelegate();
-	public delegate void ItemCollectedDelegate(int Coins);
-
-	public static event GameOverDelegate OnGameOver;
-	public static event ItemCollectedDelegate OnItemCollected;
+	public static event System.Action OnGameOver;
 
 	public static void GameOver()
 	{
@@ -19,7 +15,5 @@ public class MyEventDelegate
 	public static void ItemCollected(int Coins)
 	{
 		DataCenter.totalCoinsGain += Coins;
-		if (OnItemCollected != null)
-			OnItemCollected(Coins);
 	}
 }

@@ -9,17 +9,11 @@ public class Review : MonoBehaviour {
 
 	public static Review Instance;
 	public float ReviewTime = 5;
-	public MyProgressBar ProgressBar;
 	[HideInInspector]
 	public bool isReviewStarted;
 
 	private float TimeLeft;
 	private bool isInProgress;
-
-	void Awake()
-	{
-		Instance = this;
-	}
 
 	void OnEnable()
 	{
@@ -44,8 +38,6 @@ public class Review : MonoBehaviour {
 		if (!isInProgress || isReviewStarted)
 			return;
 		TimeLeft -= Time.deltaTime;
-		if (ProgressBar != null)
-			ProgressBar.Value = Mathf.Clamp01(TimeLeft / ReviewTime);
 		if (TimeLeft <= 0)
 		{
 			isInProgress = false;

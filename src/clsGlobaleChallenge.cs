@@ -8,11 +8,9 @@ public class clsGlobaleChallenge
 {
     public int ChallengeIndex;
     public int RoundNo;
-    public bool isActive;
     public int ItemCode;
     public int ItemValue;
     public string Title;
-    public DateTime StartDate;
     public DateTime ExpDate;
 
     public clsGlobaleChallenge(int challengeIndex, int roundNo, bool isActive, int itemCode, int itemValue,
@@ -20,11 +18,9 @@ public class clsGlobaleChallenge
     {
         ChallengeIndex = challengeIndex;
         RoundNo = roundNo;
-        this.isActive = isActive;
         ItemCode = itemCode;
         ItemValue = itemValue;
         Title = title;
-        StartDate = startDate;
         ExpDate = expDate;
     }
 }

@@ -293,21 +293,11 @@ public class AdsTests
 		return loader;
 	}
 
-	// The download runs off the frame loop: frames go on until the main menu is loaded.
-	static void StepUntilMainMenu()
-	{
-		for (int i = 0; i < 500 && Application.loadedLevelName != "MainMenue"; i++)
-		{
-			EngineHost.Step();
-			Thread.Sleep(2);
-		}
-	}
-
 	[Fact]
 	public void LoadingScreenWithWifiDownloadsSetsTheCachedFlagAndLoadsTheMainMenu()
 	{
 		Loader(NetworkReachability.ReachableViaLocalAreaNetwork, out string path);
-		StepUntilMainMenu();
+		Scenes.WaitUntil(() => Application.loadedLevelName == "MainMenue");
 		Assert.Equal("MainMenue", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isCashLoaded"));
 		Assert.True(Caching.IsVersionCached(path, 6));
@@ -321,12 +311,11 @@ public class AdsTests
 		{
 			MyAssetBundeleLoader loader = Loader(NetworkReachability.ReachableViaLocalAreaNetwork, out string path);
 			loader.Path = "http://content.game.example/city.unity3d";
-			for (int i = 0; i < 500 && loader.progress.Value < 0.5f; i++, Thread.Sleep(2))
-				EngineHost.Step();
+			Scenes.WaitUntil(() => loader.progress.Value >= 0.5f);
 			Assert.Equal(0.5f, loader.progress.Value);
 
 			half.Set();
-			StepUntilMainMenu();
+			Scenes.WaitUntil(() => Application.loadedLevelName == "MainMenue");
 			Assert.Equal("MainMenue", Application.loadedLevelName);
 		}
 	}
@@ -342,7 +331,7 @@ public class AdsTests
 		Assert.False(Caching.IsVersionCached(path, 6));
 
 		loader.DownLoadFrom3g();
-		StepUntilMainMenu();
+		Scenes.WaitUntil(() => Application.loadedLevelName == "MainMenue");
 		Assert.Equal("MainMenue", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isCashLoaded"));
 	}

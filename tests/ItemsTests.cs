@@ -79,7 +79,7 @@ public class ItemsTests
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
 		Pickup("ShieldBox", 6, enumSpacailItem.Shield).gameObject.AddComponent<PowerMode>();
-		GameObject barrier = Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		GameObject barrier = Scenes.Barrier(20);
 		EngineHost.Step();
 
 		Scenes.StepUntil(() => runner.transform.position.z > 25);
@@ -275,7 +275,7 @@ public class ItemsTests
 		MyCharacterController2 runner = Scenes.BuildRun();
 		steering bolt = Pickup("Bolt", 6, enumSpacailItem.SpeedRun).gameObject.AddComponent<steering>();
 		bolt.Speed = 15;
-		GameObject barrier = Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 30), new Vector3(10, 2, 1), true);
+		GameObject barrier = Scenes.Barrier(30);
 		EngineHost.Step();
 		Scenes.StepUntil(() => runner.isSteer);
 		float z = runner.transform.position.z;

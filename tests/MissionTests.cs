@@ -27,11 +27,6 @@ public class MissionTests
 		return new clsItemsToCollect { Items = task, numberOfItemsToCollect = amount, LabelDescription = label };
 	}
 
-	static Text Label(string name, GameObject parent)
-	{
-		return Scenes.Child(name, parent, Vector3.zero).AddComponent<Text>();
-	}
-
 	// A mission list panel (pause or game over) with its row template.
 	static MissionListLoader MissionList(GameObject panel, MyCharacterController2 runner)
 	{
@@ -51,14 +46,14 @@ public class MissionTests
 		new GameObject("Music").AddComponent<PlayBackgroundSounds>();
 		GameObject root = GameObject.Find("GUI").GetComponent<GUIUpdate>().GameOverRoot;
 		CanvasGameOver screen = root.AddComponent<CanvasGameOver>();
-		screen.Score = Label("Score", root);
-		screen.Coin = Label("Coin", root);
+		screen.Score = Scenes.Label("Score", root);
+		screen.Coin = Scenes.Label("Coin", root);
 		screen.HigherScore = Scenes.Child("HigherScore", root, Vector3.zero, false);
 		screen.MisstionRoot = Scenes.Child("Mission", root, Vector3.zero, false);
 		MissionList(screen.MisstionRoot, runner);
 		screen.FacebookRoot = Scenes.Child("Facebook", root, Vector3.zero, false);
-		screen.BonusX = Label("BonusX", root).gameObject;
-		screen.BonusTotal = Label("BonusTotal", root).gameObject;
+		screen.BonusX = Scenes.Label("BonusX", root).gameObject;
+		screen.BonusTotal = Scenes.Label("BonusTotal", root).gameObject;
 		screen.BonusTotal.AddComponent<GUICounter>();
 		screen.Character = runner;
 		return screen;
@@ -67,7 +62,7 @@ public class MissionTests
 	// Runs into a death zone at z 30 and waits out the revive offer.
 	static void RunToTheEnd(MyCharacterController2 runner, Action atDeath = null)
 	{
-		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 30), new Vector3(10, 2, 1), true);
+		Scenes.Barrier(30);
 		EngineHost.Step();
 		Scenes.StepUntil(() => runner.isGameOver);
 		if (atDeath != null)
@@ -231,8 +226,7 @@ public class MissionTests
 		RunToTheEnd(runner);
 
 		Parse.ParseObject record = null;
-		for (int i = 0; i < 200 && record == null; i++, System.Threading.Thread.Sleep(10))
-			record = Parse.ParseObject.GetQuery("Challenge_Records").WhereEqualTo("ChallengeID", 7).FirstAsync().Result;
+		Scenes.WaitUntil(() => (record = Parse.ParseObject.GetQuery("Challenge_Records").WhereEqualTo("ChallengeID", 7).FirstAsync().Result) != null);
 		Assert.Equal(2, record.Get<int>("Value"));
 	}
 

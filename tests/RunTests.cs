@@ -83,7 +83,7 @@ public class RunTests
 	public void Die_OnADeathZone_AndReviveWithKeys()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
-		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		Scenes.Barrier(20);
 		EngineHost.Step();
 
 		Scenes.StepUntil(() => runner.isGameOver);
@@ -106,7 +106,7 @@ public class RunTests
 	public void Revive_AtAGate_RecoversWhereTheRunnerTripped()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
-		Scenes.Box("Gate", "DeathZoneKillTrip", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		Scenes.Barrier(20, "DeathZoneKillTrip");
 		EngineHost.Step();
 		ShopData.Instance.BuyKey(1, enumProductType.none);
 		Scenes.StepUntil(() => runner.isGameOver);
@@ -129,7 +129,7 @@ public class RunTests
 	public void EndTheRun_WhenTheReviveCountdownRunsOut()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
-		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		Scenes.Barrier(20);
 		EngineHost.Step();
 		Scenes.StepUntil(() => runner.isGameOver);
 		float z = runner.transform.position.z;
@@ -146,7 +146,7 @@ public class RunTests
 	public void NoKeys_ShowsTheBuyPackAndHoldsTheCountdownUntilItCloses()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
-		Scenes.Box("Barrier", "DeathZone", null, new Vector3(0, 1, 20), new Vector3(10, 2, 1), true);
+		Scenes.Barrier(20);
 		EngineHost.Step();
 		ShopData.Instance.UseKey(5);
 		Scenes.StepUntil(() => runner.isGameOver);
@@ -310,8 +310,7 @@ public class RunTests
 	public void Resume_LetsPlayGoOnWhenTheCountDownEnds()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
-		GUIClick button = new GameObject("Pause").AddComponent<GUIClick>();
-		button.ButtonType = enumClickType.Pause;
+		GUIClick button = Scenes.Button(enumClickType.Pause);
 		EngineHost.Step();
 		button.SendMessage("OnClick");
 		button.ButtonType = enumClickType.Resume;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,6 +9,7 @@ using Xunit;
 /// Builds the run scene ("Enviroment_Test") from the game's classes as Unity's scene holds them.
 /// The track is flat: every block's floor top is at y 0, the opening block runs from z 0 to z Tile,
 /// and the runner stands at (0, 1, 2) heading +z. Nothing wakes until the first EngineHost.Step.
+/// Also the small building and stepping helpers that the test classes share.
 /// </summary>
 public static class Scenes
 {
@@ -20,6 +22,17 @@ public static class Scenes
 			EngineHost.Step();
 		Assert.True(done());
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>Steps frames, 2 ms apart, until done holds, for work on other threads (downloads, the Parse store).</summary>
+	public static void WaitUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 2000 && !done(); i++)
+		{
+			EngineHost.Step();
+			Thread.Sleep(2);
+		}
+		Assert.True(done());
 	}
 
 	/// <summary>
@@ -149,6 +162,11 @@ public static class Scenes
 		return b;
 	}
 
+	public static Text Label(string name, GameObject parent = null)
+	{
+		return Child(name, parent, Vector3.zero).AddComponent<Text>();
+	}
+
 	/// <summary>
 	/// A box collider object with a tag, at a local position under parent (or in the world).
 	/// </summary>
@@ -172,6 +190,30 @@ public static class Scenes
 		return g;
 	}
 
+	/// <summary>A trigger across the track, 10 wide and 2 high, at z (a "DeathZone" unless tagged otherwise).</summary>
+	public static GameObject Barrier(float z, string tag = "DeathZone")
+	{
+		return Box("Barrier", tag, null, new Vector3(0, 1, z), new Vector3(10, 2, 1), true);
+	}
+
+	public static GUIClick Button(enumClickType type, GameObject parent = null)
+	{
+		GUIClick b = Child(type.ToString(), parent, Vector3.zero).AddComponent<GUIClick>();
+		b.ButtonType = type;
+		return b;
+	}
+
+	/// <summary>The settings panel's script on panel, with its two toggles and Facebook log in and out buttons.</summary>
+	public static Settings SettingsPanel(GameObject panel)
+	{
+		Settings settings = panel.AddComponent<Settings>();
+		settings.Sound = new GameObject("Sound").AddComponent<Toggle>();
+		settings.Toturial = new GameObject("Tutorial").AddComponent<Toggle>();
+		settings.FBLogOut = new GameObject("FBLogOut");
+		settings.GBLogIn = new GameObject("FBLogIn");
+		return settings;
+	}
+
 	/// <summary>
 	/// A revive popup: the countdown (Review) and its button, whose Parent is the popup.
 	/// </summary>
@@ -179,9 +221,7 @@ public static class Scenes
 	{
 		GameObject p = Child(name, gui, Vector3.zero);
 		p.AddComponent<Review>();
-		GUIClick click = Child(button.ToString(), p, Vector3.zero).AddComponent<GUIClick>();
-		click.ButtonType = button;
-		click.Parent = p;
+		Button(button, p).Parent = p;
 		p.SetActive(false);
 		return p;
 	}

@@ -25,21 +25,13 @@ public class ShopTests : System.IDisposable
 		new GameObject("MyInAppManager").AddComponent<MyInAppManager>();
 	}
 
-	static Text Label(string name, Transform parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null)
-			go.transform.parent = parent;
-		return go.AddComponent<Text>();
-	}
-
 	static ConformationDialog Dialog()
 	{
 		GameObject go = new GameObject("ConformationDialog");
 		ConformationDialog d = go.AddComponent<ConformationDialog>();
-		d.Message = Label("Message", go.transform);
-		d.YesText = Label("Yes", go.transform);
-		d.NoText = Label("No", go.transform);
+		d.Message = Scenes.Label("Message", go);
+		d.YesText = Scenes.Label("Yes", go);
+		d.NoText = Scenes.Label("No", go);
 		go.SetActive(false);
 		return d;
 	}
@@ -56,7 +48,7 @@ public class ShopTests : System.IDisposable
 		row.ProgressLevel3 = new GameObject("L3");
 		row.ProgressLevel4 = new GameObject("L4");
 		row.BuyButton = new GameObject("Buy");
-		row.Price = Label("Price");
+		row.Price = Scenes.Label("Price");
 		row.CoinCantiner = new GameObject("CoinShop");
 		row.CoinCantiner.SetActive(false);
 		return row;
@@ -162,8 +154,8 @@ public class ShopTests : System.IDisposable
 		ConformationDialog dialog = Dialog();
 		BuyCoin c1 = DiamondButton(enumProductType.C1, dialog);
 		CanvasShopDiamond shop = new GameObject("DiamondShop").AddComponent<CanvasShopDiamond>();
-		shop.Coins = Label("Coins");
-		shop.Healths = Label("Lives");
+		shop.Coins = Scenes.Label("Coins");
+		shop.Healths = Scenes.Label("Lives");
 		enumProductType raised = enumProductType.none;
 		ShopData.PurchaseTransactionCompleteDelegate seen = p => raised = p;
 		ShopData.OnPurchaseComplete += seen;
@@ -180,9 +172,9 @@ public class ShopTests : System.IDisposable
 	}
 
 	[Fact]
-	public void BuyingCharacter2TakesItsPriceAndSelectsIt()
+	public void BuyingCharacter2WithTheExactBalanceTakesItsPriceAndSelectsIt()
 	{
-		Shop(5000);
+		Shop(2000);
 		CharacterSelectionMainMenue screen = CharacterScreen(3);
 		CharacterSelectAndBuyBUtton buy2 = CharacterBuyButton(screen, 2, 2000);
 		EngineHost.Step();
@@ -190,7 +182,8 @@ public class ShopTests : System.IDisposable
 
 		buy2.BuyButton();
 
-		Assert.Equal(3000, ShopData.NumberOfCoins);
+		Assert.Equal(0, ShopData.NumberOfCoins);
+		Assert.Equal(1, P31Prefs.getInt("CharactrPurchased:2"));
 		Assert.Equal(2, P31Prefs.getInt("SelectedCharacter"));
 		Assert.True(screen.CharacterProperies[2].SelectionRoot.activeSelf);
 		Assert.False(screen.CharacterProperies[0].SelectionRoot.activeSelf);
@@ -211,11 +204,7 @@ public class ShopTests : System.IDisposable
 
 		GameObject panel = new GameObject("Settings");
 		panel.SetActive(false);
-		Settings settings = panel.AddComponent<Settings>();
-		settings.Sound = new GameObject("Sound").AddComponent<Toggle>();
-		settings.Toturial = new GameObject("Tutorial").AddComponent<Toggle>();
-		settings.FBLogOut = new GameObject("FBLogOut");
-		settings.GBLogIn = new GameObject("FBLogIn");
+		Settings settings = Scenes.SettingsPanel(panel);
 		panel.SetActive(true);
 		EngineHost.Step();
 
@@ -249,12 +238,11 @@ public class ShopTests : System.IDisposable
 		pause.CountDown = gui.CountDown;
 		pause.DialogBox = new GameObject("NotEnoughDiamonds");
 		pause.DialogBox.SetActive(false);
-		pause.Coins = Label("Coins", pauseRoot.transform);
+		pause.Coins = Scenes.Label("Coins", pauseRoot);
 		pause.PauseBackgroundSound = Sound("Pause");
 		ConformationDialog dialog = Dialog();
 		pause.conformationDialog = dialog;
-		GUIClick pauseButton = new GameObject("PauseButton").AddComponent<GUIClick>();
-		pauseButton.ButtonType = enumClickType.Pause;
+		GUIClick pauseButton = Scenes.Button(enumClickType.Pause);
 		EngineHost.Step(5);
 
 		pauseButton.SendMessage("OnClick");
@@ -416,21 +404,6 @@ public class ShopTests : System.IDisposable
 	}
 
 	[Fact]
-	public void ExactBalanceBuysACharacter()
-	{
-		Shop(1500);
-		CharacterSelectionMainMenue screen = CharacterScreen(2);
-		CharacterSelectAndBuyBUtton buy1 = CharacterBuyButton(screen, 1, 1500);
-		EngineHost.Step();
-
-		buy1.BuyButton();
-
-		Assert.Equal(0, ShopData.NumberOfCoins);
-		Assert.Equal(1, P31Prefs.getInt("CharactrPurchased:1"));
-		Assert.True(screen.CharacterProperies[1].SelectionRoot.activeSelf);
-	}
-
-	[Fact]
 	public void CharacterTooDearOpensTheDiamondShopAndTakesNothing()
 	{
 		Shop(999);
@@ -463,13 +436,6 @@ public class ShopTests : System.IDisposable
 		Assert.Equal(0, ShopData.VanishTimeLevelIndex);
 	}
 
-	static GUIClick Click(enumClickType type)
-	{
-		GUIClick b = new GameObject(type.ToString()).AddComponent<GUIClick>();
-		b.ButtonType = type;
-		return b;
-	}
-
 	[Fact]
 	public void SceneButtonsLoadTheirScenesAndTheMenuUnfreezes()
 	{
@@ -479,7 +445,7 @@ public class ShopTests : System.IDisposable
 		Time.timeScale = 0;
 		foreach (enumClickType t in new[] { enumClickType.Restart, enumClickType.StartGame, enumClickType.Shop, enumClickType.MainMenue })
 		{
-			GUIClick b = Click(t);
+			GUIClick b = Scenes.Button(t);
 			EngineHost.Step();
 			b.SendMessage("OnClick");
 		}
@@ -492,8 +458,8 @@ public class ShopTests : System.IDisposable
 	{
 		PlayerPrefs.SetInt("NumberOfCoins", 700);
 		MyCharacterController2 runner = Scenes.BuildRun();
-		GUIClick pause = Click(enumClickType.Pause);
-		GUIClick magnet = Click(enumClickType.BuyMagnetInPause);
+		GUIClick pause = Scenes.Button(enumClickType.Pause);
+		GUIClick magnet = Scenes.Button(enumClickType.BuyMagnetInPause);
 		EngineHost.Step(5);
 		magnet.Parent = GUIUpdate.Instance.pauseRoot;
 
@@ -530,10 +496,10 @@ public class ShopTests : System.IDisposable
 		Shop(12345);
 		P31Prefs.setInt("GetCurrentMissionIndex", 4);
 		CanvasMainMenue menu = new GameObject("Menu").AddComponent<CanvasMainMenue>();
-		menu.Coins = Label("Coins");
-		menu.Health = Label("Lives");
-		menu.HigherScore = Label("HigherScore");
-		menu.LevelComplete = Label("Mission");
+		menu.Coins = Scenes.Label("Coins");
+		menu.Health = Scenes.Label("Lives");
+		menu.HigherScore = Scenes.Label("HigherScore");
+		menu.LevelComplete = Scenes.Label("Mission");
 		EngineHost.Step(3);
 
 		Assert.Equal("12,345", menu.Coins.text);
@@ -549,11 +515,7 @@ public class ShopTests : System.IDisposable
 		fb.DeviceUserId = "1";
 		fb.AcceptLogin = true;
 		new GameObject("FacebookFunctions").AddComponent<FacebookFunctions>();
-		Settings settings = new GameObject("Settings").AddComponent<Settings>();
-		settings.Sound = new GameObject("Sound").AddComponent<Toggle>();
-		settings.Toturial = new GameObject("Tutorial").AddComponent<Toggle>();
-		settings.FBLogOut = new GameObject("FBLogOut");
-		settings.GBLogIn = new GameObject("FBLogIn");
+		Settings settings = Scenes.SettingsPanel(new GameObject("Settings"));
 		EngineHost.Step();
 		Assert.True(settings.Toturial.isOn);
 
@@ -580,7 +542,7 @@ public class ShopTests : System.IDisposable
 		fb.DeviceUserId = "1";
 		fb.SessionKept = true;
 		fb.Initialize(() => { });
-		GUIClick share = Click(enumClickType.Share);
+		GUIClick share = Scenes.Button(enumClickType.Share);
 		EngineHost.Step(2);
 		DataCenter.totlMetersRun = 123;
 

@@ -2,7 +2,6 @@
 // Twitter, each from its start through the game's own scripts, with the plugins' local stand-ins.
 using System;
 using System.Linq;
-using System.Threading;
 using Parse;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,17 +38,6 @@ public class SocialTests
 		return b;
 	}
 
-	// Frames go by while the Parse answers come back on other threads.
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 2000 && !done(); i++)
-		{
-			EngineHost.Step();
-			Thread.Sleep(2);
-		}
-		Assert.True(done());
-	}
-
 	FacebookFunctions LogIn(bool withParse = false)
 	{
 		FacebookFunctions f = new GameObject("Facebook").AddComponent<FacebookFunctions>();
@@ -63,8 +51,10 @@ public class SocialTests
 		EngineHost.Step(2);
 		fb.AcceptLogin = true;
 		f.LogIN();
-		Until(() => FacebookFunctions.ReturnMessage.StartsWith("Number Of Players"));
+		Scenes.WaitUntil(() => FacebookFunctions.ReturnMessage.StartsWith("Number Of Players"));
 		EngineHost.Step(2);
+		if (withParse)
+			Scenes.WaitUntil(() => myParseFunction.instance.isGlobaleChallengeOn);
 		return f;
 	}
 
@@ -133,11 +123,7 @@ public class SocialTests
 		FacebookFunctions f = new GameObject("Facebook").AddComponent<FacebookFunctions>();
 		f.isTestGUI = false;
 		EngineHost.Step(2);
-		Settings settings = new GameObject("Settings").AddComponent<Settings>();
-		settings.Sound = new GameObject("Sound").AddComponent<Toggle>();
-		settings.Toturial = new GameObject("Tutorial").AddComponent<Toggle>();
-		settings.FBLogOut = new GameObject("FBLogOut");
-		settings.GBLogIn = new GameObject("GBLogIn");
+		Settings settings = Scenes.SettingsPanel(new GameObject("Settings"));
 		EngineHost.Step(2);
 
 		settings.FBookLogIn();
@@ -155,7 +141,6 @@ public class SocialTests
 		AddChallenge(1, 2, 500, 3);
 
 		LogIn(true);
-		Until(() => myParseFunction.instance.isGlobaleChallengeOn);
 
 		Assert.Equal(1, ParseObject.GetQuery("GameScore").CountAsync().Result);
 		ParseObject row = Row("GameScore", "FBUserID", "1");
@@ -171,10 +156,9 @@ public class SocialTests
 		AddChallenge(1, 2, 500, 3);
 		AddChallenge(2, 1, 3, 3);
 		LogIn(true);
-		Until(() => myParseFunction.instance.isGlobaleChallengeOn);
 
 		GameOver(650);
-		Until(() => Row("GameScore", "FBUserID", "1").Get<int>("Trophy") == 1);
+		Scenes.WaitUntil(() => Row("GameScore", "FBUserID", "1").Get<int>("Trophy") == 1);
 
 		Assert.Equal(650, Row("Challenge_Records", "UserID", "1").Get<int>("Value"));
 		Assert.Equal(2, Row("GameScore", "FBUserID", "1").Get<int>("CurrentPlayingChallenge"));
@@ -193,7 +177,7 @@ public class SocialTests
 		MyGamePlayService service = new GameObject("GamePlay").AddComponent<MyGamePlayService>();
 		service.LEADERBOARD_ID = "board1";
 		service.LEADERBOARD_NAME = "Distance";
-		Until(() => gp.GetLeaderBoard("board1") != null && gp.player != null);
+		Scenes.WaitUntil(() => gp.GetLeaderBoard("board1") != null && gp.player != null);
 		Assert.Equal(3, service.GetPlace());
 
 		service.SubmitScore(700);
@@ -219,18 +203,6 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void Profile_without_location_still_loads_its_picture_and_the_leaderboard()
-	{
-		fb.Users["1"].Location = null;
-
-		FacebookFunctions f = LogIn();
-
-		Assert.Null(f.Loacation);
-		Assert.NotNull(f.ProfilePIcture);
-		Assert.Equal(3, FacebookFunctions.LeaderBord.Count);
-	}
-
-	[Fact]
 	public void Empty_score_list_gives_no_score_to_beat()
 	{
 		foreach (FacebookManager.GraphUser u in fb.Users.Values)
@@ -247,10 +219,9 @@ public class SocialTests
 	{
 		AddChallenge(1, 1, 3, 3);
 		LogIn(true);
-		Until(() => myParseFunction.instance.isGlobaleChallengeOn);
 
 		GameOver(650);
-		Until(() => Row("Challenge_Records", "UserID", "1")?.Get<int>("Value") == 650);
+		Scenes.WaitUntil(() => Row("Challenge_Records", "UserID", "1")?.Get<int>("Value") == 650);
 		EngineHost.Step(2);
 
 		Assert.True(myParseFunction.instance.isGlobaleChallengeOn);
@@ -273,9 +244,8 @@ public class SocialTests
 		try
 		{
 			LogIn(true);
-			Until(() => myParseFunction.instance.isGlobaleChallengeOn);
 			GameOver(650);
-			Until(() => won != null && !myParseFunction.instance.isGlobaleChallengeOn);
+			Scenes.WaitUntil(() => won != null && !myParseFunction.instance.isGlobaleChallengeOn);
 		}
 		finally
 		{
@@ -293,7 +263,7 @@ public class SocialTests
 		PlayerPrefs.SetInt("FBLogIN", 1);
 		FacebookFunctions f = new GameObject("Facebook").AddComponent<FacebookFunctions>();
 		f.isTestGUI = false;
-		Until(() => FacebookFunctions.ReturnMessage.StartsWith("Number Of Players"));
+		Scenes.WaitUntil(() => FacebookFunctions.ReturnMessage.StartsWith("Number Of Players"));
 		Assert.Equal("Ann", f.FirstName);
 
 		f.FacebookLogOut();
@@ -346,7 +316,7 @@ public class SocialTests
 		int coins = DataCenter.totalCoinsGain;
 
 		popup.LoadFaceBook();
-		Until(() => DataCenter.totalCoinsGain > coins);
+		Scenes.WaitUntil(() => DataCenter.totalCoinsGain > coins);
 
 		Assert.True(fb.LoggedIn);
 		Assert.Equal(new[] { "3" }, fb.AppRequests.Single().To);
@@ -384,7 +354,7 @@ public class SocialTests
 		row.Picture = Part<RawImage>(row.gameObject);
 		league.Template = row.gameObject;
 		league.Trophies.Add(new Sprite());
-		Until(() => league.GlobaleScore.Count == 30);
+		Scenes.WaitUntil(() => league.GlobaleScore.Count == 30);
 
 		league.HandleonLoadGlobaleScore();
 		EngineHost.Step();

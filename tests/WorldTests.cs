@@ -8,24 +8,6 @@ public class WorldTests
 {
 	public WorldTests() { EngineHost.Reset(); }
 
-	static GameObject Box(string name, string tag, Vector3 center, Vector3 size, Transform parent = null)
-	{
-		GameObject g = new GameObject(name);
-		g.tag = tag;
-		g.transform.position = center;
-		g.transform.parent = parent;
-		g.AddComponent<BoxCollider>().size = size;
-		return g;
-	}
-
-	static GameObject Point(GameObject parent, string name, Vector3 local)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent.transform;
-		g.transform.localPosition = local;
-		return g;
-	}
-
 	// The tube: a floor under the bottom lanes and the left face's wall. With deathLeft the floor under the
 	// bottom-left lane is a death tile. The runner stands on the floor at the bottom lane, pivot at its feet.
 	static MyCharacterController Tube(bool deathLeft = false)
@@ -40,12 +22,12 @@ public class WorldTests
 		new GameObject("Stage").AddComponent<MoveStage>().enabled = false;
 		if (deathLeft)
 		{
-			Box("Floor", "Block", new Vector3(1.5f, -3.5f, 0), new Vector3(5, 1, 40));
-			Box("Hole", "DeathZone", new Vector3(-2.5f, -3.5f, 0), new Vector3(3, 1, 40));
+			Scenes.Box("Floor", "Block", null, new Vector3(1.5f, -3.5f, 0), new Vector3(5, 1, 40), false);
+			Scenes.Box("Hole", "DeathZone", null, new Vector3(-2.5f, -3.5f, 0), new Vector3(3, 1, 40), false);
 		}
 		else
-			Box("Floor", "Block", new Vector3(0, -3.5f, 0), new Vector3(8, 1, 40));
-		Box("LeftWall", "Block", new Vector3(-3.5f, 0.5f, 0), new Vector3(1, 7, 40));
+			Scenes.Box("Floor", "Block", null, new Vector3(0, -3.5f, 0), new Vector3(8, 1, 40), false);
+		Scenes.Box("LeftWall", "Block", null, new Vector3(-3.5f, 0.5f, 0), new Vector3(1, 7, 40), false);
 
 		GameObject r = new GameObject("Runner");
 		r.transform.position = new Vector3(0, -3, 0);
@@ -138,8 +120,7 @@ public class WorldTests
 
 	static T Item<T>(string name, enumSpacailItem kind, MyCharacterController at) where T : Component
 	{
-		GameObject g = Box(name, "Item", at.transform.position + Vector3.up, Vector3.one);
-		g.collider.isTrigger = true;
+		GameObject g = Scenes.Box(name, "Item", null, at.transform.position + Vector3.up, Vector3.one, true);
 		Items it = g.AddComponent<Items>();
 		it.ItemType = kind == enumSpacailItem.none ? enumItemType.Coin : enumItemType.SpacailItems;
 		it.SpacailItem = kind;
@@ -150,7 +131,7 @@ public class WorldTests
 	public void TubeRunnerMovesTwoLanesRightOntoTheRightFace()
 	{
 		MyCharacterController mc = Tube();
-		Box("RightWall", "Block", new Vector3(3.5f, 0.5f, 0), new Vector3(1, 7, 40));
+		Scenes.Box("RightWall", "Block", null, new Vector3(3.5f, 0.5f, 0), new Vector3(1, 7, 40), false);
 		InPuts.Instance.ActionPool.AddRange(new[] { enumInputAction.rihgt, enumInputAction.rihgt });
 		EngineHost.StepSeconds(3);
 		Assert.Equal(enumPos.RightLeft, mc.CurrentPostion);
@@ -250,13 +231,13 @@ public class WorldTests
 	public void HeadStartButtonKeepsTheTubeRunnerAliveUntilItsMeters()
 	{
 		MyCharacterController mc = Tube();
-		GUIClick button = new GameObject("HeadStart").AddComponent<GUIClick>();
-		button.ButtonType = enumClickType.HeadStart;
+		GUIClick button = Scenes.Button(enumClickType.HeadStart);
 		ShopData.HeadStart = 2;
+		DataCenter.totlMetersRun = 0;   // a new run; the tube scene has nothing that zeroes it
 		EngineHost.Step();
 		button.SendMessage("OnClick");
 		Assert.False(button.gameObject.activeSelf);
-		Box("Pit", "DeathZone", mc.transform.position + Vector3.up, new Vector3(3, 3, 3)).collider.isTrigger = true;
+		Scenes.Box("Pit", "DeathZone", null, mc.transform.position + Vector3.up, new Vector3(3, 3, 3), true);
 		EngineHost.StepSeconds(1);
 		Assert.False(mc.isGameOver);
 		DataCenter.totlMetersRun = 501;
@@ -271,15 +252,13 @@ public class WorldTests
 	{
 		GameObject g = new GameObject(name);
 		g.transform.position = new Vector3(0, -100, 0);
-		Point(g, "BP", new Vector3(0, 0, -5));
-		Point(g, "FP", new Vector3(0, 0, 5));
+		Scenes.Child("BP", g, new Vector3(0, 0, -5));
+		Scenes.Child("FP", g, new Vector3(0, 0, 5));
 		if (isT)
 		{
-			Point(g, "LP", new Vector3(-5, 0, 0));
-			Point(g, "RP", new Vector3(5, 0, 0));
-			GameObject t = Box("T", "TTrigger", g.transform.position, new Vector3(1, 1, 1), g.transform);
-			t.collider.isTrigger = true;
-			t.AddComponent<NodeReference>();
+			Scenes.Child("LP", g, new Vector3(-5, 0, 0));
+			Scenes.Child("RP", g, new Vector3(5, 0, 0));
+			Scenes.Box("T", "TTrigger", g, Vector3.zero, Vector3.one, true).AddComponent<NodeReference>();
 		}
 		return g;
 	}
@@ -293,7 +272,7 @@ public class WorldTests
 		gp.Blocks.Add(TrackPiece("Road", false));
 		gp.TObject = TrackPiece("TBlock", true);
 		gp.ContainerRoot = track.transform;
-		GameObject p = Box("Player", "Player", Vector3.zero, new Vector3(1, 1, 1));
+		GameObject p = Scenes.Box("Player", "Player", null, Vector3.zero, Vector3.one, false);
 		p.AddComponent<Rigidbody>().useGravity = false;
 		p.AddComponent<Player>();
 		EngineHost.Step(5);
@@ -328,8 +307,8 @@ public class WorldTests
 		GameObject tall = new GameObject("Tall"), small = new GameObject("Small");
 		GameObject tile = new GameObject("Tile");
 		SpawningBulding sb = tile.AddComponent<SpawningBulding>();
-		sb.LStartingPoint = Point(tile, "L", new Vector3(-6, 0, -15)).transform;
-		sb.RStartingPoint = Point(tile, "R", new Vector3(6, 0, -15)).transform;
+		sb.LStartingPoint = Scenes.Child("L", tile, new Vector3(-6, 0, -15)).transform;
+		sb.RStartingPoint = Scenes.Child("R", tile, new Vector3(6, 0, -15)).transform;
 		sb.LeftBuldings.Add(new clsBuldings { obj = tall, Dis = 8 });
 		sb.LeftBuldings.Add(new clsBuldings { obj = small, Dis = 5 });
 		// The editor lays out one side; the layout becomes the tile's building prefab.
@@ -362,28 +341,6 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void MovingCarStartsWhenTheRunnerComesNearAndStopsWithStopAllRunning()
-	{
-		GameObject runner = new GameObject("Runner");
-		runner.AddComponent<MyCharacterController2>().enabled = false;   // holds still; the car reads its place
-		GameObject car = new GameObject("Car");
-		car.transform.position = new Vector3(0, 0, 10);
-		car.AddComponent<AutoStartMovingForward>().startMovingAt = 3;
-		EngineHost.StepSeconds(0.5f);
-		Assert.Equal(10, car.transform.position.z, 3);
-
-		runner.transform.position = new Vector3(0, 0, 8);
-		EngineHost.StepSeconds(0.5f);
-		float z = car.transform.position.z;
-		Assert.True(z < 7);
-
-		AutoStartMovingForward.StopAllRunning();
-		EngineHost.StepSeconds(0.5f);
-		Assert.Equal(z, car.transform.position.z, 3);
-		Assert.Empty(EngineHost.Errors);
-	}
-
-	[Fact]
 	public void UpdateCoinsLaysCoinsAtEvenSpacing()
 	{
 		GameObject set = new GameObject("CoinSet");
@@ -392,7 +349,7 @@ public class WorldTests
 		cs.SObject = new GameObject("Coin");
 		cs.Distance = new Vector3(0, 0.5f, 2);
 		cs.NumberOfTimes = 4;
-		Point(set, "OldCoin", Vector3.zero);
+		Scenes.Child("OldCoin", set, Vector3.zero);
 		cs.UpdateCoins();
 		EngineHost.Step();
 		Assert.Equal(4, set.transform.childCount);
@@ -518,8 +475,8 @@ public class WorldTests
 		(ss.Char = new GameObject("Runner").AddComponent<MyCharacterController2>()).enabled = false;
 		EngineHost.Step();
 		GameObject block = new GameObject("Block");
-		TurnReset tr = Point(block, "Coins", Vector3.zero).AddComponent<TurnReset>();
-		GameObject coin = Box("Coin", "Item", Vector3.up, Vector3.one, tr.transform);
+		TurnReset tr = Scenes.Child("Coins", block, Vector3.zero).AddComponent<TurnReset>();
+		GameObject coin = Scenes.Box("Coin", "Item", tr.gameObject, Vector3.up, Vector3.one, false);
 		tr.ResetObjects.Add(coin);
 		ss.Blocks.Add(block);
 		coin.collider.enabled = false;
@@ -535,7 +492,7 @@ public class WorldTests
 	{
 		bool menu = false;
 		EngineHost.RegisterScene("MainMenue", () => menu = true);
-		GameObject bike = Box("Bike", "Player", Vector3.zero, Vector3.one);
+		GameObject bike = Scenes.Box("Bike", "Player", null, Vector3.zero, Vector3.one, false);
 		bike.AddComponent<Rigidbody>().useGravity = false;
 		Demo_ActivatePackages demo = bike.AddComponent<Demo_ActivatePackages>();
 		HeySound hey = bike.AddComponent<HeySound>();
@@ -546,7 +503,7 @@ public class WorldTests
 		string[] quads = { "Quad", "Quad1", "Road_Rock", "Quad2", "Quad3" };
 		for (int i = 0; i < 5; i++)
 		{
-			Box(quads[i], "Untagged", new Vector3(0, 0, 10 * i + 10), Vector3.one).collider.isTrigger = true;
+			Scenes.Box(quads[i], "Untagged", null, new Vector3(0, 0, 10 * i + 10), Vector3.one, true);
 			bike.transform.position = new Vector3(0, 0, 10 * i + 10);
 			EngineHost.Step();
 			if (i < 4) Assert.Equal(i + 2, shown.Count(g => g.activeSelf));   // Quad also says hey

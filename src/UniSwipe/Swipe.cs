@@ -3,16 +3,14 @@ using UnityEngine;
 namespace UniSwipe
 {
 	/// <summary>
-	/// One swipe: where it started and ended and which way it went. SwipeManager hands every finished
-	/// touch to Detect; a move shorter than Threshold (pixels) is a tap, not a swipe.
+	/// One swipe: which way it went. SwipeManager hands every finished touch to Detect; a move
+	/// shorter than Threshold (pixels) is a tap, not a swipe.
 	/// </summary>
 	public class Swipe
 	{
 		public static float Threshold;
 		public static event System.EventHandler<SwipeArgs> OnSwipeDetected;
 
-		public Vector2 StartPosition;
-		public Vector2 EndPosition;
 		public enumSwip Direction;
 
 		/// <summary>
@@ -24,8 +22,6 @@ namespace UniSwipe
 			if (delta.magnitude < Threshold)
 				return null;
 			Swipe s = new Swipe();
-			s.StartPosition = start;
-			s.EndPosition = end;
 			if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y))
 				s.Direction = delta.x > 0 ? enumSwip.Right : enumSwip.left;
 			else

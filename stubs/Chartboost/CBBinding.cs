@@ -1,5 +1,5 @@
 // Stands in for the Chartboost ad plugin: interstitials cached by location once initialised, shown only when
-// cached (a shown one must be cached again), kept in memory.
+// cached (a shown one must be cached again), kept in memory. Nothing plays here, so pause has nothing to hold.
 using System.Collections.Generic;
 
 namespace Chartboost
@@ -7,7 +7,6 @@ namespace Chartboost
 	public static class CBBinding
 	{
 		public static string appId;
-		public static bool isPaused;
 		public static HashSet<string> cached = new HashSet<string>();
 		public static List<string> shown = new List<string>();
 
@@ -20,7 +19,6 @@ namespace Chartboost
 
 		public static void pause(bool paused)
 		{
-			isPaused = paused;
 		}
 
 		public static void cacheInterstitial(string location)

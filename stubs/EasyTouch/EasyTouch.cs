@@ -4,9 +4,8 @@ using UnityEngine;
 
 public class EasyTouch : MonoBehaviour
 {
-	public delegate void DragHandler(Gesture gesture);
-	public static event DragHandler On_Drag;
-	public static event DragHandler On_DragEnd;
+	public static event System.Action<Gesture> On_Drag;
+	public static event System.Action<Gesture> On_DragEnd;
 
 	private bool isTouching = false;
 	private Vector2 lastPosition;

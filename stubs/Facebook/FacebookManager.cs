@@ -24,7 +24,7 @@ public class FacebookManager : MonoBehaviour
 
 	public class AppRequestRecord
 	{
-		public string Id, From, Message;
+		public string Id;
 		public List<string> To;
 	}
 
@@ -57,11 +57,9 @@ public class FacebookManager : MonoBehaviour
 	public bool LoggedIn { get; private set; }
 	public string UserID { get; private set; } = "";
 
-	public GraphUser AddUser(string id, string firstName, string lastName, string location = null, int? score = null, byte[] picture = null)
+	public void AddUser(string id, string firstName, string lastName, string location = null, int? score = null, byte[] picture = null)
 	{
-		GraphUser u = new GraphUser { Id = id, FirstName = firstName, LastName = lastName, Location = location, Score = score, Picture = picture };
-		Users[id] = u;
-		return u;
+		Users[id] = new GraphUser { Id = id, FirstName = firstName, LastName = lastName, Location = location, Score = score, Picture = picture };
 	}
 
 	public void AddFriend(string a, string b)
@@ -139,16 +137,17 @@ public class FacebookManager : MonoBehaviour
 			Users[UserID].Feed.Add("Ran " + distance + " m");
 	}
 
-	// Answers "me", "<id>" (fields=...), "me/scores" (GET, POST score) and "app/scores" (limit(n)).
+	// Answers "me" (fields=...), "me/scores" (GET, POST score) and "app/scores" (limit(n)).
 	public FBResult AnswerGraph(string query, HttpMethod method, Dictionary<string, string> form)
 	{
 		if (!LoggedIn)
 			return new FBResult(null, "An active access token must be used");
 		string[] parts = query.TrimStart('/').Split('?');
-		string[] path = parts[0].Split('/');
 		string args = parts.Length > 1 ? parts[1] : "";
 		GraphUser me = Users[UserID];
-		if (path[0] == "app" && path.Length == 2 && path[1] == "scores" && method == HttpMethod.GET)
+		string text;
+		int score;
+		if (parts[0] == "app/scores" && method == HttpMethod.GET)
 		{
 			Match limit = Regex.Match(args, @"limit\((\d+)\)");
 			IEnumerable<GraphUser> players = new[] { me }.Concat(me.Friends.Select(f => Users[f]))
@@ -157,24 +156,20 @@ public class FacebookManager : MonoBehaviour
 				players = players.Take(int.Parse(limit.Groups[1].Value));
 			return Answer(new { data = players.Select(ScoreRow).ToList() });
 		}
-		GraphUser user;
-		if (!Users.TryGetValue(path[0] == "me" ? UserID : path[0], out user))
-			return new FBResult(null, "Unknown object: " + path[0]);
-		if (path.Length == 1 && method == HttpMethod.GET)
-			return Answer(Profile(user, args));
-		int score;
-		if (path.Length == 2 && path[1] == "scores" && method == HttpMethod.GET)
-			return Answer(new { data = user.Score == null ? new List<object>() : new List<object> { ScoreRow(user) } });
-		if (path.Length == 2 && path[1] == "scores" && method == HttpMethod.POST && user == me
-			&& form != null && form.ContainsKey("score") && int.TryParse(form["score"], out score))
+		if (parts[0] == "me" && method == HttpMethod.GET)
+			return Answer(Profile(me, args));
+		if (parts[0] == "me/scores" && method == HttpMethod.GET)
+			return Answer(new { data = me.Score == null ? new List<object>() : new List<object> { ScoreRow(me) } });
+		if (parts[0] == "me/scores" && method == HttpMethod.POST
+			&& form != null && form.TryGetValue("score", out text) && int.TryParse(text, out score))
 		{
-			user.Score = score;
+			me.Score = score;
 			return Answer(new { success = true });
 		}
 		return new FBResult(null, "Unsupported " + method + " request: " + query);
 	}
 
-	public FBResult AnswerRequest(string message, string[] to)
+	public FBResult AnswerRequest(string[] to)
 	{
 		if (!LoggedIn)
 			return new FBResult(null, "An active access token must be used");
@@ -182,7 +177,7 @@ public class FacebookManager : MonoBehaviour
 		List<string> picked = (to ?? InvitePicks.ToArray()).Where(id => me.Friends.Contains(id)).ToList();
 		if (picked.Count == 0)
 			return Answer(new { cancelled = true });
-		AppRequestRecord request = new AppRequestRecord { Id = (AppRequests.Count + 1).ToString(), From = UserID, Message = message, To = picked };
+		AppRequestRecord request = new AppRequestRecord { Id = (AppRequests.Count + 1).ToString(), To = picked };
 		AppRequests.Add(request);
 		return Answer(new { request = request.Id, to = picked });
 	}
@@ -192,16 +187,14 @@ public class FacebookManager : MonoBehaviour
 		return new { score = u.Score.Value, user = new { id = u.Id, name = u.Name } };
 	}
 
+	// The fields asked for that the profile has.
 	static Dictionary<string, object> Profile(GraphUser u, string args)
 	{
-		Match fields = Regex.Match(args, @"fields=([^&]*)");
 		Dictionary<string, object> all = new Dictionary<string, object> {
-			{ "id", u.Id }, { "name", u.Name }, { "first_name", u.FirstName }, { "last_name", u.LastName } };
+			{ "id", u.Id }, { "first_name", u.FirstName }, { "last_name", u.LastName } };
 		if (u.Location != null)
 			all["location"] = new { name = u.Location };
-		if (!fields.Success)
-			return new Dictionary<string, object> { { "id", u.Id }, { "name", u.Name } };
-		return fields.Groups[1].Value.Split(',').Where(all.ContainsKey).ToDictionary(f => f, f => all[f]);
+		return Regex.Match(args, @"fields=([^&]*)").Groups[1].Value.Split(',').Where(all.ContainsKey).ToDictionary(f => f, f => all[f]);
 	}
 
 	static FBResult Answer(object json)

@@ -12,20 +12,20 @@ namespace Parse
 		static readonly string folder = Path.Combine(Path.GetTempPath(), "parse-files-" + Environment.ProcessId);
 		static int lastId;
 
-		public string Name { get; private set; }
-		public Uri Url { get; private set; }
+		readonly string name;
 		readonly byte[] data;
+		public Uri Url { get; private set; }
 
 		public ParseFile(string name, byte[] data)
 		{
-			Name = name;
+			this.name = name;
 			this.data = data;
 		}
 
 		public Task SaveAsync()
 		{
 			Directory.CreateDirectory(folder);
-			string path = Path.Combine(folder, Interlocked.Increment(ref lastId) + "-" + Name);
+			string path = Path.Combine(folder, Interlocked.Increment(ref lastId) + "-" + name);
 			File.WriteAllBytes(path, data ?? new byte[0]);
 			Url = new Uri(path);
 			return Task.CompletedTask;

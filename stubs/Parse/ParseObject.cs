@@ -1,7 +1,6 @@
 // Stands in for the Parse SDK: an object of a class (table) of the Parse service. The service's tables
 // are kept in memory; SaveAsync stores a copy of the object's fields, queries hand back fresh copies.
 // Tasks finish at once; their continuations run on the thread pool as they would after a network call.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -16,12 +15,12 @@ namespace Parse
 		static int lastId;
 
 		readonly Dictionary<string, object> fields = new Dictionary<string, object>();
-		public string ClassName { get; private set; }
-		public string ObjectId { get; private set; }
+		readonly string className;
+		string objectId;
 
 		public ParseObject(string className)
 		{
-			ClassName = className;
+			this.className = className;
 		}
 
 		public object this[string key]
@@ -34,10 +33,8 @@ namespace Parse
 			object value;
 			lock (Tables)
 				if (!fields.TryGetValue(key, out value))
-					throw new KeyNotFoundException("No field " + key + " in " + ClassName);
-			if (value is T)
-				return (T)value;
-			return (T)Convert.ChangeType(value, typeof(T));
+					throw new KeyNotFoundException("No field " + key + " in " + className);
+			return (T)value;
 		}
 
 		internal bool TryGetValue(string key, out object value)
@@ -54,11 +51,11 @@ namespace Parse
 		{
 			lock (Tables)
 			{
-				if (!Tables.ContainsKey(ClassName))
-					Tables[ClassName] = new Dictionary<string, Dictionary<string, object>>();
-				if (ObjectId == null)
-					ObjectId = (++lastId).ToString();
-				Tables[ClassName][ObjectId] = new Dictionary<string, object>(fields);
+				if (!Tables.ContainsKey(className))
+					Tables[className] = new Dictionary<string, Dictionary<string, object>>();
+				if (objectId == null)
+					objectId = (++lastId).ToString();
+				Tables[className][objectId] = new Dictionary<string, object>(fields);
 			}
 			return Task.CompletedTask;
 		}
@@ -70,7 +67,7 @@ namespace Parse
 				return new List<ParseObject>();
 			return Tables[className].Select(row =>
 			{
-				ParseObject po = new ParseObject(className) { ObjectId = row.Key };
+				ParseObject po = new ParseObject(className) { objectId = row.Key };
 				foreach (KeyValuePair<string, object> f in row.Value)
 					po.fields[f.Key] = f.Value;
 				return po;

@@ -1,6 +1,5 @@
 // Stands in for the Parse SDK: a query over one class of the in-memory Parse service. Each
 // condition changes this query and returns it, so calls may be chained or made one by one.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -56,7 +55,7 @@ namespace Parse
 		{
 			lock (ParseObject.Tables)
 			{
-				IEnumerable<ParseObject> rows = ParseObject.Rows(className).Where(po => equals.All(c => Has(po, c.Key, c.Value)));
+				IEnumerable<ParseObject> rows = ParseObject.Rows(className).Where(po => equals.All(c => Equals(Field(po, c.Key), c.Value)));
 				if (orderAndLimit && descendingKey != null)
 					rows = rows.OrderByDescending(po => Field(po, descendingKey), Comparer<object>.Default);
 				if (orderAndLimit && limit >= 0)
@@ -69,14 +68,6 @@ namespace Parse
 		{
 			object value;
 			return po.TryGetValue(key, out value) ? value : null;
-		}
-
-		static bool Has(ParseObject po, string key, object wanted)
-		{
-			object value = Field(po, key);
-			if (value is IConvertible && wanted is IConvertible && !(value is string) && !(wanted is string))
-				return Convert.ToDouble(value) == Convert.ToDouble(wanted);
-			return Equals(value, wanted);
 		}
 	}
 }

@@ -1,12 +1,7 @@
-// Stands in for the Android native plugin's Google Analytics part: the screen views sent, kept in memory.
-using System.Collections.Generic;
-
+// Stands in for the Android native plugin's Google Analytics part: screen views go nowhere here.
 public class AndroidGoogleAnalytics : Singletone<AndroidGoogleAnalytics>
 {
-	public List<string> Views = new List<string>();
-
 	public void SendView(string screen)
 	{
-		Views.Add(screen);
 	}
 }

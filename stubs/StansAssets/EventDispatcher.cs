@@ -42,7 +42,7 @@ public class EventDispatcher : MonoBehaviour
 				handler();
 		if (dataListeners.ContainsKey(eventName))
 		{
-			CEvent e = new CEvent(eventName, data, this);
+			CEvent e = new CEvent(data, this);
 			foreach (DataEventHandlerFunction handler in dataListeners[eventName].ToArray())
 				handler(e);
 		}

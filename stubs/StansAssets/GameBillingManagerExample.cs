@@ -1,13 +1,12 @@
 // Stands in for the native plugin's billing glue (the store's in-app purchases, Google Play billing
-// on Android). The store here charges no one: it answers every purchase as failed unless a test's own
-// call has set PayPurchases; a paid answer goes to the listeners of ON_PRODUCT_PURCHASED and, for the
-// items given to init, to InAppManager.
+// on Android). The store here charges no one: no purchase is paid (and nothing is answered) unless a
+// test's own call has set PayPurchases; a paid answer goes to the listeners of ON_PRODUCT_PURCHASED and,
+// for the items given to init, to InAppManager.
 using System.Collections.Generic;
 
 public class GameBillingManagerExample : Singletone<GameBillingManagerExample>
 {
 	public const string ON_PRODUCT_PURCHASED = "on_product_purchased";
-	public const string ON_PURCHASE_FAILED = "on_purchase_failed";
 
 	// Set only by a test's own call; while false no purchase is paid.
 	public bool PayPurchases = false;
@@ -30,10 +29,7 @@ public class GameBillingManagerExample : Singletone<GameBillingManagerExample>
 	public static void purchase(string SKU)
 	{
 		if (!instance.PayPurchases)
-		{
-			instance.dispatch(ON_PURCHASE_FAILED, SKU);
 			return;
-		}
 		instance.dispatch(ON_PRODUCT_PURCHASED, SKU);
 		if (instance.items.Exists(m => m.AndroideSUK == SKU))
 			InAppManager.PurchaseResult(false, SKU);

@@ -9,7 +9,6 @@ public class GoogleMobileAd : Singletone<GoogleMobileAd>
 {
 	public bool IsInited = false;
 	public string BannerUnitID = string.Empty;
-	public string InterstisialsUnitID = string.Empty;
 	public bool IsInterstitialStarted = false;
 	public bool IsInterstitialLoading = false;
 	public bool IsInterstitialLoaded = false;
@@ -29,14 +28,14 @@ public class GoogleMobileAd : Singletone<GoogleMobileAd>
 		instance.BannerUnitID = androidID;
 	}
 
+	// The unit matters only to the real service.
 	public static void ChangeInterstisialsUnitID(string id)
 	{
-		instance.InterstisialsUnitID = id;
 	}
 
 	public static GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
-		GoogleMobileAdBanner banner = new GoogleMobileAdBanner(instance.BannerUnitID, anchor, size);
+		GoogleMobileAdBanner banner = new GoogleMobileAdBanner(instance.BannerUnitID, anchor);
 		instance.banners.Add(banner);
 		return banner;
 	}

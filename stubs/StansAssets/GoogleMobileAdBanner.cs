@@ -5,14 +5,12 @@ public class GoogleMobileAdBanner
 {
 	public string UnitID;
 	public TextAnchor anchor;
-	public GADBannerSize size;
 	public bool IsOnScreen = false;
 
-	public GoogleMobileAdBanner(string unitID, TextAnchor anchor, GADBannerSize size)
+	public GoogleMobileAdBanner(string unitID, TextAnchor anchor)
 	{
 		UnitID = unitID;
 		this.anchor = anchor;
-		this.size = size;
 	}
 
 	public void Show()

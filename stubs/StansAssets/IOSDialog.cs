@@ -6,25 +6,18 @@ using System;
 
 public class IOSDialog : EventDispatcher
 {
-	public string title;
-	public string message;
-	public string[] buttons;
-	public ScreenOrientation orientation;
 	Action<IOSDialogResult> callback;
 
 	public static IOSDialog Create(string title, string message, string yes, string no, string later, Action<IOSDialogResult> callback)
 	{
 		IOSDialog dialog = new GameObject("IOSDialog").AddComponent<IOSDialog>();
-		dialog.title = title;
-		dialog.message = message;
-		dialog.buttons = new string[] { yes, no, later };
 		dialog.callback = callback;
 		return dialog;
 	}
 
+	// Nothing is drawn here, so the orientation changes nothing.
 	public void orientationChanged(ScreenOrientation orientation)
 	{
-		this.orientation = orientation;
 	}
 
 	// The player's answer (called by the host or a test).

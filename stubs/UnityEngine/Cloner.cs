@@ -8,14 +8,14 @@ using System.Runtime.CompilerServices;
 namespace UnityEngine
 {
 	// Copies what Unity serializes: public or [SerializeField] fields (not static, readonly or [NonSerialized]) of
-	// plain values, Unity structs, Object references, [Serializable] classes, arrays and lists of those. Fields of the
-	// engine's own components are copied whole. References to objects inside the copied tree point at the copies.
+	// plain values, Unity structs, Object references, [Serializable] classes, arrays and lists of those; the engine's own
+	// components' private fields too. References to objects inside the copied tree point at the copies.
 	internal static class Cloner
 	{
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		static readonly Assembly engine = typeof(Object).Assembly;
 
-		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent)
+		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -53,9 +53,8 @@ namespace UnityEngine
 			GameObject root = (GameObject)map[src];
 			root.name = src.name + "(Clone)";
 			Transform rt = root.tr;
-			if (parent != null) { rt.parentT = parent; parent.children.Add(rt); }
 			if (pos.HasValue) { rt.position = pos.Value; rt.rotation = rot.Value; }
-			else if (parent == null) { rt.localPosition = src.tr.position; rt.localRotation = src.tr.rotation; rt.localScale = src.tr.lossyScale; }
+			else { rt.localPosition = src.tr.position; rt.localRotation = src.tr.rotation; rt.localScale = src.tr.lossyScale; }
 			Engine.Refresh(root);
 			return (Object)map[original];
 		}
@@ -78,16 +77,15 @@ namespace UnityEngine
 			foreach (FieldInfo f in Fields(src.GetType()))
 			{
 				object v = f.GetValue(src);
-				if (Copyable(f.FieldType, v, src.GetType().Assembly == engine)) f.SetValue(dst, Copy(v, map, depth));
+				if (Copyable(f.FieldType)) f.SetValue(dst, Copy(v, map, depth));
 			}
 		}
 
-		static bool Copyable(Type t, object v, bool engineOwner)
+		static bool Copyable(Type t)
 		{
-			if (engineOwner) return true;
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-			if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType(), null, false);
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0], null, false);
+			if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
 			if (t.Assembly == engine) return t.IsValueType;
 			return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType;
 		}
@@ -97,8 +95,6 @@ namespace UnityEngine
 			if (v == null) return null;
 			if (v is Object uo) return map.TryGetValue(uo, out object m) ? m : uo;
 			Type t = v.GetType();
-			if (t.Assembly == engine && !t.IsValueType && depth <= 10 && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-			{ object e = Activator.CreateInstance(t, true); CopyFields(v, e, map, depth + 1); return e; }
 			if (t.IsPrimitive || t.IsEnum || v is string || t.Assembly == engine || depth > 10) return v;
 			if (v is Array a)
 			{
@@ -113,7 +109,6 @@ namespace UnityEngine
 				foreach (object e in (IList)v) nl.Add(Copy(e, map, depth + 1));
 				return nl;
 			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>)) return Activator.CreateInstance(t, v);
 			if (!t.IsDefined(typeof(SerializableAttribute), false) || v is Delegate) return v;
 			object n = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
 				? RuntimeHelpers.GetUninitializedObject(t) : Activator.CreateInstance(t, true);

@@ -17,14 +17,12 @@ namespace UnityEditor
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
-	}
+	// The scripts import this namespace but call nothing in it.
+	public static class SceneManager { }
 }
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ILocalUser { bool authenticated { get; } void Authenticate(Action<bool> callback); }
+	// The scripts import this namespace but call nothing in it.
+	public interface ILocalUser { }
 }

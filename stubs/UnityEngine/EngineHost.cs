@@ -13,13 +13,12 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		public static float FrameTime = 0.02f;
-		public static readonly List<string> Log = new List<string>();     // everything Debug logged
 		public static readonly List<string> Errors = new List<string>();  // errors and exceptions from scripts
 
 		public static void Reset()
 		{
 			Engine.Reset();
-			Log.Clear(); Errors.Clear();
+			Errors.Clear();
 			FrameTime = 0.02f;
 		}
 
@@ -39,12 +38,10 @@ namespace UnityEngine
 		}
 
 		public static void RegisterResource(string path, Object asset) { Resources.assets[path] = asset; }
-		public static void QueueTouch(Vector2 position, TouchPhase phase) { Input.queued.Enqueue(new KeyValuePair<Vector2, TouchPhase>(position, phase)); }
+		public static void QueueTouch(Vector2 position, TouchPhase phase) { Input.queued.Enqueue(new Touch { position = position, phase = phase }); }
 		public static void PressKey(KeyCode key) { Input.pressed.Add(key); }
 		public static void PressButton(string label) { GUI.pressed.Add(label); }
 	}
-
-	internal interface ITicked { void Tick(float dt); }
 
 	internal static class Engine
 	{
@@ -58,9 +55,6 @@ namespace UnityEngine
 		static string levelToLoad;
 		static float fixedAcc;
 
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
-		internal static List<Invocation> invokes = new List<Invocation>();
-
 		static bool Deferring { get { return building || !running; } }
 
 		internal static void Reset()
@@ -69,11 +63,11 @@ namespace UnityEngine
 			running = true; building = false;
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null) DestroyNow(g);
 			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
-			objects.Clear(); behaviours.Clear(); scenes.Clear(); toWake.Clear(); toDestroy.Clear(); destroyLater.Clear(); invokes.Clear();
+			objects.Clear(); behaviours.Clear(); scenes.Clear(); toWake.Clear(); toDestroy.Clear(); destroyLater.Clear();
 			Coroutines.all.Clear();
 			levelToLoad = null; fixedAcc = 0; running = building = false;
 			Time.Reset(); Input.Reset(); GUI.pressed.Clear(); Resources.assets.Clear(); PlayerPrefs.DeleteAll();
-			Physics.Reset(); Application.Reset(); Screen.Reset(); Caching.CleanCache(); Random.InitState(0);
+			Physics.Reset(); Application.Reset(); Caching.CleanCache(); Random.InitState(0);
 		}
 
 		// ---- activation ----
@@ -108,6 +102,7 @@ namespace UnityEngine
 			{
 				b.enabledCalled = true;
 				if (b is MonoBehaviour m) Message(m, "OnEnable");
+				else if (b is AudioSource a && a.playOnAwake && a.clip != null) a.Play();
 			}
 		}
 
@@ -170,7 +165,7 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		static void Forget(MonoBehaviour m) { behaviours.Remove(m); invokes.RemoveAll(i => i.owner == (object)m); Coroutines.StopAll(m); }
+		static void Forget(MonoBehaviour m) { behaviours.Remove(m); Coroutines.StopAll(m); }
 
 		// ---- messages by reflection (any access level, on the type and its bases) ----
 		static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
@@ -187,25 +182,23 @@ namespace UnityEngine
 
 		internal static bool Has(MonoBehaviour m, string name) { return Methods(m.GetType(), name).Length > 0; }
 
-		// Calls the method named name with value (or with no argument); found tells whether the object had one.
-		internal static object Call(MonoBehaviour m, string name, object value, out bool found)
+		// Calls the method named name (which the object has) with value, or with no argument.
+		static object Call(MonoBehaviour m, string name, object value)
 		{
 			MethodInfo[] ms = Methods(m.GetType(), name);
-			found = ms.Length > 0;
 			MethodInfo zero = ms.FirstOrDefault(mi => mi.GetParameters().Length == 0);
 			MethodInfo one = ms.FirstOrDefault(mi => mi.GetParameters().Length == 1 && (value == null || mi.GetParameters()[0].ParameterType.IsInstanceOfType(value)));
 			MethodInfo pick = value == null ? zero ?? one : one ?? zero;
-			if (pick == null) { if (found) Debug.LogError("Failed to call function " + name + " of class " + m.GetType().Name); return null; }
+			if (pick == null) { Debug.LogError("Failed to call function " + name + " of class " + m.GetType().Name); return null; }
 			object[] args = null;
 			if (pick == one) { Type pt = one.GetParameters()[0].ParameterType; args = new[] { value ?? (pt.IsValueType ? Activator.CreateInstance(pt) : null) }; }
 			try { return pick.Invoke(m, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
 		}
 
-		internal static object Message(MonoBehaviour m, string name, object value = null)
+		static object Message(MonoBehaviour m, string name)
 		{
-			if (!Has(m, name)) return null;
-			return Call(m, name, value, out bool found);
+			return Has(m, name) ? Call(m, name, null) : null;
 		}
 
 		internal static bool Send(GameObject g, string name, object value, SendMessageOptions options, bool broadcast)
@@ -213,7 +206,7 @@ namespace UnityEngine
 			bool any = false;
 			foreach (GameObject x in broadcast ? g.Tree(false) : (g.activeInHierarchy ? new List<GameObject> { g } : new List<GameObject>()))
 				foreach (Component c in x.comps.ToArray())
-					if (c is MonoBehaviour m && !m.destroyed && Has(m, name)) { Call(m, name, value, out bool f); any = true; }
+					if (c is MonoBehaviour m && !m.destroyed && Has(m, name)) { Call(m, name, value); any = true; }
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
 			return any;
 		}
@@ -222,14 +215,14 @@ namespace UnityEngine
 		internal static void Notify(GameObject g, string name, object value)
 		{
 			if (g == null || g.destroyed) return;
-			foreach (Component c in g.comps.ToArray()) if (c is MonoBehaviour m && !m.destroyed && Has(m, name)) Call(m, name, value, out bool f);
+			foreach (Component c in g.comps.ToArray()) if (c is MonoBehaviour m && !m.destroyed && Has(m, name)) Call(m, name, value);
 		}
 
 		// ---- the frame ----
 		static void CallAll(string name)
 		{
 			foreach (MonoBehaviour m in behaviours.ToArray())
-				if (m.started && m.enabledFlag && !m.destroyed && m.go.live && Has(m, name)) Call(m, name, null, out bool f);
+				if (m.started && m.enabledFlag && !m.destroyed && m.go.live && Has(m, name)) Call(m, name, null);
 		}
 
 		static void Starts()
@@ -264,31 +257,13 @@ namespace UnityEngine
 				}
 				Starts();
 				CallAll("Update");
-				RunInvokes();
-				Coroutines.Run(1);
-				foreach (GameObject g in objects.ToArray()) if (g.live) foreach (Component c in g.comps.ToArray()) if (c is ITicked t) t.Tick(Time.deltaTime);
-				CallAll("LateUpdate");
-				GUI.BeginFrame();
+				Coroutines.Run();
 				CallAll("OnGUI");
-				Coroutines.Run(2);
 				foreach (KeyValuePair<Object, float> d in destroyLater.ToArray()) if (Time.time >= d.Value) { destroyLater.Remove(d); toDestroy.Add(d.Key); }
 				while (toDestroy.Count > 0) { Object o = toDestroy[0]; toDestroy.RemoveAt(0); DestroyNow(o); }
 				if (levelToLoad != null) { string l = levelToLoad; levelToLoad = null; Load(l); }
-				Input.EndFrame();
 			}
 			finally { Time.inFixed = false; running = false; }
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (Time.time < i.at || !invokes.Contains(i)) continue;
-				if (i.owner == null) { invokes.Remove(i); continue; }
-				if (!i.owner.go.live) continue;
-				if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-				Call(i.owner, i.method, null, out bool f);
-			}
 		}
 
 		// ---- scenes ----
@@ -304,16 +279,11 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null && !g.keep) DestroyNow(g);
 			toDestroy.Clear();
-			Application.loadedLevel = scenes.FindIndex(s => s.Key == name);
 			Application.loadedLevelName = name;
-			Time.levelLoadTime = Time.time;
 			building = true;
 			try { scenes.Find(s => s.Key == name).Value?.Invoke(); }
 			finally { building = false; }
 			WakePending();
-			bool was = running; running = true;
-			foreach (MonoBehaviour m in behaviours.ToArray()) if (m.awoken && !m.destroyed && m.go.live) Message(m, "OnLevelWasLoaded", Application.loadedLevel);
-			running = was;
 		}
 	}
 }

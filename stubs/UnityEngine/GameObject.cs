@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal Transform tr;
 		internal bool activeFlag = true, live, keep;
 		public int layer;
-		public bool isStatic;
 		string _tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
@@ -27,14 +26,13 @@ namespace UnityEngine
 			Engine.Refresh(this);
 		}
 
-		internal GameObject(GameObject like) { _name = like.name; activeFlag = like.activeFlag; _tag = like._tag; layer = like.layer; isStatic = like.isStatic; Engine.objects.Add(this); }
+		internal GameObject(GameObject like) { _name = like.name; activeFlag = like.activeFlag; _tag = like._tag; layer = like.layer; Engine.objects.Add(this); }
 
 		void Attach(Component c) { c.go = this; comps.Add(c); }
 
 		public Transform transform { get { return tr; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return _tag; } set { _tag = value; } }
-		public bool CompareTag(string t) { return _tag == t; }
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { return !destroyed && activeFlag && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value)
@@ -48,7 +46,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			if (type == typeof(Transform)) return tr;
-			if (type == typeof(RectTransform) || typeof(UI.Graphic).IsAssignableFrom(type) || typeof(UI.Selectable).IsAssignableFrom(type))
+			if (type == typeof(RectTransform) || typeof(UI.Graphic).IsAssignableFrom(type) || type == typeof(UI.Toggle))
 			{
 				if (!(tr is RectTransform)) SwapTransform(new RectTransform());
 				if (type == typeof(RectTransform)) return tr;
@@ -69,18 +67,13 @@ namespace UnityEngine
 			comps[comps.IndexOf(o)] = n; n.go = this; tr = n; o.destroyed = true;
 		}
 
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public T GetComponent<T>() { foreach (Component c in comps) if (c is T t) return t; return default(T); }
-		public Component GetComponent(Type type) { foreach (Component c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
-		public Component GetComponent(string type) { foreach (Component c in comps) if (c.GetType().Name == type) return c; return null; }
-		public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Tree(includeInactive).SelectMany(g => g.comps.OfType<T>()).ToArray(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Tree(includeInactive).SelectMany(g => g.comps.Where(type.IsInstanceOfType)).ToArray(); }
 		public T GetComponentInParent<T>() { for (Transform t = tr; t != null; t = t.parent) if (t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; } return default(T); }
 
 		// This object and its descendants, depth first (inactive ones only when asked).
@@ -96,19 +89,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(this, methodName, parameter, options, true); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, options, true); }
 
-		static IEnumerable<GameObject> Live() { return Engine.objects.ToArray().Where(g => g.activeInHierarchy); }
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/"))
-			{
-				string[] p = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject g in Live()) if (g.tr.parent == null && g.name == p[0]) { Transform t = g.tr.Find(p[1]); if (t != null && t.gameObject.activeInHierarchy) return t.gameObject; }
-				return null;
-			}
-			return Live().FirstOrDefault(g => g.name == name);
-		}
-		public static GameObject FindWithTag(string tag) { return Live().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Live().Where(g => g.tag == tag).ToArray(); }
+		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name); }
 	}
 }

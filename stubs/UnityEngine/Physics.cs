@@ -34,7 +34,6 @@ namespace UnityEngine
 		}
 		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
 		public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
-		internal bool Live { get { return enabled && !destroyed && go.live; } }
 	}
 
 
@@ -48,28 +47,23 @@ namespace UnityEngine
 	{
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f, height = 2f;
-		public int direction = 1;
-		internal override Bounds LocalBox() { Vector3 s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return new Bounds(center, s); }
+		// Upright.
+		internal override Bounds LocalBox() { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); }
 	}
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public bool useGravity = true, isKinematic, detectCollisions = true;
-		public float mass = 1f, drag;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 	}
 
 	public class CharacterController : Collider
 	{
 		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f, height = 2f, stepOffset = 0.3f;
+		public float height = 2f;
+		const float radius = 0.5f, stepOffset = 0.3f;
 		[NonSerialized] CollisionFlags flags;
-		[NonSerialized] Vector3 vel;
 		public bool isGrounded { get { return (flags & CollisionFlags.Below) != 0; } }
-		public CollisionFlags collisionFlags { get { return flags; } }
-		public Vector3 velocity { get { return vel; } }
 		internal override Bounds LocalBox() { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); }
 
 		// Moves along x, z, then y, stopping at solid boxes (climbing ones no higher than stepOffset); isGrounded when a
@@ -81,7 +75,7 @@ namespace UnityEngine
 			Bounds b = bounds;
 			List<Collider> solids = Physics.Live().Where(c => !c.isTrigger && c != this && !c.transform.IsChildOf(transform)).ToList();
 			Vector3 moved = Vector3.zero;
-			List<KeyValuePair<Collider, Vector3>> hits = new List<KeyValuePair<Collider, Vector3>>();
+			List<Collider> hits = new List<Collider>();
 			float stepUp = 0;
 			foreach (int a in new[] { 0, 2, 1 })
 			{
@@ -96,66 +90,50 @@ namespace UnityEngine
 					Bounds cb = c.bounds;
 					if (!Physics.Overlap(nb, cb, -1e-4f)) continue;
 					if (a != 1 && Physics.Overlap(b, cb, -1e-4f)) continue;
-					Vector3 n = Vector3.zero;
 					if (a == 1)
 					{
-						if (d < 0) { allowed = Math.Max(allowed, cb.max.y - b.min.y); flags |= CollisionFlags.Below; n = Vector3.up; }
-						else { allowed = Math.Min(allowed, cb.min.y - b.max.y); flags |= CollisionFlags.Above; n = Vector3.down; }
+						if (d < 0) { allowed = Math.Max(allowed, cb.max.y - b.min.y); flags |= CollisionFlags.Below; }
+						else { allowed = Math.Min(allowed, cb.min.y - b.max.y); flags |= CollisionFlags.Above; }
 					}
 					else
 					{
 						float rise = cb.max.y - b.min.y;
 						if (rise > 0 && rise <= stepOffset) { stepUp = Math.Max(stepUp, rise); continue; }
 						if (d > 0) allowed = Math.Min(allowed, cb.min[a] - b.max[a]); else allowed = Math.Max(allowed, cb.max[a] - b.min[a]);
-						flags |= CollisionFlags.Sides; n[a] = d > 0 ? -1 : 1;
+						flags |= CollisionFlags.Sides;
 					}
-					hits.Add(new KeyValuePair<Collider, Vector3>(c, n));
+					hits.Add(c);
 				}
 				if (a != 1 && Math.Sign(allowed) != Math.Sign(d)) allowed = 0;
 				shift[a] = allowed; b.center += shift; moved[a] += allowed;
 			}
 			transform.position = start + moved;
-			vel = Time.deltaTime > 0 ? moved / Time.deltaTime : Vector3.zero;
-			foreach (KeyValuePair<Collider, Vector3> h in hits)
-				Engine.Notify(go, "OnControllerColliderHit", new ControllerColliderHit { controller = this, collider = h.Key, normal = h.Value, point = h.Key.ClosestPointOnBounds(transform.position), moveDirection = motion.normalized });
+			foreach (Collider h in hits) Engine.Notify(go, "OnControllerColliderHit", new ControllerColliderHit { collider = h });
 			return flags;
 		}
 	}
 
 	// Sent by CharacterController.Move for each solid box it was stopped at.
-	public class ControllerColliderHit
-	{
-		public CharacterController controller;
-		public Collider collider;
-		public Vector3 point, normal, moveDirection;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-	}
+	public class ControllerColliderHit { public Collider collider; }
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider?.transform; } }
-		public Rigidbody rigidbody { get { return collider?.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider?.gameObject; } }
 	}
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+	public struct ContactPoint { public Vector3 point; }
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~4, AllLayers = -1;
+		public const int DefaultRaycastLayers = ~4;   // all but Ignore Raycast
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<(Collider, Collider, bool)> contacts = new HashSet<(Collider, Collider, bool)>();
 
@@ -178,37 +156,29 @@ namespace UnityEngine
 			hit = default(RaycastHit);
 			dir = dir.normalized;
 			Bounds b = c.bounds; Vector3 mn = b.min, mx = b.max;
-			float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity; int axis = -1;
+			float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
 			for (int a = 0; a < 3; a++)
 			{
 				if (Math.Abs(dir[a]) < 1e-9f) { if (origin[a] < mn[a] || origin[a] > mx[a]) return false; continue; }
 				float ta = (mn[a] - origin[a]) / dir[a], tb = (mx[a] - origin[a]) / dir[a];
-				if (ta > tb) { float x = ta; ta = tb; tb = x; }
-				if (ta > t0) { t0 = ta; axis = a; }
-				t1 = Math.Min(t1, tb);
+				t0 = Math.Max(t0, Math.Min(ta, tb));
+				t1 = Math.Min(t1, Math.Max(ta, tb));
 			}
-			if (t0 > t1 || t0 < 0 || t0 > max || axis < 0) return false;
-			Vector3 n = Vector3.zero; n[axis] = dir[axis] > 0 ? -1 : 1;
-			hit = new RaycastHit { collider = c, distance = t0, point = origin + dir * t0, normal = n };
+			if (t0 > t1 || t0 < 0 || t0 > max || float.IsNegativeInfinity(t0)) return false;
+			hit = new RaycastHit { collider = c, distance = t0, point = origin + dir * t0 };
 			return true;
 		}
 
-		internal static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			List<RaycastHit> r = new List<RaycastHit>();
-			foreach (Collider c in Live().ToList())
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Hit(c, origin, direction, maxDistance, out RaycastHit h)) r.Add(h);
-			return r.OrderBy(h => h.distance).ToArray();
-		}
+		// The nearest box hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			RaycastHit[] all = RaycastAll(origin, direction, maxDistance, layerMask);
-			hitInfo = all.Length > 0 ? all[0] : default(RaycastHit);
-			return all.Length > 0;
+			hitInfo = default(RaycastHit);
+			bool any = false;
+			foreach (Collider c in Live().ToList())
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Hit(c, origin, direction, maxDistance, out RaycastHit h) && (!any || h.distance < hitInfo.distance)) { hitInfo = h; any = true; }
+			return any;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(origin, direction, out RaycastHit h, maxDistance, layerMask); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, out RaycastHit h, maxDistance, layerMask); }
 
 		// ---- the fixed step ----
 		static object Body(Collider c)
@@ -221,18 +191,17 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> live = Live().ToList();
-			// Rigidbodies: gravity, drag and velocity, then pushed out of solid boxes they entered (no other solver).
+			// Rigidbodies: gravity and velocity, then pushed out of solid boxes they entered (no other solver).
 			foreach (Rigidbody r in Engine.objects.Where(g => g.live).SelectMany(g => g.comps.OfType<Rigidbody>()).ToList())
 			{
 				if (r.isKinematic || r.destroyed) continue;
 				if (r.useGravity) r.velocity += gravity * dt;
-				if (r.drag > 0) r.velocity *= 1f / (1f + r.drag * dt);
 				r.transform.position += r.velocity * dt;
 				if (!r.detectCollisions) continue;
 				foreach (Collider mine in live.Where(c => !c.isTrigger && c.attachedRigidbody == r))
 					foreach (Collider other in live)
 					{
-						if (other.isTrigger || other.attachedRigidbody == r || false) continue;
+						if (other.isTrigger || other.attachedRigidbody == r) continue;
 						Bounds a = mine.bounds, b = other.bounds;
 						if (!Overlap(a, b, -1e-4f)) continue;
 						int axis = 0; float best = float.MaxValue, push = 0;
@@ -279,11 +248,7 @@ namespace UnityEngine
 		static void Deliver(Collider self, Collider other, bool trigger, string phase)
 		{
 			object arg = other;
-			if (!trigger)
-			{
-				Vector3 p = self.ClosestPointOnBounds(other.bounds.center), n = (self.bounds.center - other.bounds.center).normalized;
-				arg = new Collision { collider = other, contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = self, otherCollider = other } } };
-			}
+			if (!trigger) arg = new Collision { collider = other, contacts = new[] { new ContactPoint { point = self.ClosestPointOnBounds(other.bounds.center) } } };
 			string name = (trigger ? "OnTrigger" : "OnCollision") + phase;
 			Engine.Notify(self.gameObject, name, arg);
 			Rigidbody r = self.attachedRigidbody;

@@ -5,17 +5,12 @@ namespace UnityEngine
 	{
 		static float dt, uf, smooth, t, unscaledT, scale = 1f;
 		internal static bool inFixed;
-		internal static float levelLoadTime;
-		public static float fixedDeltaTime = 0.02f;
-		public static float maximumDeltaTime = 0.3333333f;
+		internal const float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : dt; } }
 		public static float smoothDeltaTime { get { return smooth; } }
 		public static float unscaledDeltaTime { get { return uf; } }
 		public static float time { get { return t; } }
-		public static float fixedTime { get { return t; } }
-		public static float unscaledTime { get { return unscaledT; } }
 		public static float realtimeSinceStartup { get { return unscaledT; } }
-		public static float timeSinceLevelLoad { get { return t - levelLoadTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
 
@@ -28,6 +23,6 @@ namespace UnityEngine
 			smooth = frameCount == 1 ? dt : smooth + (dt - smooth) * 0.2f;
 		}
 
-		internal static void Reset() { dt = uf = smooth = t = unscaledT = levelLoadTime = 0; scale = 1; fixedDeltaTime = 0.02f; frameCount = 0; inFixed = false; }
+		internal static void Reset() { dt = uf = smooth = t = unscaledT = 0; scale = 1; frameCount = 0; inFixed = false; }
 	}
 }

@@ -14,23 +14,23 @@ namespace UnityEngine
 		[System.NonSerialized] internal Transform parentT;
 		[System.NonSerialized] internal List<Transform> children = new List<Transform>();
 
-		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays)
+		// Keeps the world position, rotation and scale.
+		public Transform parent
 		{
-			if ((object)p == parentT) return;
-			for (Transform t = p; t != null; t = t.parentT) if (t == this) return;
-			Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
-			if (parentT != null) parentT.children.Remove(this);
-			parentT = p;
-			if (p != null) p.children.Add(this);
-			if (worldPositionStays)
+			get { return parentT; }
+			set
 			{
+				Transform p = value;
+				if ((object)p == parentT || p != null && p.IsChildOf(this)) return;
+				Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
+				if (parentT != null) parentT.children.Remove(this);
+				parentT = p;
+				if (p != null) p.children.Add(this);
 				position = wp; rotation = wr;
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+				Engine.Refresh(go);
 			}
-			Engine.Refresh(go);
 		}
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
@@ -40,19 +40,8 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
-		// Finds a child by name or by a path of names ("a/b").
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
-		}
+		// Finds a child by name.
+		public Transform Find(string name) { return children.Find(c => c.name == name); }
 		public Transform FindChild(string name) { return Find(name); }
 
 		public Vector3 position
@@ -67,9 +56,8 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -86,28 +74,12 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 v, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? v : TransformDirection(v); }
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
 	}
 
 	public class RectTransform : Transform
 	{
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+		// Around a centred pivot.
+		public Rect rect { get { return new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }

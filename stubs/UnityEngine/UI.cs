@@ -3,14 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum TextAnchor { UpperLeft, LowerCenter }
+	public enum FontStyle { Normal, Italic }
 
 	public struct UIVertex
 	{
 		public Vector3 position;
 		public Color32 color;
-		public Vector2 uv0;
 	}
 }
 
@@ -24,22 +23,17 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public Material material;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 		public FontStyle fontStyle;
-		public TextAnchor alignment;
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 
 	public class RawImage : Graphic
@@ -53,14 +47,8 @@ namespace UnityEngine.UI
 		public abstract void ModifyVertices(List<UIVertex> verts);
 	}
 
-	public class Selectable : UIBehaviour
+	public class Toggle : UIBehaviour
 	{
-		public bool interactable = true;
-	}
-
-	public class Toggle : Selectable
-	{
-		public Graphic graphic;
 		public bool isOn = true;
 	}
 }

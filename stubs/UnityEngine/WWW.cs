@@ -11,36 +11,23 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly Task<byte[]> task;
 		byte[] data;
 		string err;
 		bool finished;
 		long received, total;
-		public string url { get; private set; }
-		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 
-		public WWW(string url) : this(url, (byte[])null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-		{
-			this.url = url;
-			task = Fetch(url, postData, headers);
-		}
-		internal WWW(string url, byte[] cached, bool fromCache) { this.url = url; task = Task.FromResult(cached); }
+		public WWW(string url) { task = Fetch(url); }
+		WWW(byte[] cached) { task = Task.FromResult(cached); }
 
-		async Task<byte[]> Fetch(string u, byte[] post, Dictionary<string, string> headers)
+		async Task<byte[]> Fetch(string u)
 		{
 			Uri uri = new Uri(u);
 			if (uri.IsFile) return await File.ReadAllBytesAsync(uri.LocalPath).ConfigureAwait(false);
-			HttpRequestMessage req = new HttpRequestMessage(post == null ? HttpMethod.Get : HttpMethod.Post, uri);
-			if (post != null) req.Content = new ByteArrayContent(post);
-			if (headers != null)
-				foreach (KeyValuePair<string, string> h in headers)
-					if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && req.Content != null) req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			using (HttpClient client = Client(uri))
-			using (HttpResponseMessage res = await client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false))
+			using (HttpResponseMessage res = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false))
 			{
 				// Read in pieces so progress tells the share of the announced length received so far.
 				Interlocked.Exchange(ref total, res.Content.Headers.ContentLength ?? 0);
@@ -51,13 +38,8 @@ namespace UnityEngine
 					for (int n; (n = await s.ReadAsync(buf, 0, buf.Length).ConfigureAwait(false)) > 0; Interlocked.Exchange(ref received, got.Length))
 						got.Write(buf, 0, n);
 				}
-				byte[] body = got.ToArray();
-				Dictionary<string, string> rh = new Dictionary<string, string>();
-				foreach (var h in res.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-				foreach (var h in res.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-				responseHeaders = rh;
 				if (!res.IsSuccessStatusCode) throw new HttpRequestException((int)res.StatusCode + " " + res.ReasonPhrase);
-				return body;
+				return got.ToArray();
 			}
 		}
 
@@ -89,14 +71,12 @@ namespace UnityEngine
 		public string error { get { Settle(); return err; } }
 		public byte[] bytes { get { Settle(); return data ?? new byte[0]; } }
 		public string text { get { Settle(); return data == null ? "" : Encoding.UTF8.GetString(data); } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
-		public AssetBundle assetBundle { get { Settle(); return data == null ? null : new AssetBundle { bytes = data, name = url }; } }
-		public void Dispose() { }
+		public AssetBundle assetBundle { get { Settle(); return data == null ? null : new AssetBundle(); } }
 
 		// Answers from the cache when this url is cached under this version, else downloads and caches it.
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
-			lock (Caching.store) if (Caching.store.TryGetValue(url, out KeyValuePair<int, byte[]> c) && c.Key == version) return new WWW(url, c.Value, true);
+			lock (Caching.store) if (Caching.store.TryGetValue(url, out KeyValuePair<int, byte[]> c) && c.Key == version) return new WWW(c.Value);
 			WWW w = new WWW(url);
 			w.task.ContinueWith(t => { if (t.Status == TaskStatus.RanToCompletion) lock (Caching.store) Caching.store[url] = new KeyValuePair<int, byte[]>(version, t.Result); });
 			return w;
@@ -110,13 +90,9 @@ namespace UnityEngine
 		public static bool IsVersionCached(string url, int version) { lock (store) return store.TryGetValue(url, out KeyValuePair<int, byte[]> c) && c.Key == version; }
 	}
 
-	// Holds the bundle's bytes; assets inside come from the Resources registry under the same names.
+	// A downloaded bundle; nothing here loads assets out of it.
 	public class AssetBundle : Object
 	{
-		public byte[] bytes;
-		[NonSerialized] bool unloaded;
-		public Object Load(string name) { return unloaded ? null : Resources.Load(name); }
-		public T LoadAsset<T>(string name) where T : Object { return unloaded ? null : Resources.Load<T>(name); }
-		public void Unload(bool unloadAllLoadedObjects) { unloaded = true; bytes = null; }
+		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }
