@@ -65,6 +65,8 @@ public static class RunDemo
 		revive.ButtonType = enumClickType.Revive;
 		revive.Parent = update.ReviveRoot;
 		update.ReviveRoot.SetActive(false);
+		GUIClick headStart = Make("HeadStartButton", gui, Vector3.zero).AddComponent<GUIClick>();
+		headStart.ButtonType = enumClickType.HeadStart;
 
 		MissionEngine missions = new GameObject("MissionEngine").AddComponent<MissionEngine>();
 		missions.stageSpawner = spawner;
@@ -105,5 +107,14 @@ public static class RunDemo
 		StepUntil(() => !runner.isGameOver);
 		EngineHost.StepSeconds(2);
 		Console.WriteLine("Revived with keys (keys now " + ShopData.Keys + "), running on: " + DataCenter.totlMetersRun + " m, " + Track());
+
+		ShopData.Instance.BuyHeadStart(1);
+		headStart.SendMessage("OnClick");
+		bool on = runner.isHeadStart;
+		zone.transform.position = new Vector3(0, 1, body.transform.position.z + 10);
+		List<GameObject> track = StageSpawner.Instance.ObjectsInTheScene;
+		HashSet<GameObject> seen = new HashSet<GameObject>(track);
+		StepUntil(() => { seen.UnionWith(track); return !runner.isHeadStart; });
+		Console.WriteLine("Head start pressed (head starts left " + ShopData.HeadStart + "): on " + on + ", ran through the death zone alive " + !runner.isGameOver + ", " + (seen.Count - 5) + " blocks laid during it, off at " + DataCenter.totlMetersRun + " m");
 	}
 }

@@ -30,8 +30,7 @@ public class GUIClick : MonoBehaviour
                 Application.LoadLevel("Enviroment_Test");
                 break;
             case enumClickType.Revive:
-                // Costs 5 keys but only checks that at least one key is held.
-                if (ShopData.Keys > 0)
+                if (ShopData.Keys >= 5)
                 {
                     Review tempReview = Parent.GetComponent<Review>();
                     if (!MyCharacterController2.Instacne.isLostAtGate)
@@ -87,7 +86,10 @@ public class GUIClick : MonoBehaviour
                 break;
 
             case enumClickType.HeadStart:
-                MyCharacterController.instance.StartHeadStart(500);
+                if (MyCharacterController2.Instacne)
+                    MyCharacterController2.Instacne.StartHeadStart(500);
+                else
+                    MyCharacterController.instance.StartHeadStart(500);
                 ((GameObject)gameObject).SetActive(false);
                 ShopData.Instance.UseHeadStart();
                 break;
@@ -152,14 +154,11 @@ public class GUIClick : MonoBehaviour
                 {
                     GUIUpdate.Instance.isRevive = false;
                     GUIUpdate.Instance.BuyPackPopUp.SetActive(true);
-                    // This branch runs when no keys are held, yet it still spends 5.
-                    ShopData.Instance.UseKey(5);
                 }
 
                 break;
             case enumClickType.ReviewAtGate:
-                 // Needs more than 5 keys, so a player holding exactly 5 cannot use this.
-                 if (ShopData.Keys > 5)
+                 if (ShopData.Keys >= 5)
                 {
                      MyCharacterController2.Instacne.animatior.SetBool("IsRecover", true);
                      MyCharacterController2.Instacne.animatior.SetBool("isLoss", false);

@@ -133,7 +133,7 @@ public class MyCharacterController2 : MonoBehaviour
 	float SlowDownStart;
 	float SlowDownTime;
 	float ShieldStop, WeaponStop, MagnetStop, SteerStop, FlyStop, CoinMultiplayerStop, NextFire;
-	int SteerSpeed;
+	int SteerSpeed, HeadStartScoreStop;
 	float FlyY;
 	bool isBeeping;
 	GameObject Gun, BulletSpawnPoint, Shield, PowerUpFinishIndication, SweepPoint;
@@ -439,6 +439,8 @@ public class MyCharacterController2 : MonoBehaviour
 			DataCenter.totlMetersRun = meters;
 			AddMissionCount(enumMisstionTask.Run, gained);
 		}
+		if (isHeadStart && DataCenter.totlMetersRun > HeadStartScoreStop)
+			isHeadStart = false;
 	}
 
 	void CheckJumpOver()
@@ -728,12 +730,12 @@ public class MyCharacterController2 : MonoBehaviour
 		case enumSpacailItem.PowerMode:
 		case enumSpacailItem.Shield:
 			PowerMode pm = it.GetComponent<PowerMode>();
-			StartShield(pm != null ? (int)pm.powerStayLeangth : 10);
+			StartShield(pm != null ? pm.powerStayLeangth : 10);
 			AddMissionCount(enumMisstionTask.CollectShield, 1);
 			break;
 		case enumSpacailItem.Magnet:
 			Magnet mg = it.GetComponent<Magnet>();
-			StartMagent(mg != null ? (int)mg.MegnetStayLength : 8);
+			StartMagent(mg != null ? mg.MegnetStayLength : 8);
 			AddMissionCount(enumMisstionTask.CollectSweeper, 1);
 			break;
 		case enumSpacailItem.CoinMultiplayerStay:
@@ -762,7 +764,7 @@ public class MyCharacterController2 : MonoBehaviour
 			return;
 		case enumSpacailItem.Weapon:
 			WeaponCollider wc = it.GetComponent<WeaponCollider>();
-			StartWeapon(wc != null ? (int)wc.WeaponStayTime : 10);
+			StartWeapon(wc != null ? wc.WeaponStayTime : 10);
 			AddMissionCount(enumMisstionTask.CollectVanishGun, 1);
 			break;
 		case enumSpacailItem.GetSample:
@@ -773,7 +775,7 @@ public class MyCharacterController2 : MonoBehaviour
 			return;
 		case enumSpacailItem.SpeedRun:
 			steering st = it.GetComponent<steering>();
-			StartSteer(st != null ? (int)st.DefaultTime : 10, st != null ? (int)st.Speed : 10);
+			StartSteer(st != null ? st.DefaultTime : 10, st != null ? (int)st.Speed : 10);
 			AddMissionCount(enumMisstionTask.CollectBolt, 1);
 			break;
 		}
@@ -807,7 +809,16 @@ public class MyCharacterController2 : MonoBehaviour
 		return baseTime + baseTime * level * 20 / 100;
 	}
 
-	public void StartShield(int Seconds)
+	/// <summary>
+	/// The head start: on until the run passes Meters meters.
+	/// </summary>
+	public void StartHeadStart(int Meters)
+	{
+		isHeadStart = true;
+		HeadStartScoreStop = Meters;
+	}
+
+	public void StartShield(float Seconds)
 	{
 		isShield = true;
 		ShieldStop = Time.time + LevelTime(Seconds, ShopData.ShieldUpLevel);
@@ -815,7 +826,7 @@ public class MyCharacterController2 : MonoBehaviour
 		ShowBar(g => g.PowerProgressBar, true);
 	}
 
-	public void StartWeapon(int Seconds)
+	public void StartWeapon(float Seconds)
 	{
 		isWeapon = true;
 		WeaponStop = Time.time + LevelTime(Seconds, ShopData.VanishTimeLevelIndex);
@@ -823,7 +834,7 @@ public class MyCharacterController2 : MonoBehaviour
 		ShowPart(Gun, true);
 	}
 
-	public void StartMagent(int Seconds)
+	public void StartMagent(float Seconds)
 	{
 		isMagnet = true;
 		MagnetStop = Time.time + LevelTime(Seconds, ShopData.MegnetLevel);
@@ -833,7 +844,7 @@ public class MyCharacterController2 : MonoBehaviour
 	/// <summary>
 	/// The bolt: Speed is added to the run speed for Seconds seconds, and obstacles are smashed.
 	/// </summary>
-	public void StartSteer(int Seconds, int Speed)
+	public void StartSteer(float Seconds, int Speed)
 	{
 		isSteer = true;
 		SteerSpeed = Speed;

@@ -108,7 +108,6 @@ public class RunTests
 		MyCharacterController2 runner = Scenes.BuildRun();
 		Scenes.Barrier(20, "DeathZoneKillTrip");
 		EngineHost.Step();
-		ShopData.Instance.BuyKey(1, enumProductType.none);
 		Scenes.StepUntil(() => runner.isGameOver);
 		Assert.True(runner.isLostAtGate);
 		Assert.True(GUIUpdate.Instance.LostAtGate.activeSelf);
@@ -117,7 +116,7 @@ public class RunTests
 		Click(GUIUpdate.Instance.LostAtGate);
 		Assert.True(runner.animatior.GetBool("IsRecover"));
 		Assert.False(GUIUpdate.Instance.LostAtGate.activeSelf);
-		Assert.Equal(1, ShopData.Keys);
+		Assert.Equal(0, ShopData.Keys);
 		// The recover clip's event.
 		runner.animatior.gameObject.SendMessage("Recover");
 		Scenes.StepUntil(() => runner.transform.position.z > 30);
@@ -143,16 +142,17 @@ public class RunTests
 	}
 
 	[Fact]
-	public void NoKeys_ShowsTheBuyPackAndHoldsTheCountdownUntilItCloses()
+	public void FewerThanFiveKeys_ShowsTheBuyPackAndHoldsTheCountdownUntilItCloses()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
 		Scenes.Barrier(20);
 		EngineHost.Step();
-		ShopData.Instance.UseKey(5);
+		ShopData.Instance.UseKey(2);
 		Scenes.StepUntil(() => runner.isGameOver);
 
 		Click(GUIUpdate.Instance.ReviveRoot);
 		Assert.True(GUIUpdate.Instance.BuyPackPopUp.activeSelf);
+		Assert.Equal(3, ShopData.Keys);
 		EngineHost.StepSeconds(6);
 		Assert.False(GUIUpdate.Instance.GameOverRoot.activeSelf);
 		Assert.True(runner.isGameOver);
@@ -321,5 +321,35 @@ public class RunTests
 		EngineHost.StepSeconds(0.2f);
 		Assert.False(GUIUpdate.Instance.CountDown.activeSelf);
 		Assert.True(runner.transform.position.z > z);
+	}
+
+	[Fact]
+	public void HeadStartButton_KeepsTheCityRunnerAliveUntilItsMeters()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		GUIClick button = Scenes.Button(enumClickType.HeadStart);
+		Scenes.Barrier(20);
+		EngineHost.Step();
+		ShopData.Instance.BuyHeadStart(1);
+		button.SendMessage("OnClick");
+		Scenes.StepUntil(() => !runner.isHeadStart);
+		Assert.False(runner.isGameOver);
+		Assert.Equal(501, DataCenter.totlMetersRun);
+		Assert.Equal(0, ShopData.HeadStart);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void APowerUp_LastsItsFractionalSeconds()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Items box = Scenes.Box("MagnetBox", "Item", null, new Vector3(0, 1, 6), Vector3.one, true).AddComponent<Items>();
+		box.ItemType = enumItemType.SpacailItems;
+		box.SpacailItem = enumSpacailItem.Magnet;
+		box.gameObject.AddComponent<Magnet>().MegnetStayLength = 1.5f;
+		Scenes.StepUntil(() => runner.isMagnet);
+		float from = Time.time;
+		Scenes.StepUntil(() => !runner.isMagnet);
+		Assert.Equal(1.5f, Time.time - from, 1);
 	}
 }
