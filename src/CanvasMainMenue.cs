@@ -26,14 +26,14 @@ public class CanvasMainMenue : MonoBehaviour {
         // Invariant culture keeps the thousands separator a comma on every device.
         Coins.text = ShopData.NumberOfCoins.ToString("N0", CultureInfo.InvariantCulture);
         Health.text = ShopData.Keys.ToString("N0", CultureInfo.InvariantCulture);
-        int intHigherScore = 0;
+        int intHigherScore = P31Prefs.getInt("HigherScore");
         if (intHigherScore == 0)
         {
             HigherScore.gameObject.SetActive(false);
         }
         else
         {
-            HigherScore.text = "0";
+            HigherScore.text = intHigherScore.ToString("N0", CultureInfo.InvariantCulture);
         }
 
         // The stored index is zero-based, so one is added for display; an unset key shows 1.

@@ -34,7 +34,7 @@ public class Mission : MonoBehaviour {
 
         if (CurrentMisstionIndex >= 20)
         {
-            Misstion20.transform.parent.GetComponent<LevelLocked>().isUnLocked = false;
+            Misstion20.transform.parent.GetComponent<LevelLocked>().isUnLocked = true;
             Misstion20.SetActive(false);
         }
 

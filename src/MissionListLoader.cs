@@ -8,11 +8,14 @@ public class MissionListLoader : MonoBehaviour {
     public Color MissionCompletedColor = Color.green ;
 
     /// <summary>
-    /// Adds one row per goal of the current mission each time the panel is enabled.
+    /// Lists one row per goal of the current mission each time the panel is enabled, removing the rows listed before.
     /// </summary>
     void OnEnable()
     {
         clsMisstion CumsObj = MissionEngine.Instance.CurrentMisstion;
+
+        foreach (Transform child in Grid.transform)
+            Destroy(child.gameObject);
 
         foreach (clsItemsToCollect ITC in CumsObj.ItemsToCollect)
         {

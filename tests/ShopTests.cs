@@ -508,6 +508,22 @@ public class ShopTests : System.IDisposable
 	}
 
 	[Fact]
+	public void MainMenuShowsTheBestRunSavedAtGameOver()
+	{
+		Shop(0);
+		P31Prefs.setInt("HigherScore", 4321);
+		CanvasMainMenue menu = new GameObject("Menu").AddComponent<CanvasMainMenue>();
+		menu.Coins = Scenes.Label("Coins");
+		menu.Health = Scenes.Label("Lives");
+		menu.HigherScore = Scenes.Label("HigherScore");
+		menu.LevelComplete = Scenes.Label("Mission");
+		EngineHost.Step(3);
+
+		Assert.True(menu.HigherScore.gameObject.activeSelf);
+		Assert.Equal("4,321", menu.HigherScore.text);
+	}
+
+	[Fact]
 	public void SettingsTurnTheTutorialOffAndLogFacebookInAndOut()
 	{
 		FacebookManager fb = FacebookManager.Instance;
