@@ -73,6 +73,7 @@ public static class ItemsDemo
 
 		Go("Facebook").AddComponent<FacebookFunctions>();
 		Go("Parse").AddComponent<myParseFunction>();
+		Go("GamePlay").AddComponent<MyGamePlayService>();
 		Go("Music").AddComponent<PlayBackgroundSounds>();
 		GameObject e = Go("GameOver");
 		e.SetActive(false);

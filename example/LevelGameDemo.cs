@@ -70,5 +70,6 @@ public static class LevelGameDemo
 		EngineHost.StepSeconds(2.2f);
 		Console.WriteLine("Loss, KeyCheckIndex 2: " + At("Key") + ", spawners gone " + (ui.KeyCoinSpawnController == null && ui.LevelSpawnController == null)
 			+ ", spawned left " + ui.SpawnedObjects.childCount);
+		Console.WriteLine("Menu Edit/Delete Key And Score run by path: " + UnityEditor.EditorApplication.ExecuteMenuItem("Edit/Delete Key And Score") + ", other keys stay: KeyCheckIndex " + PlayerPrefs.GetInt(Constents.PlayerPrefsAlnovan.KeyCheckIndex));
 	}
 }

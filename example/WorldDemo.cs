@@ -120,7 +120,7 @@ public static class WorldDemo
 		g.ModifyVertices(verts);
 		Console.WriteLine("Gradient reds bottom to top: " + string.Join(" ", verts.Select(v => v.color.r)) + "; progress bar 40%: background x " + bar.localPosition.x);
 		Console.WriteLine("Letter A: " + Text3D.GetTextObject("A").name + "; walker after 1 s at " + GameObject.Find("Walker").transform.position + "; bus plays Bus_Orange: " + GameObject.Find("Bus").animation.IsPlaying("Bus_Orange"));
-		MB2_MenuItems.MyMenuItem();
+		UnityEditor.EditorApplication.ExecuteMenuItem("Edit/Play on current");
 		Console.WriteLine("Menu Edit/Play on current: opens " + UnityEditor.EditorApplication.currentScene + ", playing " + UnityEditor.EditorApplication.isPlaying);
 	}
 }

@@ -61,6 +61,8 @@ public class CanvasGameOver : MonoBehaviour {
             HigherScore.SetActive(true);
             P31Prefs.setInt("HigherScore", Meters);
             FacebookFunctions.Instance.PostScore(Meters);
+            myParseFunction.instance.SubmitScore(Meters);
+            MyGamePlayService.instance.SubmitScore(Meters);
         }
         else
         {

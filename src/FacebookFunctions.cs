@@ -462,14 +462,14 @@ public class FacebookFunctions : MonoBehaviour {
                     // local value is posted again, otherwise the local value takes the server's.
                     if (FacebookManager.Instance.UserID == tempp.Id)
                     {
-                        int prScore = PlayerPrefs.GetInt("PreviosScore", 0);
+                        int prScore = P31Prefs.getInt("HigherScore");
                         if (tempp.Score < prScore)
                         {
                             PostScore(prScore);
                         }
                         else
                         {
-                            PlayerPrefs.SetInt("PreviosScore", tempp.Score);
+                            P31Prefs.setInt("HigherScore", tempp.Score);
                         }
 
                     }

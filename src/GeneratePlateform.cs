@@ -148,7 +148,9 @@ public class GeneratePlateform : MonoBehaviour
 			Destroy(parentObject);
 			// Yields between blocks so a branch is built over several frames; Nodes gets the node
 			// only after its last block.
+			Pos = ContainerRoot.InverseTransformPoint(Pos);
 			yield return new WaitForSeconds(0);
+			Pos = ContainerRoot.TransformPoint(Pos);
 
 		}
 		Nodes.Add(Cn);

@@ -145,4 +145,15 @@ public class LevelGameTests
 		manager.OnFootStepPause();
 		Assert.False(manager.AudioSourceFootStep.isPlaying);
 	}
+
+	[Fact]
+	public void DeleteKeyAndScoreMenuItemRunByItsPathRemovesOnlyTheScores()
+	{
+		PlayerPrefs.SetInt(Constents.KeyTotalScore, 50);
+		PlayerPrefs.SetInt(Constents.KeyHighScore, 20);
+		PlayerPrefs.SetInt(Constents.PlayerPrefsAlnovan.KeyCheckIndex, 2);
+		Assert.True(UnityEditor.EditorApplication.ExecuteMenuItem("Edit/Delete Key And Score"));
+		Assert.Equal(0, PlayerPrefs.GetInt(Constents.KeyTotalScore) + PlayerPrefs.GetInt(Constents.KeyHighScore));
+		Assert.Equal(2, PlayerPrefs.GetInt(Constents.PlayerPrefsAlnovan.KeyCheckIndex));
+	}
 }

@@ -43,6 +43,8 @@ public class MissionTests
 	{
 		new GameObject("FacebookFunctions").AddComponent<FacebookFunctions>();
 		new GameObject("myParseFunction").AddComponent<myParseFunction>();
+		MyGamePlayService.isStarted = false;
+		new GameObject("GamePlay").AddComponent<MyGamePlayService>();
 		new GameObject("Music").AddComponent<PlayBackgroundSounds>();
 		GameObject root = GameObject.Find("GUI").GetComponent<GUIUpdate>().GameOverRoot;
 		CanvasGameOver screen = root.AddComponent<CanvasGameOver>();
@@ -134,6 +136,29 @@ public class MissionTests
 		Assert.Equal(Color.green, coins.color);
 		Assert.Equal("Jump twice", jumps.text);
 		Assert.NotEqual(FontStyle.Italic, jumps.fontStyle);
+	}
+
+	[Fact]
+	public void ThePausePanel_OpenedAgain_ListsEachGoalOnce()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		MissionListLoader list = MissionList(GameObject.Find("GUI").GetComponent<GUIUpdate>().pauseRoot, runner);
+		GUIClick pause = Scenes.Button(enumClickType.Pause);
+		GUIClick resume = Scenes.Button(enumClickType.Resume);
+		Coins(6, 8, 10);
+		EngineHost.Step();
+		Scenes.StepUntil(() => DataCenter.totalCoinsGain == 3);
+
+		pause.SendMessage("OnClick");
+		EngineHost.Step();
+		resume.SendMessage("OnClick");
+		EngineHost.Step();
+		pause.SendMessage("OnClick");
+		EngineHost.Step();
+
+		Assert.Equal(2, list.Grid.transform.childCount);
+		Assert.Equal(FontStyle.Italic, list.Grid.transform.GetChild(0).GetComponent<Text>().fontStyle);
+		Assert.Equal(Color.green, list.Grid.transform.GetChild(0).GetComponent<Text>().color);
 	}
 
 	[Fact]
@@ -288,5 +313,22 @@ public class MissionTests
 		Assert.True(mission.Misstion20.activeSelf);
 		Assert.Equal(0.6f, bar.Value, 3);
 		Assert.Equal(0.6f, bar.Bar.localScale.x, 3);
+	}
+
+	[Fact]
+	public void FromMission20On_TheMenuUnlocksLevel3()
+	{
+		P31Prefs.setInt("GetCurrentMissionIndex", 21);
+		GameObject menu = new GameObject("Menu");
+		Mission mission = menu.AddComponent<Mission>();
+		mission.Missions.Add(Scenes.Mission(21));
+		mission.Misstion10 = Scenes.Child("Lock10", Scenes.Child("Level2", menu, Vector3.zero), Vector3.zero);
+		mission.Misstion10.transform.parent.gameObject.AddComponent<LevelLocked>();
+		mission.Misstion20 = Scenes.Child("Lock20", Scenes.Child("Level3", menu, Vector3.zero), Vector3.zero);
+		LevelLocked level3 = mission.Misstion20.transform.parent.gameObject.AddComponent<LevelLocked>();
+		EngineHost.Step();
+
+		Assert.True(level3.isUnLocked);
+		Assert.False(mission.Misstion20.activeSelf);
 	}
 }

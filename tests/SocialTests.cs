@@ -190,6 +190,45 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void Stored_best_above_the_Facebook_score_is_posted_at_log_in()
+	{
+		fb.Users["1"].Score = 250;
+		P31Prefs.setInt("HigherScore", 800);
+
+		LogIn();
+
+		Assert.Equal(800, fb.Users["1"].Score);
+	}
+
+	[Fact]
+	public void New_best_at_game_over_reaches_the_league_and_Google_Play()
+	{
+		Singletone<GooglePlayConnection>.instance.account = new GooglePlayerTemplate("p1", "Ann");
+		Singletone<GooglePlayManager>.instance.AddLeaderBoard("board1", "Distance");
+		MyGamePlayService service = new GameObject("GamePlay").AddComponent<MyGamePlayService>();
+		service.LEADERBOARD_ID = "board1";
+		service.LEADERBOARD_NAME = "Distance";
+		AddChallenge(1, 2, 5000, 3);
+		LogIn(true);
+		GameObject screen = new GameObject("CanvasGameOver");
+		screen.SetActive(false);
+		CanvasGameOver over = screen.AddComponent<CanvasGameOver>();
+		over.Character = Scenes.BuildRun();
+		new GameObject("Music").AddComponent<PlayBackgroundSounds>();
+		over.Score = Scenes.Label("Score", screen);
+		over.Coin = Scenes.Label("Coin", screen);
+		over.HigherScore = over.MisstionRoot = over.FacebookRoot = over.BonusX = over.BonusTotal = new GameObject("Panel");
+		EngineHost.Step();
+		Assert.Equal(-1, service.GetPlace());
+
+		DataCenter.totlMetersRun = 950;
+		screen.SetActive(true);
+		Scenes.WaitUntil(() => Row("GameScore", "FBUserID", "1").Get<int>("Score") == 950);
+
+		Assert.Equal(1, service.GetPlace());
+	}
+
+	[Fact]
 	public void Twitter_post_goes_out_from_the_device_account()
 	{
 		EasySocial.twitterAccount = "@ann";

@@ -302,6 +302,21 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void TJunctionBranchBlocksJoinEndToStartWhileTheWorldMoves()
+	{
+		GameObject track = new GameObject("Track");
+		track.AddComponent<PlateformMover>().Speed = 12;
+		GeneratePlateform gp = new GameObject("Generator").AddComponent<GeneratePlateform>();
+		gp.Blocks.Add(TrackPiece("Road", false));
+		gp.TObject = TrackPiece("TBlock", true);
+		gp.ContainerRoot = track.transform;
+		EngineHost.Step(5);
+		foreach (clsDirectionNode n in new[] { gp.Nodes[0].LNode, gp.Nodes[0].RNode })
+			for (int i = 1; i < n.Childes.Count; i++)
+				Assert.Equal(0, Vector3.Distance(n.Childes[i - 1].transform.Find("FP").position, n.Childes[i].transform.Find("BP").position), 2);
+	}
+
+	[Fact]
 	public void BuildingsFillATile()
 	{
 		GameObject tall = new GameObject("Tall"), small = new GameObject("Small");
