@@ -86,10 +86,10 @@ public class GUIClick : MonoBehaviour
                 break;
 
             case enumClickType.HeadStart:
-                if (MyCharacterController2.Instacne)
-                    MyCharacterController2.Instacne.StartHeadStart(500);
-                else
+                if (MyCharacterController.instance)
                     MyCharacterController.instance.StartHeadStart(500);
+                else
+                    MyCharacterController2.Instacne.StartHeadStart(500);
                 ((GameObject)gameObject).SetActive(false);
                 ShopData.Instance.UseHeadStart();
                 break;

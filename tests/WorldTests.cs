@@ -196,10 +196,9 @@ public class WorldTests
 		Assert.Empty(EngineHost.Errors);
 	}
 
-	[Fact]
-	public void TubeRunnerFliesOverRespawnedBlocksThenFallsBack()
+	// The tube runner's flying respawns blocks through StageSpawner, which reads its city runner's flags.
+	static StageSpawner Spawner()
 	{
-		MyCharacterController mc = Tube();
 		StageSpawner ss = new GameObject("Spawner").AddComponent<StageSpawner>();
 		(ss.Char = new GameObject("CityRunner").AddComponent<MyCharacterController2>()).enabled = false;
 		ss.bLoist = new GameObject("List").AddComponent<BlocksList>();
@@ -208,6 +207,14 @@ public class WorldTests
 		ss.Depth = 10;
 		ss._LevelDifficulty.Add(new LevelDefuclity());
 		new GameObject("Refs").AddComponent<ReferenceObject>();
+		return ss;
+	}
+
+	[Fact]
+	public void TubeRunnerFliesOverRespawnedBlocksThenFallsBack()
+	{
+		MyCharacterController mc = Tube();
+		StageSpawner ss = Spawner();
 		EngineHost.Step();
 		for (int i = 0; i < 3; i++)
 			ss.Blocks.Add(new GameObject("Old"));
@@ -231,6 +238,7 @@ public class WorldTests
 	public void HeadStartButtonKeepsTheTubeRunnerAliveUntilItsMeters()
 	{
 		MyCharacterController mc = Tube();
+		Spawner();
 		GUIClick button = Scenes.Button(enumClickType.HeadStart);
 		ShopData.HeadStart = 2;
 		DataCenter.totlMetersRun = 0;   // a new run; the tube scene has nothing that zeroes it
