@@ -105,7 +105,7 @@ public class GUIClick : MonoBehaviour
                 GUIUpdate.Instance.pauseRoot.SetActive(false);
                 break;
             case enumClickType.CloseBuyCoinPause:
-                GUIUpdate.Instance.ShopRoot.SetActive(true);
+                GUIUpdate.Instance.ShopRoot.SetActive(false);
                 break;
             case enumClickType.BuyCoinPause:
                 GUIUpdate.Instance.ShopRoot.SetActive(true);
@@ -145,9 +145,10 @@ public class GUIClick : MonoBehaviour
                 break;
 
             case enumClickType.Continue:
-                if (ShopData.Keys > 0)
+                if (ShopData.Keys >= 5)
                 {
                     MyCharacterController2.Instacne.Review();
+                    ShopData.Instance.UseKey(5);
                     GUIUpdate.Instance.ReviveRoot.SetActive(false);
                 }
                 else

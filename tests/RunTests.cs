@@ -165,6 +165,25 @@ public class RunTests
 	}
 
 	[Fact]
+	public void Continue_RevivesForFiveKeysAndSpendsThem()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Scenes.Barrier(20);
+		GUIClick go = Scenes.Button(enumClickType.Continue);
+		EngineHost.Step();
+		ShopData.Instance.UseKey(2);
+		Scenes.StepUntil(() => runner.isGameOver);
+
+		go.SendMessage("OnClick");
+		Assert.True(GUIUpdate.Instance.BuyPackPopUp.activeSelf);
+		Assert.Equal(3, ShopData.Keys);
+		ShopData.Instance.BuyKey(2, enumProductType.none);
+		go.SendMessage("OnClick");
+		Assert.Equal(0, ShopData.Keys);
+		Scenes.StepUntil(() => !runner.isGameOver);
+	}
+
+	[Fact]
 	public void WrongSideAtATurn_ChangesLaneAndRunsIntoTheTurnWall_EvenWithAShield()
 	{
 		GameObject turn = Scenes.TurnBlock("LeftTurn", true, new Vector3(300, -500, 0));

@@ -473,6 +473,19 @@ public class ShopTests : System.IDisposable
 	}
 
 	[Fact]
+	public void PauseBuyCoinPanelOpensAndCloses()
+	{
+		Scenes.BuildRun();
+		GUIClick open = Scenes.Button(enumClickType.BuyCoinPause);
+		GUIClick close = Scenes.Button(enumClickType.CloseBuyCoinPause);
+		EngineHost.Step();
+		open.SendMessage("OnClick");
+		Assert.True(GUIUpdate.Instance.ShopRoot.activeSelf);
+		close.SendMessage("OnClick");
+		Assert.False(GUIUpdate.Instance.ShopRoot.activeSelf);
+	}
+
+	[Fact]
 	public void UnityPauseButtonShowsThePauseMenuAndFreezesAMomentLater()
 	{
 		UnityGUIClick b = new GameObject("Pause").AddComponent<UnityGUIClick>();
