@@ -51,13 +51,13 @@ public class MessagePopup : MonoBehaviour {
 			}
 			else
 			{
-				isMessageReady = true;
 				string[] testArray = result.Split('|');
 				
 				messageID = testArray[0];
 				title = testArray[1];
 				message = testArray[2];
 				link = testArray[3];
+				isMessageReady = true;
 				
 				print(title+" - "+message+" - "+link);
 				

@@ -30,8 +30,8 @@ public class MyAssetBundeleLoader : MonoBehaviour
     {
         ButtonLoadFrom3G.SetActive(false);
         Refresh.SetActive(false);
-        // Set after any finished attempt, even one that reported an error; once set, the cached
-        // copy loads with no network check.
+        // Set after a download that reported no error; once set, the cached copy loads with no
+        // network check.
         int isCashLoaded = PlayerPrefs.GetInt("isCashLoaded", 0);
         
         if (isCashLoaded == 1)
@@ -71,7 +71,8 @@ public class MyAssetBundeleLoader : MonoBehaviour
             text.text = www.error;
             text.gameObject.SetActive(true);
         }
-        PlayerPrefs.SetInt("isCashLoaded", 1);
+        else
+            PlayerPrefs.SetInt("isCashLoaded", 1);
         Application.LoadLevel("MainMenue");
         yield return null;
         // Unload(false) frees the bundle data but keeps objects already loaded from it.

@@ -145,7 +145,7 @@ public class myParseFunction : MonoBehaviour
         Po["LastPlayedChallenge"] = -1;
         Po["CurrentPlayingChallenge"] = 1;
         Po["Round"] = 1;
-        Task t = Po.SaveAsync().ContinueWith(m =>
+        Task t = saving.ContinueWith(s => Po.SaveAsync()).Unwrap().ContinueWith(m =>
         {
             print("Finish Saving");
             LoadChallenge();
@@ -160,6 +160,7 @@ public class myParseFunction : MonoBehaviour
         query.FindAsync().ContinueWith(t =>
 {
     IEnumerable<ParseObject> gameScores = t.Result;
+    Challenges.Clear();
     foreach (var gameScore in gameScores)
     {
         Challenges.Add(gameScore);
@@ -250,7 +251,7 @@ public class myParseFunction : MonoBehaviour
         GlobaleScore.Clear();
 
         ParseQuery<ParseObject> query = ParseObject.GetQuery("GameScore").OrderByDescending("Score");
-        query.Limit(30);
+        query = query.Limit(30);
         query.FindAsync().ContinueWith(t =>
         {
             IEnumerable<ParseObject> gameScores = t.Result;
@@ -302,7 +303,7 @@ public class myParseFunction : MonoBehaviour
         LST.Name.text = Name;
         LST.Score.text = score.ToString();
 
-        if (TPIndex > 1)
+        if (TPIndex > 0)
         {
             LST.Thropy.sprite = Trophies[0];
             LST.Thropy.gameObject.SetActive(true);
@@ -463,7 +464,7 @@ public class myParseFunction : MonoBehaviour
                               .WhereEqualTo("ChallengeID", globaleChallenge.ChallengeIndex)
                               .WhereEqualTo("Round", globaleChallenge.RoundNo)
                               .OrderByDescending("Value");
-        query.Limit(globaleChallenge.ItemValue);
+        query = query.Limit(globaleChallenge.ItemValue);
 
         query.FindAsync().ContinueWith(t =>
         {
