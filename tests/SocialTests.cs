@@ -277,6 +277,12 @@ public class SocialTests
 		other["Round"] = 1;
 		other["Value"] = 900;
 		other.SaveAsync();
+		ParseObject mine = new ParseObject("Challenge_Records");
+		mine["UserID"] = "1";
+		mine["ChallengeID"] = 1;
+		mine["Round"] = 1;
+		mine["Value"] = 500;
+		mine.SaveAsync();
 		bool? won = null;
 		myParseFunction.CheckGlobleChallengeDelegateResult seen = (isGood, isUpdate) => won = isGood;
 		myParseFunction.OnChallengeResult += seen;
@@ -292,7 +298,7 @@ public class SocialTests
 		}
 
 		Assert.False(won);
-		Assert.Equal(0, ParseObject.GetQuery("Challenge_Records").WhereEqualTo("UserID", "1").CountAsync().Result);
+		Assert.Equal(500, Row("Challenge_Records", "UserID", "1").Get<int>("Value"));
 	}
 
 	[Fact]

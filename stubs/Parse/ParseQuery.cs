@@ -1,5 +1,5 @@
-// Stands in for the Parse SDK: a query over one class of the in-memory Parse service. Each
-// condition changes this query and returns it, so calls may be chained or made one by one.
+// Stands in for the Parse SDK: a query over one class of the in-memory Parse service. As in the
+// SDK, a query does not change: each condition returns a new query with that condition added.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -9,7 +9,7 @@ namespace Parse
 	public class ParseQuery<T> where T : ParseObject
 	{
 		readonly string className;
-		readonly List<KeyValuePair<string, object>> equals = new List<KeyValuePair<string, object>>();
+		List<KeyValuePair<string, object>> equals = new List<KeyValuePair<string, object>>();
 		string descendingKey;
 		int limit = -1;
 
@@ -20,20 +20,30 @@ namespace Parse
 
 		public ParseQuery<T> WhereEqualTo(string key, object value)
 		{
-			equals.Add(new KeyValuePair<string, object>(key, value));
-			return this;
+			ParseQuery<T> q = Copy();
+			q.equals.Add(new KeyValuePair<string, object>(key, value));
+			return q;
 		}
 
 		public ParseQuery<T> OrderByDescending(string key)
 		{
-			descendingKey = key;
-			return this;
+			ParseQuery<T> q = Copy();
+			q.descendingKey = key;
+			return q;
 		}
 
 		public ParseQuery<T> Limit(int count)
 		{
-			limit = count;
-			return this;
+			ParseQuery<T> q = Copy();
+			q.limit = count;
+			return q;
+		}
+
+		ParseQuery<T> Copy()
+		{
+			ParseQuery<T> q = (ParseQuery<T>)MemberwiseClone();
+			q.equals = new List<KeyValuePair<string, object>>(equals);
+			return q;
 		}
 
 		public Task<int> CountAsync()
