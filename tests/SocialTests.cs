@@ -381,7 +381,7 @@ public class SocialTests
 		for (int i = 0; i < 35; i++)
 		{
 			ParseFile photo = new ParseFile(i + ".jpg", Png());
-			photo.SaveAsync();
+			photo.SaveAsync().Wait();
 			ParseObject score = new ParseObject("GameScore");
 			score["FirstName"] = "P" + i;
 			score["LastName"] = "L";

@@ -1,5 +1,6 @@
 // Stands in for the Parse SDK: a file kept by the Parse service. Saving stores its bytes in the
-// service's file folder on this machine and gives it a file:// Url that WWW can fetch.
+// service's file folder on this machine on the thread pool, as an upload would, and then gives it a
+// file:// Url that WWW can fetch.
 using System;
 using System.IO;
 using System.Threading;
@@ -24,11 +25,13 @@ namespace Parse
 
 		public Task SaveAsync()
 		{
-			Directory.CreateDirectory(folder);
-			string path = Path.Combine(folder, Interlocked.Increment(ref lastId) + "-" + name);
-			File.WriteAllBytes(path, data ?? new byte[0]);
-			Url = new Uri(path);
-			return Task.CompletedTask;
+			return Task.Run(() =>
+			{
+				Directory.CreateDirectory(folder);
+				string path = Path.Combine(folder, Interlocked.Increment(ref lastId) + "-" + name);
+				File.WriteAllBytes(path, data ?? new byte[0]);
+				Url = new Uri(path);
+			});
 		}
 	}
 }

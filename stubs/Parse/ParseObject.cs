@@ -1,6 +1,8 @@
 // Stands in for the Parse SDK: an object of a class (table) of the Parse service. The service's tables
 // are kept in memory; SaveAsync stores a copy of the object's fields, queries hand back fresh copies.
 // Tasks finish at once; their continuations run on the thread pool as they would after a network call.
+// As in the SDK, an object holding a file that is not saved yet cannot be saved.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -51,6 +53,8 @@ namespace Parse
 		{
 			lock (Tables)
 			{
+				if (fields.Values.Any(v => v is ParseFile && ((ParseFile)v).Url == null))
+					return Task.FromException(new InvalidOperationException("Unable to encode an unsaved ParseFile."));
 				if (!Tables.ContainsKey(className))
 					Tables[className] = new Dictionary<string, Dictionary<string, object>>();
 				if (objectId == null)
