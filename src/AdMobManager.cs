@@ -32,7 +32,11 @@ public class AdMobManager : MonoBehaviour {
 			return;
 
 		GoogleMobileAd.Init (AndroidAdID,IOSAdID);
+#if UNITY_IPHONE
+		GoogleMobileAd.ChangeInterstisialsUnitID(IOSInID);
+#else
 		GoogleMobileAd.ChangeInterstisialsUnitID(AndroideInID);
+#endif
 		GoogleMobileAd.controller.addEventListener ("on_interstitial_ad_loaded",OnInterstisialsLoaded);
 		GoogleMobileAd.controller.addEventListener ("on_interstitial_ad_opened",OnInterstisialsOpen);
 		StartInterstitial();
@@ -51,13 +55,15 @@ public class AdMobManager : MonoBehaviour {
 		if(AdManager.isShowAds == false)
 			return;
 		
-		banner1 = GoogleMobileAd.CreateAdBanner(Postion,BannerSize);
+		if(banner1 == null)
+			banner1 = GoogleMobileAd.CreateAdBanner(Postion,BannerSize);
 		banner1.Show ();
 	}
 	
 	public void HideAd()
 	{
-		banner1.Hide();
+		if(banner1 != null)
+			banner1.Hide();
 	}
 
 	public void StartInterstitial ()

@@ -49,12 +49,15 @@ public class AfterDead : MonoBehaviour
         PlayerPrefs.SetInt(Constents.PlayerPrefsAlnovan.KeyReviewDone,1);
         if (IOSDialogResult.YES == result)
         {
-            // On YES, only a previous NO opens the review link and only a previous REMIND re-arms
-            // the prompt. lastResult starts as YES, the enum's zero value.
+            // On YES after a REMIND the prompt is only re-armed; after any other answer (or the
+            // first time, as lastResult starts as YES, the enum's zero value) the review link opens
+            // and the prompt is re-armed.
             switch (lastResult)
             {
                 case IOSDialogResult.NO:
+                default:
                     iOSReviewRate.TargetAppDownloadOrReview(Constents.ReviewLink);
+                    resultDelegate = IOSDialogResult.RATED;
                     break;
                 case IOSDialogResult.REMIND:
                     resultDelegate = IOSDialogResult.RATED;

@@ -30,6 +30,7 @@ public class FacebookFunctions : MonoBehaviour {
     public string FirstName;
     public string LastName;
     public string Loacation;
+    public int MyScore;
     public Texture2D ProfilePIcture;
     public byte[] pictureBytes;
     public GameObject FriendConformationWindow;
@@ -198,8 +199,9 @@ public class FacebookFunctions : MonoBehaviour {
 		num = GUILayout.TextField (num);
         if (GUILayout.Button("What is Next Score i need to Beat"))
         {
-            // int.Parse throws on empty or non-numeric text in the field.
-            GetNextHigherScore(int.Parse(num));
+            int NextScore;
+            if (int.TryParse(num, out NextScore))
+                GetNextHigherScore(NextScore);
 		}
         
         if (GUILayout.Button("Reload Scene"))
@@ -260,13 +262,11 @@ public class FacebookFunctions : MonoBehaviour {
            () => {
                if (FacebookManager.Instance.LoggedIn)
                {
-                   // Sends OnFacebookLogin to every GameObject in the loaded scenes;
-                   // BroadcastMessage also reaches each object's children, so child objects can
-                   // receive it more than once.
+                   // Sends OnFacebookLogin once to every active GameObject in the loaded scenes.
                    System.Object[] objs = GameObject.FindObjectsOfType(typeof(GameObject));
                    foreach (GameObject item in objs)
                    {
-                       item.BroadcastMessage("OnFacebookLogin", SendMessageOptions.DontRequireReceiver);
+                       item.SendMessage("OnFacebookLogin", SendMessageOptions.DontRequireReceiver);
 
                    }
                    PlayerPrefs.SetInt("FBLogIN", 1);
@@ -312,8 +312,12 @@ public class FacebookFunctions : MonoBehaviour {
         myDic["score"] = Score.ToString();
         FB.API("me/scores", HttpMethod.POST, delegate(FBResult result)
         {
-            // Only the local copy of this player's entry is updated and the list is re-sorted with
-            // the highest score first; the response itself is not checked.
+            // Once the post succeeded, the local copy of this player's entry is updated and the list
+            // is re-sorted with the highest score first.
+            if (result.Error != null)
+            {
+                return;
+            }
             LeaderboardEntry myIndo=LeaderBord.Find(m => m.Id == FB.UserId);
             if (myIndo != null)
             {
@@ -324,13 +328,15 @@ public class FacebookFunctions : MonoBehaviour {
         }, myDic);
     }
 
-    public int GetMyScore()
+    /// <summary>
+    /// FB.API answers asynchronously; the fetched score arrives later in MyScore and ReturnMessage.
+    /// </summary>
+    public void GetMyScore()
     {
         if (!FB.IsLoggedIn)
         {
-            return 0;
+            return;
         }
-        int Result = 0;
         FB.API("me/scores", HttpMethod.GET, delegate(FBResult result)
         {
             if (result.Error == null)
@@ -340,24 +346,21 @@ public class FacebookFunctions : MonoBehaviour {
                 int i = ScroreArrary.Count;
                 if (i == 0)
                 {
-                    Result = 0;
+                    MyScore = 0;
                 }
                 else
                 {
                     ReturnMessage = (string)ScroreArrary[0]["score"];
                     
-                    Result =int.Parse((string)ScroreArrary[0]["score"]);
+                    MyScore =int.Parse((string)ScroreArrary[0]["score"]);
                 }
             }
             else
             {
                 ReturnMessage = result.Error;
-                Result = 0;
+                MyScore = 0;
             }
         });
-        // FB.API answers asynchronously, so this normally returns 0 before the callback sets
-        // Result; the fetched score surfaces only through ReturnMessage.
-        return Result;
     }
     
 	public void GetProfileDetails(){
@@ -432,9 +435,8 @@ public class FacebookFunctions : MonoBehaviour {
     public List<LeaderboardEntry> GetListOfPlayer(int MinNum)
     {
         List<LeaderboardEntry> leaderboard = new List<LeaderboardEntry>();
-        // Entries are filled in later by the callback, so the returned list starts empty and the
-        // sort below runs on nothing; the list fills in the background while the caller keeps its
-        // reference.
+        // Entries are filled in later by the callback, so the returned list starts empty and fills
+        // (sorted highest first) in the background while the caller keeps its reference.
         FB.API("/app/scores?fields=score,user.limit(" + MinNum.ToString() + ")", HttpMethod.GET, delegate(FBResult result)
         {
             if (result.Error != null)
@@ -474,6 +476,7 @@ public class FacebookFunctions : MonoBehaviour {
 
                     }
                 }
+                leaderboard.Sort((a, b) => b.Score.CompareTo(a.Score));
 
                 // Listeners, including HandleOnFinishLoadingFriends, run before the caller has
                 // stored the returned list.
@@ -486,8 +489,6 @@ public class FacebookFunctions : MonoBehaviour {
             }
 
         });
-
-        leaderboard = leaderboard.OrderByDescending(m => m.Score).OfType<LeaderboardEntry>().ToList();
 
         return leaderboard;
     }
@@ -525,12 +526,13 @@ public class FacebookFunctions : MonoBehaviour {
                     {
                         onFinishLoadingProfile();
                     }
-                    // The leaderboard loads only after the profile picture succeeds; a failed
-                    // picture request leaves it unloaded.
+                    // The leaderboard loads after the profile picture, whether it came or not.
                     LeaderBord = GetListOfPlayer(50);
                 },
                 (string error) =>
                 {
+                    ReturnMessage = error;
+                    LeaderBord = GetListOfPlayer(50);
                 }
          );
     }

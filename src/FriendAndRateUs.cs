@@ -153,7 +153,8 @@ public class FriendAndRateUs : MonoBehaviour
     }
     void CallbackFriensInvite(FBResult response)
     {
-        // The reward is given on any callback, including a cancelled or failed request.
-        MyEventDelegate.ItemCollected(1000);     
+        // The reward is given only when the request went out to at least one friend.
+        if (response.Error == null && JSON.Parse(response.Text)["to"].Count > 0)
+            MyEventDelegate.ItemCollected(1000);     
     }
 }

@@ -71,7 +71,8 @@ public class MyGamePlayService : MonoBehaviour {
 	public int GetPlace()
 	{
 		GPLeaderBoard lb = Singletone<GooglePlayManager>.instance.GetLeaderBoard (LEADERBOARD_ID);
-		
+		if(lb == null)
+			return -1;
 		int rank = lb.GetRank(GPCollectionType.COLLECTION_SOCIAL, GPBoardTimeSpan.TIME_SPAN_ALL_TIME);
 		return rank;
 	}

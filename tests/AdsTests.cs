@@ -42,6 +42,7 @@ public class AdsTests
 		EngineHost.StepSeconds(2);
 
 		ads.ShowAd();
+		ads.HideAd();
 		ads.ShowInterstitial();
 		full.ShowFullScreenAd();
 		EngineHost.StepSeconds(2);
@@ -275,6 +276,10 @@ public class AdsTests
 		Assert.Equal(new[] { Constents.ReviewLink }, Application.OpenedURLs);
 		EngineHost.StepSeconds(1);
 		Assert.False(iOSReviewRate.appOpend);
+
+		runner.StartCoroutine(AfterDead.OnReview());
+		Object.FindObjectOfType<IOSDialog>().Answer(IOSDialogResult.YES);
+		Assert.Equal(2, Application.OpenedURLs.Count);
 	}
 
 	static MyAssetBundeleLoader Loader(NetworkReachability network, out string path)

@@ -84,10 +84,20 @@ public class SocialTests
 		screen.AddComponent<CanvasGameOver>().SubmitGlableMisstion();
 	}
 
+	class LoginCount : MonoBehaviour
+	{
+		public int Count;
+		void OnFacebookLogin() { Count++; }
+	}
+
 	[Fact]
 	public void Log_in_loads_profile_and_three_friends_and_finds_the_score_to_beat()
 	{
+		LoginCount child = new GameObject("Child").AddComponent<LoginCount>();
+		child.transform.parent = new GameObject("Parent").transform;
 		FacebookFunctions f = LogIn();
+
+		Assert.Equal(1, child.Count);
 
 		Assert.Equal(new[] { "Ann", "Lee", "Paris" }, new[] { f.FirstName, f.LastName, f.Loacation });
 		Assert.NotNull(f.ProfilePIcture);
@@ -177,6 +187,7 @@ public class SocialTests
 		MyGamePlayService service = new GameObject("GamePlay").AddComponent<MyGamePlayService>();
 		service.LEADERBOARD_ID = "board1";
 		service.LEADERBOARD_NAME = "Distance";
+		Assert.Equal(-1, service.GetPlace());
 		Scenes.WaitUntil(() => gp.GetLeaderBoard("board1") != null && gp.player != null);
 		Assert.Equal(3, service.GetPlace());
 
@@ -322,6 +333,7 @@ public class SocialTests
 		f.GetMyScore();
 		EngineHost.Step(2);
 		Assert.Equal("700", FacebookFunctions.ReturnMessage);
+		Assert.Equal(700, f.MyScore);
 	}
 
 	class ChallengeButton : MonoBehaviour
@@ -359,6 +371,11 @@ public class SocialTests
 
 		Assert.True(fb.LoggedIn);
 		Assert.Equal(new[] { "3" }, fb.AppRequests.Single().To);
+		Assert.Equal(coins + 1000, DataCenter.totalCoinsGain);
+
+		fb.InvitePicks.Clear();
+		popup.LoadFaceBook();
+		EngineHost.Step(2);
 		Assert.Equal(coins + 1000, DataCenter.totalCoinsGain);
 	}
 
