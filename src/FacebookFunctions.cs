@@ -328,14 +328,11 @@ public class FacebookFunctions : MonoBehaviour {
         }, myDic);
     }
 
-    /// <summary>
-    /// FB.API answers asynchronously; the fetched score arrives later in MyScore and ReturnMessage.
-    /// </summary>
-    public void GetMyScore()
+    public int GetMyScore()
     {
         if (!FB.IsLoggedIn)
         {
-            return;
+            return 0;
         }
         FB.API("me/scores", HttpMethod.GET, delegate(FBResult result)
         {
@@ -361,6 +358,9 @@ public class FacebookFunctions : MonoBehaviour {
                 MyScore = 0;
             }
         });
+        // FB.API answers asynchronously, so this returns the score that an earlier call fetched;
+        // this call's answer lands in MyScore and ReturnMessage on a later frame.
+        return MyScore;
     }
     
 	public void GetProfileDetails(){
@@ -489,6 +489,8 @@ public class FacebookFunctions : MonoBehaviour {
             }
 
         });
+
+        leaderboard = leaderboard.OrderByDescending(m => m.Score).OfType<LeaderboardEntry>().ToList();
 
         return leaderboard;
     }

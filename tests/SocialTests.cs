@@ -339,7 +339,7 @@ public class SocialTests
 		f.GetMyScore();
 		EngineHost.Step(2);
 		Assert.Equal("700", FacebookFunctions.ReturnMessage);
-		Assert.Equal(700, f.MyScore);
+		Assert.Equal(700, f.GetMyScore());
 	}
 
 	class ChallengeButton : MonoBehaviour
