@@ -122,8 +122,8 @@ public class MyRandomSystem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Maps a 0..99 roll to a band: 0-4 veryRare, 6-14 Rare, 16-29 Normal, 31-59 Often, 61+
-	/// VeryOften; the boundary values 5, 15, 30 and 60 fall through to VeryOften.
+	/// Maps a 0..99 roll to a band: 0-4 veryRare, 5-14 Rare, 15-29 Normal, 30-59 Often, 60+
+	/// VeryOften.
 	/// </summary>
 	public static enumSpawnFrequent getFrequentRow(int val)
 	{
@@ -131,19 +131,19 @@ public class MyRandomSystem : MonoBehaviour {
 		{
 			return enumSpawnFrequent.veryRare;
 		}
-		else if(val > 5 && val < 15)
+		else if(val >= 5 && val < 15)
 		{
 			return enumSpawnFrequent.Rare;
 		}
-		else if(val > 15 && val < 30)
+		else if(val >= 15 && val < 30)
 		{
 			return enumSpawnFrequent.Normal;
 		}
-		else if(val >30 && val < 60)
+		else if(val >=30 && val < 60)
 		{
 			return enumSpawnFrequent.Often;
 		}
-		else if(val >60 )
+		else if(val >=60 )
 		{
 			return enumSpawnFrequent.VeryOften;
 		}
@@ -253,8 +253,8 @@ public class MyRandomSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Steps through f..t-1 per name and wraps to f; e.g. f 0, t 3 gives 0 on the first call
-    /// (stored, not returned), then 1, 2, 0.
+    /// Steps through f..t-1 per name and wraps to f; e.g. f 2, t 5 gives 2 on the first call,
+    /// then 3, 4, 2.
     /// </summary>
     public static int  SequenceNext(int f, int t,  string variabl)
     {
@@ -285,8 +285,8 @@ public class MyRandomSystem : MonoBehaviour {
         }
 
         
-        // Reached only on the first call for a name, so that call yields 0 rather than f.
-        return 0;
+        // Reached only on the first call for a name, so that call yields f.
+        return f;
     }
 
 	/// <summary>
@@ -428,8 +428,8 @@ public class MyRandomSystem : MonoBehaviour {
 
 				if(ranNo == HoleO.lastValue)
 				{
-					// Count grows on every accepted value and is never reset on this path, so
-					// after ContinuesNoTime+1 picks repeats are refused.
+					// Count is the number of picks in a row of the last value, so it may repeat
+					// until it has come ContinuesNoTime+1 times.
 					if(HoleO.Count <= ContinuesNoTime)
 					{
 						isFind = true ;
@@ -450,9 +450,9 @@ public class MyRandomSystem : MonoBehaviour {
 				else{
 
 					isFind = true;
+					HoldRendomSettings.Where(m=>m.lastValue != ranNo && m.varibale == varibale).ToList().ForEach(m=>m.Count = 0);
 					HoleO.lastValue = ranNo;
 					HoleO.Count ++;
-					HoldRendomSettings.Where(m=>m.lastValue != ranNo && m.varibale == varibale).ToList().ForEach(m=>m.Count = 0);
 					return ranNo;
 				}
 			}
@@ -512,8 +512,8 @@ public class MyRandomSystem : MonoBehaviour {
 
 
 
-        // The roll above only drives the RequiredNo bookkeeping; an existing name rerolls here, so
-        // the returned value may differ from it.
+        // The roll above drives the RequiredNo bookkeeping and is the first candidate for an
+        // existing name; it is rerolled only when the repeat limit refuses it.
         if (!HoldRendomSettings.Exists(m => m.varibale == varibale))
         {
             strHoldRandomSettings HoleN = new strHoldRandomSettings();
@@ -530,7 +530,8 @@ public class MyRandomSystem : MonoBehaviour {
             int count = 0;
             while (!isFind)
             {
-                ranNo = UnityEngine.Random.Range(f, t);
+                if (count > 0)
+                    ranNo = UnityEngine.Random.Range(f, t);
                 count++;
                 if (count > 10)
                 {
@@ -559,9 +560,9 @@ public class MyRandomSystem : MonoBehaviour {
                 else
                 {
                     isFind = true;
+                    HoldRendomSettings.Where(m => m.lastValue != ranNo && m.varibale == varibale).ToList().ForEach(m => m.Count = 0);
                     HoleO.lastValue = ranNo;
                     HoleO.Count++;
-                    HoldRendomSettings.Where(m => m.lastValue != ranNo && m.varibale == varibale).ToList().ForEach(m => m.Count = 0);
                     return ranNo;
                 }
             }
@@ -627,9 +628,9 @@ public class MyRandomSystem : MonoBehaviour {
                 {
 
                     isFind = true;
+                    HoldRendomSettingsFloat.Where(m => m.Fvalue != ranNo && m.varibale == varibale).ToList().ForEach(m => m.Count = 0);
                     HoleO.Fvalue = ranNo;
                     HoleO.Count++;
-                    HoldRendomSettingsFloat.Where(m => m.Fvalue != ranNo && m.varibale == varibale).ToList().ForEach(m => m.Count = 0);
                     return ranNo;
                 }
             }

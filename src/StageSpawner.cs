@@ -406,8 +406,8 @@ public class StageSpawner : MonoBehaviour
 		int CharTotalMeters = Mathf.FloorToInt(Char.TotlMetersWithExtra);
 
 		// The next threshold is relative to the current distance. For example, Points 500 reached
-		// at 1200 m moves the next change to 1700 m.
-		if(CharTotalMeters > NextSpeedChangeCheck)
+		// at 1200 m moves the next change to 1700 m. The last stage is kept to the end of the run.
+		if(CharTotalMeters > NextSpeedChangeCheck && currentIndex < _LevelDifficulty.Count - 1)
 		{
 			currentIndex++;
 
@@ -432,7 +432,8 @@ public class StageSpawner : MonoBehaviour
 	public IEnumerator RemoveFirstBlock()
 	{
 		// The block goes back to the pool instead of being destroyed. Parenting it to
-		// PoolContainer at the origin parks it, and any TurnReset in it is reset for reuse.
+		// PoolContainer at the origin parks it, any TurnReset in it is reset for reuse, and it
+		// waits inactive until AddBlocks takes it again by name.
 		GameObject Block = Blocks.First();
 		Blocks.RemoveAt(0);
 		ObjectsInPool.Add(Block);
@@ -443,6 +444,7 @@ public class StageSpawner : MonoBehaviour
 		TurnReset TR = Block.GetComponentInChildren<TurnReset>();
 		if(TR != null)
 			TR.Reset();
+		Block.SetActive(false);
 
 		yield return null;
 	}
@@ -514,7 +516,10 @@ public class StageSpawner : MonoBehaviour
 				// A cave block comes every Depth spawns. NextCaveBlockSpan starts at Depth in
 				// Start.
 				if (SpawnBlockIndex >= NextCaveBlockSpan) {
-					GeneratesGameobject = (GameObject)Instantiate (Ld.CaveBlock);
+					GeneratesGameobject = CheckInPoolObject (Ld.CaveBlock.name);
+					if (GeneratesGameobject == null)
+						GeneratesGameobject = (GameObject)Instantiate (Ld.CaveBlock);
+					GeneratesGameobject.name = Ld.CaveBlock.name;
 					NextCaveBlockSpan = SpawnBlockIndex + Depth;
 				} else {
 
@@ -527,10 +532,12 @@ public class StageSpawner : MonoBehaviour
 						}
 						else
 						{
-							GeneratesGameobject = (GameObject)Instantiate(_TempNormalBlocks[rn].BlocksList);
+							GeneratesGameobject = CheckInPoolObject(_TempNormalBlocks[rn].BlocksList.name);
+							if (GeneratesGameobject == null)
+								GeneratesGameobject = (GameObject)Instantiate(_TempNormalBlocks[rn].BlocksList);
 						}
 
-						GeneratesGameobject.name = _TempNormalBlocks[rn].BlocksList.name;
+						GeneratesGameobject.name = cBL != null ? cBL.obj.name : _TempNormalBlocks[rn].BlocksList.name;
 					}
 				}
 			}
@@ -808,7 +815,8 @@ public class StageSpawner : MonoBehaviour
 		{
 			foreach(Transform G in go.transform)
 			{
-				G.collider.enabled = false;
+				if(G.collider)
+					G.collider.enabled = false;
 			}
 		}
 	}

@@ -38,6 +38,18 @@ public class RunTests
 	}
 
 	[Fact]
+	public void Run_SpeedStagesStepUpAndTheLastStageStays()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		StageSpawner sp = UnityEngine.Object.FindObjectOfType<StageSpawner>();
+		sp._LevelDifficulty[0].Points = 10;
+		sp._LevelDifficulty.Add(new LevelDefuclity { Speed = 20, Points = 10 });
+		Scenes.StepUntil(() => runner.transform.position.z > 60);
+		Assert.Equal(1, sp.currentIndex);
+		Assert.Equal(20, runner.DefaultSpeed);
+	}
+
+	[Fact]
 	public void Steer_LaneChangeJumpAndSlideFromQueuedInput()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();

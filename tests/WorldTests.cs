@@ -448,8 +448,7 @@ public class WorldTests
 		Assert.Equal(enumSpawnFrequent.Normal, MyRandomSystem.getFrequentRow(20));
 		Assert.Equal(enumSpawnFrequent.Often, MyRandomSystem.getFrequentRow(45));
 		Assert.Equal(enumSpawnFrequent.VeryOften, MyRandomSystem.getFrequentRow(80));
-		foreach (int edge in new[] { 5, 15, 30, 60 })
-			Assert.Equal(enumSpawnFrequent.VeryOften, MyRandomSystem.getFrequentRow(edge));
+		Assert.Equal(new[] { enumSpawnFrequent.Rare, enumSpawnFrequent.Normal, enumSpawnFrequent.Often, enumSpawnFrequent.VeryOften }, new[] { 5, 15, 30, 60 }.Select(MyRandomSystem.getFrequentRow));
 
 		MyRandomSystem.RandomRest();
 		MyRandomSystem rs = new GameObject("Random").AddComponent<MyRandomSystem>();
@@ -472,6 +471,7 @@ public class WorldTests
 	{
 		MyRandomSystem.RandomRest();
 		Assert.Equal(new[] { 0, 1, 2, 0, 1 }, Enumerable.Range(0, 5).Select(i => MyRandomSystem.SequenceNext(0, 3, "seq")).ToArray());
+		Assert.Equal(new[] { 2, 3, 4, 2 }, Enumerable.Range(0, 4).Select(i => MyRandomSystem.SequenceNext(2, 5, "seq2")).ToArray());
 
 		int[] named = Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 3, "named")).ToArray();
 		int[] plain = Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 3)).ToArray();
@@ -481,11 +481,18 @@ public class WorldTests
 			Assert.NotEqual(plain[i - 1], plain[i]);
 		}
 
-		// Repeats are allowed only while the name has fewer than ContinuesNoTime+1 picks.
-		int[] limited = Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 2, 2, "limited")).ToArray();
-		Assert.All(limited, v => Assert.InRange(v, 0, 1));
-		for (int i = 3; i < 40; i++)
-			Assert.NotEqual(limited[i - 1], limited[i]);
+		// A value comes at most ContinuesNoTime+1 times in a row, and each new value may repeat again
+		// (RequiredNo 5 is out of range and never forced).
+		string limited = string.Concat(Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 2, 2, "limited")));
+		string required = string.Concat(Enumerable.Range(0, 40).Select(i => MyRandomSystem.GetRandomNumber(0, 2, 1, "required", 5, 99)));
+		Assert.Matches("^[01]*$", limited);
+		Assert.DoesNotMatch("0000|1111", limited);
+		Assert.Matches("(00|11).*(00|11).*(00|11)", limited.Substring(5));
+		Assert.DoesNotMatch("000|111", required);
+		Assert.Matches("(00|11).*(00|11).*(00|11)", required.Substring(5));
+		// RequiredNo 1 comes at least once in every withIn+1 picks.
+		string forced = string.Concat(Enumerable.Range(0, 200).Select(i => MyRandomSystem.GetRandomNumber(0, 3, 99, "forced", 1, 2)));
+		Assert.DoesNotMatch("[02]{3}", forced);
 		MyRandomSystem.DeleteRandomEntryINT("limited");
 		Assert.DoesNotContain(MyRandomSystem.HoldRendomSettings, s => s.varibale == "limited");
 	}
@@ -507,7 +514,32 @@ public class WorldTests
 		ss.StartCoroutine(ss.RemoveFirstBlock());
 		EngineHost.Step();
 		Assert.True(coin.activeSelf && coin.collider.enabled);
+		Assert.False(block.activeSelf);
+
+		// Endless spawning takes parked blocks and caves back by name, so the pool stays small.
+		ss.bLoist = new GameObject("List").AddComponent<BlocksList>();
+		ss.bLoist.Blocks.Add(new clsBlockList { BlocksList = new GameObject("Block") });
+		ss._LevelDifficulty.Add(new LevelDefuclity { CaveBlock = new GameObject("Cave") });
+		ss.Coantiner = new GameObject("Track");
+		ss.Blocks.Add(new GameObject("Old"));
+		ss.AddBlocks(false);
+		Assert.Same(block, ss.Blocks[0]);
+		Assert.True(block.activeSelf);
+		for (int i = 0; i < 20; i++)
+			ss.AddBlocks(false);
+		Assert.Equal(3, ss.ObjectsInPool.Count);
+		Assert.All(ss.ObjectsInPool, b => Assert.False(b.activeSelf));
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void DeActiveAllTheColliderSkipsChildrenWithoutOne()
+	{
+		StageSpawner ss = new GameObject("Spawner").AddComponent<StageSpawner>();
+		EngineHost.Step();
+		ss.Blocks.Add(Scenes.Block("Block", Vector3.zero));
+		ss.DeActiveAllTheCollider();
+		Assert.False(ss.Blocks[0].transform.Find("Floor").collider.enabled);
 	}
 
 	[Fact]
