@@ -17,13 +17,13 @@ public class AutoStartMovingForward : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads yaw 0.1 s after enabling. eulerAngles.y is 0..360 and is floored, so only exactly 0,
-    /// 90, 180 or 270 set a direction. 89.99 becomes 89 and keeps the previous value.
+    /// Reads yaw 0.1 s after enabling. eulerAngles.y is 0..360 and is rounded to whole degrees, so
+    /// 89.99 counts as 90 and 359.99 as 0; other angles keep the previous direction.
     /// </summary>
     IEnumerator SetupAngme()
     {
         yield return new WaitForSeconds(0.1F);
-        Ang = Mathf.FloorToInt(transform.rotation.eulerAngles.y);
+        Ang = Mathf.FloorToInt(transform.rotation.eulerAngles.y + 0.5f) % 360;
         switch (Ang)
         {
             case 180:

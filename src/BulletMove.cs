@@ -180,8 +180,7 @@ public class BulletMove : MonoBehaviour
                 AudioManager.PlaySoundFx(ObjectVanishSound);
             }
 
-            // Gifts are capped by NumberOfGiftCanBeSpawn. The bullet is destroyed only inside this
-            // branch, so once the cap is reached it keeps flying.
+            // Gifts are capped by NumberOfGiftCanBeSpawn. The bullet is used up either way.
             if (MyCharacterController2.Instacne.NumberOfGiftCanBeSpawn > NumberOfGiftSpawned)
             {
                 NumberOfGiftSpawned++;
@@ -211,9 +210,9 @@ public class BulletMove : MonoBehaviour
                     }
                     percentage = Random.Range(0, id);
                 }
-
-                Destroy(transform.gameObject);
             }
+
+            Destroy(transform.gameObject);
         }
     }
 

@@ -42,9 +42,10 @@ public class CameraFollow : MonoBehaviour {
 
                     angleCam.x = angle;
                    
-                    angleCam.y = Mathf.Lerp(angleCam.y, target.eulerAngles.y, 1 * Time.deltaTime);
+                    // Yaw is eased as a rotation, so it turns the short way across 0/360.
+                    angleCam.y = Quaternion.Lerp(Quaternion.Euler(0, angleCam.y, 0), Quaternion.Euler(0, target.eulerAngles.y, 0), 1 * Time.deltaTime).eulerAngles.y;
                     angleCam.z = transform.eulerAngles.z;
-                    transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, angleCam, 1 * Time.deltaTime);
+                    transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(angleCam), 1 * Time.deltaTime);
 
                 }
             }

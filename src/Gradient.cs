@@ -15,12 +15,11 @@ public class Gradient : BaseVertexEffect
 	/// </summary>
 	public override void ModifyVertices(List<UIVertex> vertexList)
 	{
-		if (!IsActive())
+		if (!IsActive() || vertexList.Count == 0)
 			return;
 		
 		int count = vertexList.Count;
 		
-		// Assumes at least one vertex; an empty list throws here.
 		float bottomY = vertexList[0].position.y;
 		float topY = vertexList[0].position.y;
 		

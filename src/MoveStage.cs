@@ -81,7 +81,8 @@ public class MoveStage : MonoBehaviour
     /// </summary>
     public void UpdateScoreFromFaceBook()
     { 
-        if(FacebookManager.Instance.LoggedIn)
+        // The character is looked up in CheckForSpawnStage, after this, and may not exist yet.
+        if(FacebookManager.Instance.LoggedIn && myChar2 != null)
         {
             Facebook.LeaderboardEntry LE = FacebookFunctions.Instance.GetNextHigherScore(Mathf.FloorToInt(myChar2.TotlMetersWithExtra));
             if (LE != null)

@@ -730,7 +730,7 @@ public class MyCharacterController : MonoBehaviour
 				isRotateStart = true;
 				isMoving = true;
 				animationType = enumAnimationType.Run;
-				return new Vector3( -MoveY , MoveY , transform.position.z );
+				return new Vector3( -MoveY , MoveX , transform.position.z );
 			}
 			
 			break;
@@ -837,7 +837,7 @@ public class MyCharacterController : MonoBehaviour
 			if( PreviosPostion == enumPos.Right )
 			{
 				isMoving = true;
-				return new Vector3( MoveX , MoveY , transform.position.z );
+				return new Vector3( MoveY , MoveX , transform.position.z );
 			}else
 			if( PreviosPostion == enumPos.TopLeft )
 			{
@@ -846,7 +846,7 @@ public class MyCharacterController : MonoBehaviour
 				isRotateStart = true;
 				isMoving = true;
 				animationType = enumAnimationType.Run;
-				return new Vector3( MoveX , MoveY , transform.position.z );
+				return new Vector3( MoveY , MoveX , transform.position.z );
 			}
 			break;
 		}
@@ -937,14 +937,13 @@ public class MyCharacterController : MonoBehaviour
             tSpeed = MoveStage.Instance.Speed;
 			if( isGrounded )
 			{
-				// The ground jump uses jumpPower; a jump while airborne uses jumpPower2 and marks
-				// the double jump, so a third press is refused until the runner lands on a Block
-				// again.
+				// The ground jump uses jumpPower; a jump taken while airborne uses jumpPower2 and
+				// marks the double jump below, so a third press is refused until the runner lands
+				// on a Block again.
 				tJumpPower = jumpPower;
 			}else
 			{
 				tJumpPower = jumpPower2;
-                isDoubleJumpStarted = true;
 			}
             // While the body is still more than 4 degrees away from the target face rotation, the
             // jump waits and the action stays queued, so it fires once the rotation settles.
@@ -957,6 +956,8 @@ public class MyCharacterController : MonoBehaviour
 					inputs.ActionPool.RemoveAt (0);
 				if( isFlying )
 					return;
+				if( !isGrounded )
+					isDoubleJumpStarted = true;
 				animatior.SetBool( "IsJump" , true );
 				// Jump velocity points away from the current face, the opposite of the gravity set
 				// in SetUpGravity: up on Bottom, down on Top, +x on Left, -x on Right.

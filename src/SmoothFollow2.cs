@@ -103,8 +103,7 @@ public class SmoothFollow2 : MonoBehaviour
         }
         else
         {
-            // The front-follow branch does not check isFlying, unlike the behind branch.
-            if (!Ch.isGrounded && !m2.isJumpPad)
+            if (!Ch.isGrounded && !m2.isJumpPad && !m2.isFlying)
             {
                 if (!isCheccked)
                 { wantedPosition = target.TransformPoint(0, 0, distance); }

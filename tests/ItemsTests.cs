@@ -144,6 +144,25 @@ public class ItemsTests
 	}
 
 	[Fact]
+	public void ABulletPastTheGiftCap_IsUsedUpOnTheObstacleItDestroys()
+	{
+		MyCharacterController2 runner = Scenes.BuildRun();
+		runner.Bullet = BulletPrefab();
+		runner.NumberOfGiftCanBeSpawn = 0;
+		runner.FireRate = 100;
+		GameObject rock = Scenes.Box("Rock", "Obstical", null, new Vector3(0, 1, 28), new Vector3(10, 2, 1), false);
+		GameObject rock2 = Scenes.Box("Rock2", "Obstical", null, new Vector3(0, 1, 34), new Vector3(10, 2, 1), false);
+		EngineHost.Step();
+		runner.StartWeapon(5);
+
+		EngineHost.Step(40);
+
+		Assert.True(rock == null);
+		Assert.False(rock2 == null);
+		Assert.Empty(BulletMove.Bullets);
+	}
+
+	[Fact]
 	public void TheCoinMultiplier_CountsCoinsByTheShopValueUntilItsTimeEnds()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();

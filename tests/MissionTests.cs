@@ -284,6 +284,21 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void TheLastTutorial_PassedInItsLane_CompletesTheTutorialsWithoutPausing()
+	{
+		tutorials.T1 = tutorials.T2 = tutorials.T3 = true;
+		MyCharacterController2 runner = Scenes.BuildRun(new List<clsMisstion> {
+			Scenes.Mission(0, Goal(enumMisstionTask.Tutorials, 3)), Scenes.Mission(1, Goal(enumMisstionTask.Run, 500)) });
+		tutorials tut = Scenes.Box("Tutorial", "Untagged", null, new Vector3(0, 1, 15), new Vector3(10, 2, 1), true).AddComponent<tutorials>();
+		tut.TIndex = 4;
+		tut.expectionPostion = enumCharacterPostion.Center;
+		Scenes.StepUntil(() => runner.transform.position.z > 17);
+		Assert.False(runner.isTut);
+		Assert.Equal(1, PlayerPrefs.GetInt("IsTutComplete", 0));
+		Assert.True(MissionEngine.Instance.isMisstionComplate);
+	}
+
+	[Fact]
 	public void TheMenu_ListsTheCurrentMission_OpensLevelsAndShowsTheProgress()
 	{
 		P31Prefs.setInt("GetCurrentMissionIndex", 12);

@@ -74,6 +74,7 @@ public class RunTests
 		Assert.Equal(enumDirection.Left, runner.currentDirection);
 		float x = runner.transform.position.x;
 		Scenes.StepUntil(() => runner.transform.position.x < x - 40);
+		Assert.InRange(GameObject.Find("Main Camera").transform.eulerAngles.y, 270, 360);   // turned the short way
 		Assert.False(runner.isGameOver);
 		Assert.Equal(1f, runner.transform.position.y, 2);
 		Assert.Equal(2 * Scenes.Tile + 5, runner.transform.position.z, 1);
@@ -268,10 +269,14 @@ public class RunTests
 		MyCharacterController2 runner = Scenes.BuildRun();
 		GameObject car = Scenes.Box("Car", "DeathZone", null, new Vector3(0, 1, 40), new Vector3(2, 2, 4), true);
 		car.AddComponent<AutoStartMovingForward>().startMovingAt = 20;
+		GameObject sideCar = Scenes.Child("SideCar", null, new Vector3(4, 1, 40));
+		sideCar.transform.rotation = Quaternion.Euler(0, 90, 0);   // set off only on a track heading right
+		sideCar.AddComponent<AutoStartMovingForward>().startMovingAt = 20;
 		EngineHost.Step();
 		Scenes.StepUntil(() => car.transform.position.z < 40);
 		Assert.InRange(runner.transform.position.z, 20, 21);
 		Scenes.StepUntil(() => runner.isGameOver);
+		Assert.Equal(new Vector3(4, 1, 40), sideCar.transform.position);
 		float z = car.transform.position.z;
 		EngineHost.Step(20);
 		Assert.Equal(z, car.transform.position.z);
@@ -337,6 +342,19 @@ public class RunTests
 		Assert.Equal(501, DataCenter.totlMetersRun);
 		Assert.Equal(0, ShopData.HeadStart);
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void LoggedInToFacebook_BeforeTheRun_TheTrackStillGrows()
+	{
+		FacebookManager.Instance.AddUser("1", "Ann", "Lee");
+		FacebookManager.Instance.DeviceUserId = "1";
+		FacebookManager.Instance.SessionKept = true;
+		PlayerPrefs.SetInt("FBLogIN", 1);
+		new GameObject("Facebook").AddComponent<FacebookFunctions>().isTestGUI = false;
+		Scenes.WaitUntil(() => FacebookManager.Instance.LoggedIn);
+		MyCharacterController2 runner = Scenes.BuildRun();
+		Scenes.StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 15);
 	}
 
 	[Fact]

@@ -147,6 +147,8 @@ public class WorldTests
 		MyCharacterController mc = Tube();
 		InPuts.Instance.ActionPool.Add(enumInputAction.jump);
 		EngineHost.Step(5);
+		InPuts.Instance.ActionPool.AddRange(new[] { enumInputAction.left, enumInputAction.rihgt });   // lane moves in the air
+		EngineHost.Step(2);
 		InPuts.Instance.ActionPool.Add(enumInputAction.jump);
 		EngineHost.Step();
 		Assert.True(mc.isDoubleJumpStarted);
@@ -543,6 +545,7 @@ public class WorldTests
 		List<UIVertex> v = new[] { 0f, 10, 5 }.Select(y => new UIVertex { position = new Vector3(0, y, 0) }).ToList();
 		g.ModifyVertices(v);
 		Assert.Equal(new byte[] { 0, 255, 127 }, v.Select(x => x.color.r));
+		g.ModifyVertices(new List<UIVertex>());   // empty text
 	}
 
 	[Fact]
