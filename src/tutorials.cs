@@ -75,69 +75,69 @@ public class tutorials : MonoBehaviour {
 			}
 			else
 			{
-				MyCharacterController2.Instacne.GuiUpdate.SetActive(true);
-				isUsed = true;
+			MyCharacterController2.Instacne.GuiUpdate.SetActive(true);
+			isUsed = true;
 			
-				if(TIndex == 1 && T1 == false)
-				{	
-					Tutrials.SetActive(true);
-					T1 = true;
-					StartCoroutine(StopMoving());
-					MyCharacterController2.Instacne.isTut = true;
-					MyCharacterController2.Instacne._gester = 1;
-					MyCharacterController2.Instacne.Finger = Tutrials;
-					MyCharacterController2.Instacne.animatior.enabled = false;
-					currentTutrial = this;
-				}
-				if(TIndex == 2 && T2 == false)
-				{
-					Tutrials.SetActive(true);
-					T2 = true;
+			if(TIndex == 1 && T1 == false)
+			{	
+				Tutrials.SetActive(true);
+				T1 = true;
+				StartCoroutine(StopMoving());
+				MyCharacterController2.Instacne.isTut = true;
+				MyCharacterController2.Instacne._gester = 1;
+				MyCharacterController2.Instacne.Finger = Tutrials;
+				MyCharacterController2.Instacne.animatior.enabled = false;
+				currentTutrial = this;
+			}
+			if(TIndex == 2 && T2 == false)
+			{
+				Tutrials.SetActive(true);
+				T2 = true;
 				
-					StartCoroutine(StopMoving());
-					MyCharacterController2.Instacne.isTut = true;
-					MyCharacterController2.Instacne._gester = 2;
-					MyCharacterController2.Instacne.Finger = Tutrials;
-					MyCharacterController2.Instacne.animatior.enabled = false;
-					currentTutrial = this;
-				}
-				if(TIndex == 3 && T3 == false)
-				{
-					Tutrials.SetActive(true);
-					T3 = true;
+				StartCoroutine(StopMoving());
+				MyCharacterController2.Instacne.isTut = true;
+				MyCharacterController2.Instacne._gester = 2;
+				MyCharacterController2.Instacne.Finger = Tutrials;
+				MyCharacterController2.Instacne.animatior.enabled = false;
+				currentTutrial = this;
+			}
+			if(TIndex == 3 && T3 == false)
+			{
+				Tutrials.SetActive(true);
+				T3 = true;
 				
-					StartCoroutine(StopMoving());
-					MyCharacterController2.Instacne.isTut = true;
-					MyCharacterController2.Instacne._gester = 3;
-					MyCharacterController2.Instacne.Finger = Tutrials;
-					MyCharacterController2.Instacne.animatior.enabled = false;
-					currentTutrial = this;
-				}
-				if(TIndex == 4 && T4 == false)
-				{
-					Tutrials.SetActive(true);
-					T4 = true;
+				StartCoroutine(StopMoving());
+				MyCharacterController2.Instacne.isTut = true;
+				MyCharacterController2.Instacne._gester = 3;
+				MyCharacterController2.Instacne.Finger = Tutrials;
+				MyCharacterController2.Instacne.animatior.enabled = false;
+				currentTutrial = this;
+			}
+			if(TIndex == 4 && T4 == false)
+			{
+				Tutrials.SetActive(true);
+				T4 = true;
 				
-					StartCoroutine(StopMoving());
-					MyCharacterController2.Instacne.isTut = true;
-					MyCharacterController2.Instacne._gester = 4;
-					MyCharacterController2.Instacne.Finger = Tutrials;
-					MyCharacterController2.Instacne.animatior.enabled = false;
-					currentTutrial = this;
-				}
+				StartCoroutine(StopMoving());
+				MyCharacterController2.Instacne.isTut = true;
+				MyCharacterController2.Instacne._gester = 4;
+				MyCharacterController2.Instacne.Finger = Tutrials;
+				MyCharacterController2.Instacne.animatior.enabled = false;
+				currentTutrial = this;
+			}
 			
-				if(TIndex == 5 && T5 == false)
-				{
-					Tutrials.SetActive(true);
-					T5 = true;
+			if(TIndex == 5 && T5 == false)
+			{
+				Tutrials.SetActive(true);
+				T5 = true;
 				
-					StartCoroutine(StopMoving());
-					MyCharacterController2.Instacne.isTut = true;
-					MyCharacterController2.Instacne._gester = 5;
-					MyCharacterController2.Instacne.Finger = Tutrials;
-					MyCharacterController2.Instacne.animatior.enabled = false;
-					currentTutrial = this;
-				}
+				StartCoroutine(StopMoving());
+				MyCharacterController2.Instacne.isTut = true;
+				MyCharacterController2.Instacne._gester = 5;
+				MyCharacterController2.Instacne.Finger = Tutrials;
+				MyCharacterController2.Instacne.animatior.enabled = false;
+				currentTutrial = this;
+			}
 			}
 			if(T1 && T2 && T3 && T4)
 			{
