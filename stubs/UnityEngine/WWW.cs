@@ -21,6 +21,15 @@ namespace UnityEngine
 
 		public WWW(string url) { task = Fetch(url); }
 		WWW(byte[] cached) { task = Task.FromResult(cached); }
+		WWW(string url, int version) { task = FetchAndCache(url, version); }
+
+		// The download is in the cache by the time it is done.
+		async Task<byte[]> FetchAndCache(string url, int version)
+		{
+			byte[] got = await Fetch(url).ConfigureAwait(false);
+			lock (Caching.store) Caching.store[url] = new KeyValuePair<int, byte[]>(version, got);
+			return got;
+		}
 
 		async Task<byte[]> Fetch(string u)
 		{
@@ -77,9 +86,7 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			lock (Caching.store) if (Caching.store.TryGetValue(url, out KeyValuePair<int, byte[]> c) && c.Key == version) return new WWW(c.Value);
-			WWW w = new WWW(url);
-			w.task.ContinueWith(t => { if (t.Status == TaskStatus.RanToCompletion) lock (Caching.store) Caching.store[url] = new KeyValuePair<int, byte[]>(version, t.Result); });
-			return w;
+			return new WWW(url, version);
 		}
 	}
 
