@@ -282,18 +282,15 @@ public class SocialTests
 	public void Expired_challenge_is_decided_by_the_records_without_this_run()
 	{
 		AddChallenge(1, 1, 1, -1);
-		ParseObject other = new ParseObject("Challenge_Records");
-		other["UserID"] = "2";
-		other["ChallengeID"] = 1;
-		other["Round"] = 1;
-		other["Value"] = 900;
-		other.SaveAsync();
-		ParseObject mine = new ParseObject("Challenge_Records");
-		mine["UserID"] = "1";
-		mine["ChallengeID"] = 1;
-		mine["Round"] = 1;
-		mine["Value"] = 500;
-		mine.SaveAsync();
+		foreach (var (user, value) in new[] { ("2", 900), ("1", 500) })
+		{
+			ParseObject record = new ParseObject("Challenge_Records");
+			record["UserID"] = user;
+			record["ChallengeID"] = 1;
+			record["Round"] = 1;
+			record["Value"] = value;
+			record.SaveAsync();
+		}
 		bool? won = null;
 		myParseFunction.CheckGlobleChallengeDelegateResult seen = (isGood, isUpdate) => won = isGood;
 		myParseFunction.OnChallengeResult += seen;
