@@ -74,7 +74,7 @@ public class MyCharacterController2 : MonoBehaviour
 	[HideInInspector]
 	public Vector3 DeadPoint;
 	[HideInInspector]
-	public GameObject DeadTile;
+	public Collider DeadCollider;
 
 	// Power-ups.
 	public clsAudio BeepBeepSound;
@@ -124,7 +124,6 @@ public class MyCharacterController2 : MonoBehaviour
 	float lastGroundY;
 	Vector3 laneOrigin;
 	Collider TurnTrigger;
-	Collider DeadCollider;
 	bool isJumping;
 	bool jumpOverCounted;
 	bool slideUnderCounted;
@@ -619,7 +618,6 @@ public class MyCharacterController2 : MonoBehaviour
 		isGameOver = true;
 		isLostAtGate = zone.tag == "DeathZoneKillTrip";
 		DeadPoint = transform.position;
-		DeadTile = zone.gameObject;
 		DeadCollider = zone;
 		if (isSliding)
 			StandUp();

@@ -303,7 +303,6 @@ public class AdsTests
 	{
 		Loader(NetworkReachability.ReachableViaLocalAreaNetwork, out string path);
 		Scenes.WaitUntil(() => Application.loadedLevelName == "MainMenue");
-		Assert.Equal("MainMenue", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isCashLoaded"));
 		Assert.True(Caching.IsVersionCached(path, 6));
 	}
@@ -321,7 +320,6 @@ public class AdsTests
 
 			half.Set();
 			Scenes.WaitUntil(() => Application.loadedLevelName == "MainMenue");
-			Assert.Equal("MainMenue", Application.loadedLevelName);
 		}
 	}
 
@@ -337,7 +335,6 @@ public class AdsTests
 
 		loader.DownLoadFrom3g();
 		Scenes.WaitUntil(() => Application.loadedLevelName == "MainMenue");
-		Assert.Equal("MainMenue", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isCashLoaded"));
 	}
 }

@@ -181,15 +181,15 @@ public class ItemsTests
 	}
 
 	[Fact]
-	public void AShopLevel_LengthensAPowerUpByAFifthOfItsTimeALevel()
+	public void AShopLevel_LengthensAPowerUpByAFifthOfItsFractionalTimeALevel()
 	{
 		MyCharacterController2 runner = Scenes.BuildRun();
-		Pickup("ShieldBox", 6, enumSpacailItem.Shield).gameObject.AddComponent<PowerMode>().powerStayLeangth = 10;
+		Pickup("ShieldBox", 6, enumSpacailItem.Shield).gameObject.AddComponent<PowerMode>().powerStayLeangth = 7.5f;
 		EngineHost.Step();
 		ShopData.Instance.BuyShield(2);
 		Scenes.StepUntil(() => runner.isShield);
 
-		EngineHost.StepSeconds(13.9f);
+		EngineHost.StepSeconds(10.4f);
 		Assert.True(runner.isShield);
 		EngineHost.StepSeconds(0.2f);
 		Assert.False(runner.isShield);

@@ -275,6 +275,12 @@ public class MissionTests
 		Assert.True(Logged("Tutorials_Complete"));
 		Assert.True(MissionEngine.Instance.isMisstionComplate);
 
+		// Only the tutorial's own gesture ends the pause.
+		InPuts.Instance.AddAction(enumInputAction.left);
+		EngineHost.Step(2);
+		Assert.True(runner.isTut);
+		Assert.Equal(z, runner.transform.position.z);
+		Assert.Equal(enumCharacterPostion.Center, runner.CurrentPosition);
 		InPuts.Instance.AddAction(enumInputAction.down);
 		EngineHost.Step(2);
 		Assert.False(runner.isTut);

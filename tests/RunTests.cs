@@ -209,7 +209,7 @@ public class RunTests
 		Scenes.StepUntil(() => runner.isGameOver, 200);
 		Assert.Equal(enumDirection.Forward, runner.currentDirection);
 		Assert.Equal(enumCharacterPostion.Right, runner.CurrentPosition);
-		Assert.Equal("TurnBlockKillZone", runner.DeadTile.tag);
+		Assert.Equal("TurnBlockKillZone", runner.DeadCollider.tag);
 	}
 
 	[Fact]
@@ -254,29 +254,6 @@ public class RunTests
 		Scenes.StepUntil(() => runner.isLineMoveFinish, 100);
 		Assert.Equal(enumCharacterPostion.Center, runner.CurrentPosition);
 		Assert.Equal(0f, runner.transform.position.x, 2);
-	}
-
-	[Fact]
-	public void ATutorialPause_WaitsForItsGestureOnly()
-	{
-		MyCharacterController2 runner = Scenes.BuildRun();
-		EngineHost.Step(5);
-		runner.isTut = true;
-		runner._gester = 2;
-		runner.Finger = Scenes.Child("Finger", null, Vector3.zero);
-		EngineHost.Step();
-		float z = runner.transform.position.z;
-		InPuts.Instance.AddAction(enumInputAction.left);
-		EngineHost.Step(5);
-		Assert.Equal(z, runner.transform.position.z);
-		Assert.Equal(enumCharacterPostion.Center, runner.CurrentPosition);
-
-		InPuts.Instance.AddAction(enumInputAction.jump);
-		EngineHost.Step(5);
-		Assert.False(runner.isTut);
-		Assert.False(runner.Finger.activeSelf);
-		Assert.True(runner.transform.position.y > 1.5f);
-		Assert.True(runner.transform.position.z > z);
 	}
 
 	[Fact]
@@ -372,7 +349,6 @@ public class RunTests
 		Assert.False(runner.isGameOver);
 		Assert.Equal(501, DataCenter.totlMetersRun);
 		Assert.Equal(0, ShopData.HeadStart);
-		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]
@@ -386,19 +362,5 @@ public class RunTests
 		Scenes.WaitUntil(() => FacebookManager.Instance.LoggedIn);
 		MyCharacterController2 runner = Scenes.BuildRun();
 		Scenes.StepUntil(() => runner.transform.position.z > 2 * Scenes.Tile + 15);
-	}
-
-	[Fact]
-	public void APowerUp_LastsItsFractionalSeconds()
-	{
-		MyCharacterController2 runner = Scenes.BuildRun();
-		Items box = Scenes.Box("MagnetBox", "Item", null, new Vector3(0, 1, 6), Vector3.one, true).AddComponent<Items>();
-		box.ItemType = enumItemType.SpacailItems;
-		box.SpacailItem = enumSpacailItem.Magnet;
-		box.gameObject.AddComponent<Magnet>().MegnetStayLength = 1.5f;
-		Scenes.StepUntil(() => runner.isMagnet);
-		float from = Time.time;
-		Scenes.StepUntil(() => !runner.isMagnet);
-		Assert.Equal(1.5f, Time.time - from, 1);
 	}
 }

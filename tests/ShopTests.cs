@@ -504,10 +504,11 @@ public class ShopTests : System.IDisposable
 	}
 
 	[Fact]
-	public void MainMenuShowsDiamondsLivesAndTheMissionNumber()
+	public void MainMenuShowsDiamondsLivesTheMissionNumberAndTheBestRunSavedAtGameOver()
 	{
 		Shop(12345);
 		P31Prefs.setInt("GetCurrentMissionIndex", 4);
+		P31Prefs.setInt("HigherScore", 4321);
 		CanvasMainMenue menu = new GameObject("Menu").AddComponent<CanvasMainMenue>();
 		menu.Coins = Scenes.Label("Coins");
 		menu.Health = Scenes.Label("Lives");
@@ -518,20 +519,6 @@ public class ShopTests : System.IDisposable
 		Assert.Equal("12,345", menu.Coins.text);
 		Assert.Equal("5", menu.Health.text);
 		Assert.Equal("5", menu.LevelComplete.text);
-	}
-
-	[Fact]
-	public void MainMenuShowsTheBestRunSavedAtGameOver()
-	{
-		Shop(0);
-		P31Prefs.setInt("HigherScore", 4321);
-		CanvasMainMenue menu = new GameObject("Menu").AddComponent<CanvasMainMenue>();
-		menu.Coins = Scenes.Label("Coins");
-		menu.Health = Scenes.Label("Lives");
-		menu.HigherScore = Scenes.Label("HigherScore");
-		menu.LevelComplete = Scenes.Label("Mission");
-		EngineHost.Step(3);
-
 		Assert.True(menu.HigherScore.gameObject.activeSelf);
 		Assert.Equal("4,321", menu.HigherScore.text);
 	}

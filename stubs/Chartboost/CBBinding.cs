@@ -24,7 +24,7 @@ namespace Chartboost
 		public static void cacheInterstitial(string location)
 		{
 			if (appId != null)
-				cached.Add(location ?? "Default");
+				cached.Add(location);
 		}
 
 		public static bool hasCachedInterstitial(string location)
@@ -34,8 +34,8 @@ namespace Chartboost
 
 		public static void showInterstitial(string location)
 		{
-			if (cached.Remove(location ?? "Default"))
-				shown.Add(location ?? "Default");
+			if (cached.Remove(location))
+				shown.Add(location);
 		}
 	}
 }

@@ -21,7 +21,7 @@ public static class EasySocial
 		SocialResult result = SocialResult.Failed;
 		if (CanPostToTwitter())
 		{
-			tweets.Add(url == null ? message : message + " " + url);
+			tweets.Add(message + " " + url);
 			result = SocialResult.Success;
 		}
 		if (twitterPostEvent != null)

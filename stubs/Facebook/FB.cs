@@ -20,7 +20,7 @@ public static class FB
 		int? maxRecipients, string data, string title, FacebookDelegate callback)
 	{
 		FacebookManager mgr = FacebookManager.Instance;
-		mgr.Later(() => callback(mgr.AnswerRequest(to)));
+		mgr.Later(() => callback(mgr.AnswerRequest()));
 	}
 
 	public static void Logout()

@@ -169,12 +169,12 @@ public class FacebookManager : MonoBehaviour
 		return new FBResult(null, "Unsupported " + method + " request: " + query);
 	}
 
-	public FBResult AnswerRequest(string[] to)
+	public FBResult AnswerRequest()
 	{
 		if (!LoggedIn)
 			return new FBResult(null, "An active access token must be used");
 		GraphUser me = Users[UserID];
-		List<string> picked = (to ?? InvitePicks.ToArray()).Where(id => me.Friends.Contains(id)).ToList();
+		List<string> picked = InvitePicks.Where(id => me.Friends.Contains(id)).ToList();
 		if (picked.Count == 0)
 			return Answer(new { cancelled = true });
 		AppRequestRecord request = new AppRequestRecord { Id = (AppRequests.Count + 1).ToString(), To = picked };

@@ -48,27 +48,27 @@ namespace Parse
 
 		public Task<int> CountAsync()
 		{
-			return Task.FromResult(Matches(false).Count);
+			return Task.FromResult(Matches().Count);
 		}
 
 		public Task<T> FirstAsync()
 		{
-			return Task.FromResult(Matches(true).FirstOrDefault());
+			return Task.FromResult(Matches().FirstOrDefault());
 		}
 
 		public Task<IEnumerable<T>> FindAsync()
 		{
-			return Task.FromResult<IEnumerable<T>>(Matches(true));
+			return Task.FromResult<IEnumerable<T>>(Matches());
 		}
 
-		List<T> Matches(bool orderAndLimit)
+		List<T> Matches()
 		{
 			lock (ParseObject.Tables)
 			{
 				IEnumerable<ParseObject> rows = ParseObject.Rows(className).Where(po => equals.All(c => Equals(Field(po, c.Key), c.Value)));
-				if (orderAndLimit && descendingKey != null)
+				if (descendingKey != null)
 					rows = rows.OrderByDescending(po => Field(po, descendingKey), Comparer<object>.Default);
-				if (orderAndLimit && limit >= 0)
+				if (limit >= 0)
 					rows = rows.Take(limit);
 				return rows.Cast<T>().ToList();
 			}

@@ -26,7 +26,7 @@ public class GPLeaderBoard
 	public int GetRank(GPCollectionType collection, GPBoardTimeSpan timeSpan)
 	{
 		GooglePlayerTemplate me = Singletone<GooglePlayConnection>.instance.account;
-		if (me == null || !scores.ContainsKey(me.playerId))
+		if (!scores.ContainsKey(me.playerId))
 			return -1;
 		List<string> circle = Singletone<GooglePlayManager>.instance.circle;
 		return 1 + scores.Count(s => s.Key != me.playerId && s.Value > scores[me.playerId]

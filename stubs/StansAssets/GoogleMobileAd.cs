@@ -14,7 +14,7 @@ public class GoogleMobileAd : Singletone<GoogleMobileAd>
 	public bool IsInterstitialLoaded = false;
 	public bool IsInterstitialOpen = false;
 	public int InterstitialsShown = 0;
-	public float LoadSeconds = 1f;
+	const float LoadSeconds = 1f;
 	public System.Collections.Generic.List<GoogleMobileAdBanner> banners = new System.Collections.Generic.List<GoogleMobileAdBanner>();
 
 	public static EventDispatcher controller

@@ -50,11 +50,7 @@ public class GooglePlayManager : Singletone<GooglePlayManager>
 	public void submitScore(string leaderboardName, int score)
 	{
 		GPLeaderBoard board = serviceLeaderBoards.Find(b => b.name == leaderboardName);
-		if (board == null)
-			Singletone<GooglePlayConnection>.instance.Later(() =>
-				dispatch("score_submited", new GooglePlayResult(false, "No leaderboard " + leaderboardName)));
-		else
-			Answer("score_submited", () => board.AddScore(Singletone<GooglePlayConnection>.instance.account.playerId, score));
+		Answer("score_submited", () => board.AddScore(Singletone<GooglePlayConnection>.instance.account.playerId, score));
 	}
 
 	public GPLeaderBoard GetLeaderBoard(string leaderboardId)

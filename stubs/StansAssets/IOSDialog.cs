@@ -1,6 +1,5 @@
 // Stands in for the iOS native plugin: a native dialog with up to three buttons (rate, no, later). It waits on
-// screen until the host or a test answers it; the answer goes to the callback and out through the dispatcher's
-// "complete" event (data: the IOSDialogResult as int).
+// screen until the host or a test answers it; the answer goes to the callback.
 using UnityEngine;
 using System;
 
@@ -25,7 +24,6 @@ public class IOSDialog : EventDispatcher
 	{
 		if (callback != null)
 			callback(result);
-		dispatch("complete", (int)result);
 		Destroy(gameObject);
 	}
 }

@@ -12,13 +12,9 @@ public class Singletone<T> : EventDispatcher where T : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				_instance = Object.FindObjectOfType(typeof(T)) as T;
-				if (_instance == null)
-				{
-					GameObject go = new GameObject(typeof(T).Name);
-					Object.DontDestroyOnLoad(go);
-					_instance = go.AddComponent<T>();
-				}
+				GameObject go = new GameObject(typeof(T).Name);
+				Object.DontDestroyOnLoad(go);
+				_instance = go.AddComponent<T>();
 			}
 			return _instance;
 		}
