@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static readonly List<string> OpenedURLs = new List<string>();   // every OpenURL, for tests
 		public static int targetFrameRate = -1;
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		// Set by the host or a test to stand for the device.
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string loadedLevelName { get; internal set; } = "";

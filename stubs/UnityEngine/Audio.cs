@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class AudioClip : Object { }
 
-	// Plays until stopped (clips have no length here); with playOnAwake it starts when enabled.
+	// Plays until stopped (clips have no length here); playOnAwake is only recorded.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;

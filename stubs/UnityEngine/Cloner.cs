@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -18,8 +17,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) { Object a = original.ShallowCopy(); a.name = original.name + "(Clone)"; return a; }
+			GameObject src = (GameObject)original;
 
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<GameObject> tree = src.Tree(true);
@@ -56,7 +54,7 @@ namespace UnityEngine
 			if (pos.HasValue) { rt.position = pos.Value; rt.rotation = rot.Value; }
 			else { rt.localPosition = src.tr.position; rt.localRotation = src.tr.rotation; rt.localScale = src.tr.lossyScale; }
 			Engine.Refresh(root);
-			return (Object)map[original];
+			return root;
 		}
 
 		static FieldInfo[] Fields(Type type)
@@ -98,7 +96,6 @@ namespace UnityEngine
 			if (t.IsPrimitive || t.IsEnum || v is string || t.Assembly == engine || depth > 10) return v;
 			if (v is Array a)
 			{
-				if (a.Rank != 1) return v;
 				Array na = Array.CreateInstance(t.GetElementType(), a.Length);
 				for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map, depth + 1), i);
 				return na;
@@ -109,9 +106,8 @@ namespace UnityEngine
 				foreach (object e in (IList)v) nl.Add(Copy(e, map, depth + 1));
 				return nl;
 			}
-			if (!t.IsDefined(typeof(SerializableAttribute), false) || v is Delegate) return v;
-			object n = t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
-				? RuntimeHelpers.GetUninitializedObject(t) : Activator.CreateInstance(t, true);
+			if (!t.IsDefined(typeof(SerializableAttribute), false)) return v;
+			object n = Activator.CreateInstance(t, true);
 			CopyFields(v, n, map, depth + 1);
 			return n;
 		}

@@ -12,14 +12,13 @@ namespace UnityEngine
 	// the builder ends), so their fields can be set first as a scene sets them; objects made during a frame wake at once.
 	public static class EngineHost
 	{
-		public static float FrameTime = 0.02f;
+		const float FrameTime = 0.02f;
 		public static readonly List<string> Errors = new List<string>();  // errors and exceptions from scripts
 
 		public static void Reset()
 		{
 			Engine.Reset();
 			Errors.Clear();
-			FrameTime = 0.02f;
 		}
 
 		public static void Step(int frames = 1) { for (int i = 0; i < frames; i++) Engine.Frame(FrameTime); }
@@ -51,7 +50,6 @@ namespace UnityEngine
 		internal static bool running, building;
 		static List<Behaviour> toWake = new List<Behaviour>();
 		static List<Object> toDestroy = new List<Object>();
-		static List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
 		static string levelToLoad;
 		static float fixedAcc;
 
@@ -63,7 +61,7 @@ namespace UnityEngine
 			running = true; building = false;
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null) DestroyNow(g);
 			foreach (GameObject g in objects.ToArray()) DestroyNow(g);
-			objects.Clear(); behaviours.Clear(); scenes.Clear(); toWake.Clear(); toDestroy.Clear(); destroyLater.Clear();
+			objects.Clear(); behaviours.Clear(); scenes.Clear(); toWake.Clear(); toDestroy.Clear();
 			Coroutines.all.Clear();
 			levelToLoad = null; fixedAcc = 0; running = building = false;
 			Time.Reset(); Input.Reset(); GUI.pressed.Clear(); Resources.assets.Clear(); PlayerPrefs.DeleteAll();
@@ -102,7 +100,6 @@ namespace UnityEngine
 			{
 				b.enabledCalled = true;
 				if (b is MonoBehaviour m) Message(m, "OnEnable");
-				else if (b is AudioSource a && a.playOnAwake && a.clip != null) a.Play();
 			}
 		}
 
@@ -131,11 +128,10 @@ namespace UnityEngine
 		}
 
 		// ---- destruction ----
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
 			if (obj == null) return;
-			if (t > 0) destroyLater.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-			else if (running && !building) { if (!toDestroy.Contains(obj)) toDestroy.Add(obj); }
+			if (running && !building) { if (!toDestroy.Contains(obj)) toDestroy.Add(obj); }
 			else DestroyNow(obj);
 		}
 
@@ -156,13 +152,11 @@ namespace UnityEngine
 			}
 			else if (obj is Component c)
 			{
-				if (c is Transform) { Debug.LogError("Can't destroy Transform component of '" + c.name + "'."); return; }
 				if (c is Behaviour b && c.go.live) Sleep(b);
 				if (c is MonoBehaviour m && m.awoken) Message(m, "OnDestroy");
 				c.destroyed = true; c.go.comps.Remove(c);
 				if (c is MonoBehaviour m2) Forget(m2);
 			}
-			else obj.destroyed = true;
 		}
 
 		static void Forget(MonoBehaviour m) { behaviours.Remove(m); Coroutines.StopAll(m); }
@@ -259,7 +253,6 @@ namespace UnityEngine
 				CallAll("Update");
 				Coroutines.Run();
 				CallAll("OnGUI");
-				foreach (KeyValuePair<Object, float> d in destroyLater.ToArray()) if (Time.time >= d.Value) { destroyLater.Remove(d); toDestroy.Add(d.Key); }
 				while (toDestroy.Count > 0) { Object o = toDestroy[0]; toDestroy.RemoveAt(0); DestroyNow(o); }
 				if (levelToLoad != null) { string l = levelToLoad; levelToLoad = null; Load(l); }
 			}

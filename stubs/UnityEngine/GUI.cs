@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed class GUILayoutOption { }
-
 	public static class GUI
 	{
 		internal static HashSet<string> pressed = new HashSet<string>();
@@ -15,11 +13,11 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.pressed.Remove(text); }
-		public static void Label(string text, params GUILayoutOption[] options) { }
-		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
+		public static bool Button(string text) { return GUI.pressed.Remove(text); }
+		public static void Label(string text) { }
+		public static string TextField(string text) { return text; }
+		public static string TextArea(string text) { return text; }
+		public static void BeginVertical() { }
 		public static void EndVertical() { }
 	}
 

@@ -12,21 +12,19 @@ namespace UnityEngine
 		internal List<Component> comps = new List<Component>();
 		internal Transform tr;
 		internal bool activeFlag = true, live, keep;
-		public int layer;
 		string _tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			_name = name;
 			tr = new Transform();
 			Attach(tr);
 			Engine.objects.Add(this);
-			foreach (Type t in components) AddComponent(t);
 			Engine.Refresh(this);
 		}
 
-		internal GameObject(GameObject like) { _name = like.name; activeFlag = like.activeFlag; _tag = like._tag; layer = like.layer; Engine.objects.Add(this); }
+		internal GameObject(GameObject like) { _name = like.name; activeFlag = like.activeFlag; _tag = like._tag; Engine.objects.Add(this); }
 
 		void Attach(Component c) { c.go = this; comps.Add(c); }
 
@@ -45,11 +43,10 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			if (type == typeof(Transform)) return tr;
-			if (type == typeof(RectTransform) || typeof(UI.Graphic).IsAssignableFrom(type) || type == typeof(UI.Toggle))
+			if (type == typeof(RectTransform))
 			{
 				if (!(tr is RectTransform)) SwapTransform(new RectTransform());
-				if (type == typeof(RectTransform)) return tr;
+				return tr;
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
@@ -87,7 +84,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(this, methodName, value, options, false); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, options, false); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Send(this, methodName, parameter, options, true); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, options, true); }
 
 		public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name); }
 	}

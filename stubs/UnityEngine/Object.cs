@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 		public int GetInstanceID() { return id; }
-		internal Object ShallowCopy() { Object o = (Object)MemberwiseClone(); o.id = ++nextId; o.destroyed = false; return o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool Dead(Object o) { return (object)o == null || o.destroyed; }
@@ -28,8 +27,8 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
-		// Destroyed at the end of the current frame (at once when called between frames), or after t seconds.
-		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
+		// Destroyed at the end of the current frame (at once when called between frames).
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject ?? (target as Component)?.gameObject;

@@ -169,13 +169,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		// The nearest box hit.
+		// The nearest box hit (every object is on layer 0).
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = default(RaycastHit);
 			bool any = false;
 			foreach (Collider c in Live().ToList())
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Hit(c, origin, direction, maxDistance, out RaycastHit h) && (!any || h.distance < hitInfo.distance)) { hitInfo = h; any = true; }
+				if ((layerMask & 1) != 0 && Hit(c, origin, direction, maxDistance, out RaycastHit h) && (!any || h.distance < hitInfo.distance)) { hitInfo = h; any = true; }
 			return any;
 		}
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -73,7 +73,8 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-		public void Translate(Vector3 v, Space relativeTo = Space.Self) { position += relativeTo == Space.World ? v : TransformDirection(v); }
+		// In world space, the only space the scripts move in.
+		public void Translate(Vector3 v, Space relativeTo) { position += v; }
 	}
 
 	public class RectTransform : Transform

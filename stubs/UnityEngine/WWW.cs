@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -35,7 +34,7 @@ namespace UnityEngine
 		{
 			Uri uri = new Uri(u);
 			if (uri.IsFile) return await File.ReadAllBytesAsync(uri.LocalPath).ConfigureAwait(false);
-			using (HttpClient client = Client(uri))
+			using (HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) })
 			using (HttpResponseMessage res = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead).ConfigureAwait(false))
 			{
 				// Read in pieces so progress tells the share of the announced length received so far.
@@ -50,17 +49,6 @@ namespace UnityEngine
 				if (!res.IsSuccessStatusCode) throw new HttpRequestException((int)res.StatusCode + " " + res.ReasonPhrase);
 				return got.ToArray();
 			}
-		}
-
-		// HTTP_PROXY (HTTPS_PROXY for https) read at each request, else HttpClient.DefaultProxy, so a test can point a fixed host
-		// at a local listener.
-		static HttpClient Client(Uri uri)
-		{
-			string v = uri.Scheme == "https" ? "HTTPS_PROXY" : "HTTP_PROXY";
-			string p = Environment.GetEnvironmentVariable(v) ?? Environment.GetEnvironmentVariable(v.ToLowerInvariant());
-			HttpClientHandler h = new HttpClientHandler();
-			if (!string.IsNullOrEmpty(p)) h.Proxy = new WebProxy(p);
-			return new HttpClient(h) { Timeout = TimeSpan.FromSeconds(30) };
 		}
 
 		void Settle()
