@@ -53,7 +53,6 @@ public static class RunDemo
 		spawner.Char = runner;
 		spawner.bLoist = list;
 		spawner.Depth = 4;
-		spawner.Blocks = new List<GameObject>();
 		spawner._LevelDifficulty.Add(new LevelDefuclity { Speed = 15, Points = 100000 });
 		new GameObject("MoveStage").AddComponent<MoveStage>();
 

@@ -24,10 +24,10 @@ public class LevelGameTests
 		player.MainCharacter.transform.localPosition = new Vector3(2, 0, 5);
 		player.MainCharacter.transform.localRotation = Quaternion.Euler(0, 90, 0);
 		keys = new GameObject("KeyCoinController").AddComponent<KeyCoinController>();
-		keys.DropCoins = Inactive("DropCoins");
+		keys.DropCoins = Scenes.Child("DropCoins", null, Vector3.zero, false);
 		ui = new GameObject("GamePlay_UI").AddComponent<GamePlay_UI>();
-		ui.GameOverPanel = Inactive("GameOverPanel");
-		ui.EditPanel = Inactive("EditPanel");
+		ui.GameOverPanel = Scenes.Child("GameOverPanel", null, Vector3.zero, false);
+		ui.EditPanel = Scenes.Child("EditPanel", null, Vector3.zero, false);
 		ui.KeyCoinSpawnController = new GameObject("KeyCoinSpawnController");
 		ui.LevelSpawnController = new GameObject("LevelSpawnController");
 		ui.SpawnedObjects = new GameObject("Spawned").transform;
@@ -42,13 +42,6 @@ public class LevelGameTests
 		manager = new GameObject("GameManager").AddComponent<GameManager>();
 		manager.keyCoinController = keys;
 		manager.AudioSourceFootStep = manager.gameObject.AddComponent<AudioSource>();
-	}
-
-	static GameObject Inactive(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		return go;
 	}
 
 	static GameObject[] Spawned(string prefab)

@@ -39,7 +39,7 @@ public static class Scenes
 	/// The run scene; returns the runner. missions replaces MissionEngine's two missions (coins 3 and
 	/// jumps 2; then 500 m); fixedBlocks go into the level difficulty's BlockSettings.
 	/// </summary>
-	public static MyCharacterController2 BuildRun(List<clsMisstion> missions = null, List<clsblocksSetttings> fixedBlocks = null, int depth = 4)
+	public static MyCharacterController2 BuildRun(List<clsMisstion> missions = null, List<clsblocksSetttings> fixedBlocks = null)
 	{
 		new GameObject("ShopData").AddComponent<ShopData>();
 		new GameObject("InPuts").AddComponent<InPuts>();
@@ -86,9 +86,8 @@ public static class Scenes
 		spawner.PoolContainer = new GameObject("Pool");
 		spawner.Char = runner;
 		spawner.bLoist = list;
-		spawner.Depth = depth;
+		spawner.Depth = 4;
 		spawner.TileLength = Tile;
-		spawner.Blocks = new List<GameObject>();
 		LevelDefuclity level = new LevelDefuclity { Speed = 15, AnimationSpeedFactor = 5, Points = 100000 };
 		if (fixedBlocks != null)
 			level.BlockSettings = fixedBlocks;

@@ -382,13 +382,6 @@ public class SocialTests
 		Assert.Equal(coins + 1000, DataCenter.totalCoinsGain);
 	}
 
-	static T Part<T>(GameObject row) where T : Component
-	{
-		GameObject part = new GameObject(typeof(T).Name);
-		part.transform.parent = row.transform;
-		return part.AddComponent<T>();
-	}
-
 	[Fact]
 	public void League_lists_the_top_30_scores_with_pictures_and_trophies()
 	{
@@ -407,10 +400,10 @@ public class SocialTests
 		myParseFunction league = new GameObject("Parse").AddComponent<myParseFunction>();
 		league.Grid = new GameObject("Grid");
 		LeaugeStatsTemplate row = new GameObject("Row").AddComponent<LeaugeStatsTemplate>();
-		row.Name = Part<Text>(row.gameObject);
-		row.Score = Part<Text>(row.gameObject);
-		row.Thropy = Part<Image>(row.gameObject);
-		row.Picture = Part<RawImage>(row.gameObject);
+		row.Name = Scenes.Label("Name", row.gameObject);
+		row.Score = Scenes.Label("Score", row.gameObject);
+		row.Thropy = Scenes.Child("Thropy", row.gameObject, Vector3.zero).AddComponent<Image>();
+		row.Picture = Scenes.Child("Picture", row.gameObject, Vector3.zero).AddComponent<RawImage>();
 		league.Template = row.gameObject;
 		league.Trophies.Add(new Sprite());
 		Scenes.WaitUntil(() => league.GlobaleScore.Count == 30);
