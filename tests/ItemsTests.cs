@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Coins, rings, items and power-ups during a run (issue 4), through the run scene.
+/// Coins, rings, items and power-ups during a run, through the run scene.
 /// </summary>
 public class ItemsTests
 {

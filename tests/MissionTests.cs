@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Missions, tutorials and the game over screen (issue 5), through the run scene and a menu scene.
+/// Missions, tutorials and the game over screen, through the run scene and a menu scene.
 /// </summary>
 public class MissionTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The run (issue 3): running on a growing track, steering, dying and reviving, through the run scene.
+/// The run: running on a growing track, steering, dying and reviving, through the run scene.
 /// </summary>
 public class RunTests
 {
