@@ -27,7 +27,7 @@ public static class ItemsDemo
 	static GameObject Item(float z, Kind kind)
 	{
 		Items it = Box("Item", z, 1).AddComponent<Items>();
-		it.ItemType = kind == 0 ? enumItemType.Coin : enumItemType.SpacailItems;
+		it.ItemType = kind == Kind.none ? enumItemType.Coin : enumItemType.SpacailItems;
 		it.SpacailItem = kind;
 		return it.gameObject;
 	}
@@ -87,10 +87,10 @@ public static class ItemsDemo
 		s.BonusTotal = Go("Total", 0, e);
 		s.Character = r;
 
-		foreach (float z in new float[] { 8, 10, 12 }) Item(z, 0);
+		foreach (float z in new float[] { 8, 10, 12 }) Item(z, Kind.none);
 		Box("Ring", 16, 4).AddComponent<Ring>().coins = 20;
 		Item(22, Kind.Magnet).AddComponent<Magnet>().MegnetStayLength = 2;
-		GameObject far = Item(32, 0);
+		GameObject far = Item(32, Kind.none);
 		far.transform.position += Vector3.right * 4.5f;
 		Item(40, Kind.Shield).AddComponent<PowerMode>().powerStayLeangth = 1;
 		GameObject zone = Box("DeathZone", 46);

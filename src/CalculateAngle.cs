@@ -23,8 +23,8 @@ public class CalculateAngle : MonoBehaviour
 
     }
 
-    public static float RadToDegree(float radius)
+    public static float RadToDegree(float radians)
     {
-        return (radius * 180) / 3.1415927f;
+        return (radians * 180) / Mathf.PI;
     }
 }

@@ -29,8 +29,8 @@ public class CameraDrag : MonoBehaviour {
     void HandleOn_DragEnd(Gesture gesture)
     {
         // Any active object in DontExeIF blocks the drag, so a pan never runs under an open popup.
-        int ff = DontExeIF.FindAll(m => m.activeSelf == true).Count;
-        if (ff != 0)
+        int activeBlockers = DontExeIF.FindAll(m => m.activeSelf == true).Count;
+        if (activeBlockers != 0)
             return;
         // Storing the last delta on release lets the camera keep gliding after the finger lifts.
         DeltaMove = gesture.deltaPosition;
@@ -38,8 +38,8 @@ public class CameraDrag : MonoBehaviour {
 
     void HandleOn_Drag(Gesture gesture)
     {
-        int ff = DontExeIF.FindAll(m => m.activeSelf == true).Count;
-        if (ff != 0)
+        int activeBlockers = DontExeIF.FindAll(m => m.activeSelf == true).Count;
+        if (activeBlockers != 0)
             return;
         DeltaMove = gesture.deltaPosition;
     }

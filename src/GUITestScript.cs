@@ -95,9 +95,9 @@ public GameObject BulletBox;
 			if (Ss.Length !=0)
 			{
 				Transform t = Ss[MyRandomSystem.GetRandomNumber(0,Ss.Length)].gameObject.transform;
-				GameObject Magnet =(GameObject) Instantiate(FlyBox,t.position,t.rotation);
-				Magnet.transform.parent = t;
-				Magnet.name ="CM";
+				GameObject FlyItem =(GameObject) Instantiate(FlyBox,t.position,t.rotation);
+				FlyItem.transform.parent = t;
+				FlyItem.name ="CM";
 			}
 		}
 		
@@ -109,9 +109,9 @@ public GameObject BulletBox;
 			if (Ss.Length !=0)
 			{
 				Transform t = Ss[MyRandomSystem.GetRandomNumber(0,Ss.Length)].gameObject.transform;
-				GameObject Magnet =(GameObject) Instantiate(BulletBox,t.position,t.rotation);
-				Magnet.transform.parent = t;
-				Magnet.name ="CM";
+				GameObject GunItem =(GameObject) Instantiate(BulletBox,t.position,t.rotation);
+				GunItem.transform.parent = t;
+				GunItem.name ="CM";
 			}
 		}
 

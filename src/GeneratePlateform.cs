@@ -43,13 +43,13 @@ public class GeneratePlateform : MonoBehaviour
 		startNode.currentDirection = enumDirection.Forward;
 		for (int i = 0; i < blockAmount; i++)
 		{
-			GameObject gameObject = null;
+			GameObject block = null;
 			// The last block is always the T junction; its NodeReference children point at this
 			// node so Player can find it on TTrigger.
 			if (i == (blockAmount - 1))
 			{
-				gameObject = (GameObject) Instantiate(TObject);
-				NodeReference[] TNodeReferences =gameObject.GetComponentsInChildren<NodeReference>();
+				block = (GameObject) Instantiate(TObject);
+				NodeReference[] TNodeReferences =block.GetComponentsInChildren<NodeReference>();
 				foreach (NodeReference nodeReference in TNodeReferences)
 				{
 					nodeReference.ReferenceNode = startNode;
@@ -57,7 +57,7 @@ public class GeneratePlateform : MonoBehaviour
 			}
 			else
 			{
-				gameObject = (GameObject) Instantiate(Blocks[UnityEngine.Random.Range(0,Blocks.Count)]);
+				block = (GameObject) Instantiate(Blocks[UnityEngine.Random.Range(0,Blocks.Count)]);
 			}
 			
 			// Fixing the adding distance 
@@ -65,14 +65,14 @@ public class GeneratePlateform : MonoBehaviour
 			// A temporary parent sitting at BP lets moving the parent put BP exactly on spawnPos.
 			// If BP is 5 units behind the pivot, the pivot lands 5 units ahead of spawnPos, and FP
 			// gives the next spawn point.
-			parentObject.transform.position =gameObject.transform.Find("BP").transform.position;
-			gameObject.transform.parent = parentObject.transform;
+			parentObject.transform.position =block.transform.Find("BP").transform.position;
+			block.transform.parent = parentObject.transform;
 			parentObject.transform.position = spawnPos;
-			spawnPos = gameObject.transform.Find("FP").transform.position;
-			gameObject.transform.parent = null;
-			gameObject.transform.parent = ContainerRoot;
+			spawnPos = block.transform.Find("FP").transform.position;
+			block.transform.parent = null;
+			block.transform.parent = ContainerRoot;
 			// Adding
-			startNode.Childes.Add(gameObject);
+			startNode.Childes.Add(block);
 			// Destroyed only after the block has left it, or the block would go with it.
 			Destroy(parentObject);
 		}
@@ -115,11 +115,11 @@ public class GeneratePlateform : MonoBehaviour
 
 		for (int i = 0; i < Ran; i++)
 		{
-			GameObject gameObject = null;
+			GameObject block = null;
 			if (i == (Ran - 1))
 			{
-				gameObject = (GameObject) Instantiate(TObject);
-				NodeReference[] TNodeReferences =gameObject.GetComponentsInChildren<NodeReference>();
+				block = (GameObject) Instantiate(TObject);
+				NodeReference[] TNodeReferences =block.GetComponentsInChildren<NodeReference>();
 				foreach (NodeReference nodeReference in TNodeReferences)
 				{
 					nodeReference.ReferenceNode = Cn;
@@ -127,24 +127,24 @@ public class GeneratePlateform : MonoBehaviour
 			}
 			else
 			{
-				gameObject = (GameObject) Instantiate(Blocks[UnityEngine.Random.Range(0,Blocks.Count)]);
+				block = (GameObject) Instantiate(Blocks[UnityEngine.Random.Range(0,Blocks.Count)]);
 			}
 			// Rotation must be set before
-			gameObject.transform.rotation = Rot;
+			block.transform.rotation = Rot;
 			
 			// Fixing the adding distance 
 			GameObject parentObject = new GameObject();
 					 // Because of the rotation above, the BP and FP read here already face along
 					 // the branch.
-					 parentObject.transform.position =gameObject.transform.Find("BP").transform.position;
-			gameObject.transform.parent = parentObject.transform;
+					 parentObject.transform.position =block.transform.Find("BP").transform.position;
+			block.transform.parent = parentObject.transform;
 			parentObject.transform.position = Pos;
-			Pos = gameObject.transform.Find("FP").transform.position;
-			gameObject.transform.parent = null;
-			gameObject.transform.parent = ContainerRoot;
+			Pos = block.transform.Find("FP").transform.position;
+			block.transform.parent = null;
+			block.transform.parent = ContainerRoot;
 			// Adding
 			Cn.Parent = T;
-			Cn.Childes.Add(gameObject);
+			Cn.Childes.Add(block);
 			Destroy(parentObject);
 			// Yields between blocks so a branch is built over several frames; Nodes gets the node
 			// only after its last block.
@@ -167,13 +167,13 @@ public class GeneratePlateform : MonoBehaviour
 	/// Called when the player hits the T of this node; isLeft picks which of its branches gets two
 	/// new branches of its own.
 	/// </summary>
-	public void ChangeBlock(clsDirectionNode currentDirection, bool isLeft)
+	public void ChangeBlock(clsDirectionNode currentNode, bool isLeft)
 	{
-		if (currentDirection.Parent !=null)
+		if (currentNode.Parent !=null)
 		{
-			clsDirectionNode Parent =currentDirection.Parent;
+			clsDirectionNode Parent =currentNode.Parent;
 
-			if (currentDirection.isLeft)
+			if (currentNode.isLeft)
 			{
 				if (Parent.RNode!=null)
 				{
@@ -199,13 +199,13 @@ public class GeneratePlateform : MonoBehaviour
 		{
 			// LNode and RNode were assigned when LoadBlocks started for them, so they exist even
 			// while still being filled.
-			StartCoroutine(LoadBlocks(currentDirection.LNode,true));
-			StartCoroutine(LoadBlocks(currentDirection.LNode,false));
+			StartCoroutine(LoadBlocks(currentNode.LNode,true));
+			StartCoroutine(LoadBlocks(currentNode.LNode,false));
 		}
 		else
 		{
-			StartCoroutine(LoadBlocks(currentDirection.RNode,true));
-			StartCoroutine(LoadBlocks(currentDirection.RNode,false));
+			StartCoroutine(LoadBlocks(currentNode.RNode,true));
+			StartCoroutine(LoadBlocks(currentNode.RNode,false));
 		}
 	}
 
@@ -214,9 +214,9 @@ public class GeneratePlateform : MonoBehaviour
 	/// </summary>
 	IEnumerator DeleteObject(clsDirectionNode cNode)
 	{
-		foreach (GameObject gameObject in cNode.Childes)
+		foreach (GameObject block in cNode.Childes)
 		{
-			Destroy(gameObject);
+			Destroy(block);
 			yield return new WaitForSeconds(0.01f);
 		}
 		Nodes.Remove(cNode);
@@ -231,9 +231,9 @@ public class GeneratePlateform : MonoBehaviour
 		int index = BlocksInTheScene.FindIndex(m=>m==g);
 		for (int i = 0; i < index-1; i++)
 		{
-			GameObject gg = BlocksInTheScene[0];
+			GameObject frontBlock = BlocksInTheScene[0];
 			BlocksInTheScene.RemoveAt(0);
-			Destroy(gg);
+			Destroy(frontBlock);
 			yield return new WaitForSeconds(Time.deltaTime);
 		}
 		

@@ -1010,19 +1010,19 @@ public class MyCharacterController : MonoBehaviour
 		case( enumSpacailItem.PowerMode ):
 			PowerMode pm = its.GetComponent<PowerMode> ();
 			ChaState = enumCharacterState.PowerMode;
-			float Powerrandom = 0;
+			float powerBonus = 0;
 			// The shop level adds 20% of the base time per level up to level 5 and 120% at level
 			// 6; base 10 s at level 3 gives 16 s. Unknown levels add nothing.
 			switch( ShopData.PowerUpLevel )
 			{
-			case(1):Powerrandom = ((pm.powerStayLeangth * 20) / 100);break;
-			case(2):Powerrandom = ((pm.powerStayLeangth * 40) / 100);break;
-			case(3):Powerrandom = ((pm.powerStayLeangth * 60) / 100);break;
-			case(4):Powerrandom = ((pm.powerStayLeangth * 80) / 100);break;
-			case(5):Powerrandom = ((pm.powerStayLeangth * 100) / 100);break;
-			case(6):Powerrandom = ((pm.powerStayLeangth * 120) / 100);break;
+			case(1):powerBonus = ((pm.powerStayLeangth * 20) / 100);break;
+			case(2):powerBonus = ((pm.powerStayLeangth * 40) / 100);break;
+			case(3):powerBonus = ((pm.powerStayLeangth * 60) / 100);break;
+			case(4):powerBonus = ((pm.powerStayLeangth * 80) / 100);break;
+			case(5):powerBonus = ((pm.powerStayLeangth * 100) / 100);break;
+			case(6):powerBonus = ((pm.powerStayLeangth * 120) / 100);break;
 			}
-			nextPowerModeStop = Time.time + pm.powerStayLeangth + Powerrandom;
+			nextPowerModeStop = Time.time + pm.powerStayLeangth + powerBonus;
 			powrModeSpeedPercentage = pm.SpeedIncreacePower;
 			Destroy (its.gameObject);
 			GUIUpdate.Instance.PowerProgressBar.SetActive(true);
@@ -1034,37 +1034,37 @@ public class MyCharacterController : MonoBehaviour
 			Magnet Megnet = its.GetComponent<Magnet> ();
 			isMeganet = true;
 
-			float random = 0;
+			float magnetBonus = 0;
 			// Magnet bonus: 20% per level up to level 5 and 150% at level 6; base 8 s at level 2
 			// gives 11.2 s.
 			switch( ShopData.MegnetLevel )
 			{
-			case(1):random = ((Megnet.MegnetStayLength * 20) / 100);break;
-			case(2):random = ((Megnet.MegnetStayLength * 40) / 100);break;
-			case(3):random = ((Megnet.MegnetStayLength * 60) / 100);break;
-			case(4):random = ((Megnet.MegnetStayLength * 80) / 100);break;
-			case(5):random = ((Megnet.MegnetStayLength * 100) / 100);break;
-			case(6):random = ((Megnet.MegnetStayLength * 150) / 100);break;
+			case(1):magnetBonus = ((Megnet.MegnetStayLength * 20) / 100);break;
+			case(2):magnetBonus = ((Megnet.MegnetStayLength * 40) / 100);break;
+			case(3):magnetBonus = ((Megnet.MegnetStayLength * 60) / 100);break;
+			case(4):magnetBonus = ((Megnet.MegnetStayLength * 80) / 100);break;
+			case(5):magnetBonus = ((Megnet.MegnetStayLength * 100) / 100);break;
+			case(6):magnetBonus = ((Megnet.MegnetStayLength * 150) / 100);break;
 			}
 
-			MagnetStopTime = Time.time + Megnet.MegnetStayLength + random;
+			MagnetStopTime = Time.time + Megnet.MegnetStayLength + magnetBonus;
 			Destroy (its.gameObject);
 			GUIUpdate.Instance.MagnetProgressBar.SetActive(true);
 			GameStartedTime = Time.time;
 			break;
 		case( enumSpacailItem.CoinMultiplayerStay ):
 			CoinMultiplayer cm = its.GetComponent<CoinMultiplayer>();
-			float random1 = 0;
+			float multiplierBonus = 0;
 			switch( ShopData.ScoreMultiplayerStay )
 			{
-			case(1):random1 = ((cm.StayTime * 20) / 100);break;
-			case(2):random1 = ((cm.StayTime * 40) / 100);break;
-			case(3):random1 = ((cm.StayTime * 60) / 100);break;
-			case(4):random1 = ((cm.StayTime * 80) / 100);break;
-			case(5):random1 = ((cm.StayTime * 100) / 100);break;
-			case(6):random1 = ((cm.StayTime * 150) / 100);break;
+			case(1):multiplierBonus = ((cm.StayTime * 20) / 100);break;
+			case(2):multiplierBonus = ((cm.StayTime * 40) / 100);break;
+			case(3):multiplierBonus = ((cm.StayTime * 60) / 100);break;
+			case(4):multiplierBonus = ((cm.StayTime * 80) / 100);break;
+			case(5):multiplierBonus = ((cm.StayTime * 100) / 100);break;
+			case(6):multiplierBonus = ((cm.StayTime * 150) / 100);break;
 			}
-			CoinMultiplayerStop = Time.time + cm.StayTime + random1;
+			CoinMultiplayerStop = Time.time + cm.StayTime + multiplierBonus;
 			isCoinMultiplayer = true;
 			// The coin multiplier is the shop value plus one, so level 0 still gives 1.
 			CoinMultiplayBy = ShopData.ScoreMultiplayer + 1 ;

@@ -63,8 +63,7 @@ public class SmoothFollow2 : MonoBehaviour
             // Records the tag under the runner within 1 unit, only on layers in _Layer.
             if (Physics.Raycast(m2.CastDownPoint.transform.position, -Vector3.up, out hit, 1f, _Layer))
             {
-                string tagname = hit.collider.tag;
-                previousGround = tagname;
+                previousGround = hit.collider.tag;
                
             }
         }
@@ -179,22 +178,22 @@ public class SmoothFollow2 : MonoBehaviour
     {
         RaycastHit hit;
 
-        // Despite its name this is the run direction itself, used to look ahead.
-        Vector3 opsitedir = Vector3.forward;
+        // The run direction, used to look ahead.
+        Vector3 runDir = Vector3.forward;
 
         switch (m2.currentDirection)
         {
             case enumDirection.Forward:
-                opsitedir = new Vector3(0, 0, 1);
+                runDir = new Vector3(0, 0, 1);
                 break;
             case enumDirection.Right:
-                opsitedir = new Vector3(1, 0, 0);
+                runDir = new Vector3(1, 0, 0);
                 break;
             case enumDirection.Left:
-                opsitedir = new Vector3(-1, 0, 0);
+                runDir = new Vector3(-1, 0, 0);
                 break;
             case enumDirection.Backward:
-                opsitedir = new Vector3(0, 0, -1 );
+                runDir = new Vector3(0, 0, -1 );
                 break;
         }
 
@@ -202,7 +201,7 @@ public class SmoothFollow2 : MonoBehaviour
         if (!isFrontCollistionDeceted)
         {
 
-            if (Physics.Raycast(transform.position, opsitedir, out hit, 10f))
+            if (Physics.Raycast(transform.position, runDir, out hit, 10f))
             {
 
                 if (hit.collider.tag == "ceiling")
@@ -263,21 +262,21 @@ public class SmoothFollow2 : MonoBehaviour
         {
             RaycastHit hit;
 
-            Vector3 opsitedir = Vector3.forward;
+            Vector3 runDir = Vector3.forward;
 
             switch (m2.currentDirection)
             {
                 case enumDirection.Forward:
-                    opsitedir = new Vector3(0, 0, 0.3f);
+                    runDir = new Vector3(0, 0, 0.3f);
                     break;
                 case enumDirection.Right:
-                    opsitedir = new Vector3(0.3f, 0, 0);
+                    runDir = new Vector3(0.3f, 0, 0);
                     break;
                 case enumDirection.Left:
-                    opsitedir = new Vector3(-0.3f, 0, 0);
+                    runDir = new Vector3(-0.3f, 0, 0);
                     break;
                 case enumDirection.Backward:
-                    opsitedir = new Vector3(0, 0, -0.3f);
+                    runDir = new Vector3(0, 0, -0.3f);
                     break;
             }
 
@@ -286,7 +285,7 @@ public class SmoothFollow2 : MonoBehaviour
 
                 // Casts a vector of length 0.3, but the 15-unit max distance still applies;
                 // trigger colliders are ignored.
-                if (Physics.Raycast(m2.CastPoint2.transform.position, opsitedir, out hit, 15f) && !hit.collider.isTrigger)
+                if (Physics.Raycast(m2.CastPoint2.transform.position, runDir, out hit, 15f) && !hit.collider.isTrigger)
                 {
                         isSlideObsticalsStarted = true;
                         return true;

@@ -98,7 +98,7 @@ public class SpawningBulding : MonoBehaviour {
         float tLength = 0;
         bRoot.transform.parent = transform;
         bRoot.transform.localPosition = Vector3.zero;
-        List<int> tttemp = new List<int>();
+        List<int> pickedIndexes = new List<int>();
         int cunter = 0;
         while (tLength < tileLength)
         {
@@ -122,21 +122,21 @@ public class SpawningBulding : MonoBehaviour {
                 // Keyed random draw; the key is deleted at the end so the next layout starts
                 // fresh.
                 clsBuldings pf = temLBulding[MyRandomSystem.GetRandomNumber(0, temLBulding.Count,3,"Building"+isLeft.ToString())];
-                int ggg = 0;
+                int pickedIndex = 0;
                 if(isLeft)
                 {
-                    ggg = LeftBuldings.IndexOf(pf);
+                    pickedIndex = LeftBuldings.IndexOf(pf);
                 }
                 else
                 {
-                    ggg = RightBuldings.IndexOf(pf);
+                    pickedIndex = RightBuldings.IndexOf(pf);
                 }
-                tttemp.Add(ggg);
-                List<int> ssss=tttemp.FindAll(delegate(int m) { return m == ggg; });
+                pickedIndexes.Add(pickedIndex);
+                List<int> samePicks=pickedIndexes.FindAll(delegate(int m) { return m == pickedIndex; });
                 // Picks of a prefab already drawn 4 or more times are skipped without advancing;
                 // after six skips the loop ends early, which also stops an endless loop when one
                 // prefab remains.
-                if(ssss.Count>=4)
+                if(samePicks.Count>=4)
                 {
                     cunter++;
                     if(cunter>5)

@@ -622,15 +622,15 @@ public class StageSpawner : MonoBehaviour
 				if (Templ.SpawnOnAllGroup) {
 					int MCoun = UnityEngine.Random.Range (0, Templ.Items.Count);
 					// A pooled item with the same name is reused before a new one is instantiated.
-					GameObject Instance = ItemsPool.ItemsPoolList.Find (m => m.name == Templ.Items[MCoun].name);
+					GameObject PooledItem = ItemsPool.ItemsPoolList.Find (m => m.name == Templ.Items[MCoun].name);
 					GameObject ItemInstanceObject = null;
-					if (Instance != null) {
-						ItemsPool.ItemsPoolList.Remove (Instance);
-						Instance.transform.parent = null;
-						ItemInstanceObject = Instance;
+					if (PooledItem != null) {
+						ItemsPool.ItemsPoolList.Remove (PooledItem);
+						PooledItem.transform.parent = null;
+						ItemInstanceObject = PooledItem;
 						ItemInstanceObject.transform.position = Templ.transform.position;
 						ItemInstanceObject.transform.rotation = Templ.transform.rotation;
-						ItemsPool.ItemsPoolList.Remove (Instance);
+						ItemsPool.ItemsPoolList.Remove (PooledItem);
 					} else {
 						ItemInstanceObject = (GameObject)Instantiate (Templ.Items [MCoun], Templ.transform.position, Templ.transform.rotation);
 					}
@@ -678,19 +678,18 @@ public class StageSpawner : MonoBehaviour
 						if (!Templ.isDontSpecialItem) {
 							// A true result means a special item was placed here, so the normal
 							// item is skipped.
-							bool CheckForSpacailItems = CheckSpawnSpacailITmes (Templ.transform);
-							if (CheckForSpacailItems)
+							if (CheckSpawnSpacailITmes (Templ.transform))
 								continue;
 						}
 
 						if (Templ.Items.Count != 0) {
 							int MCoun = UnityEngine.Random.Range (0, Templ.Items.Count);
-							GameObject Instance = ItemsPool.ItemsPoolList.Find (m => m.name == Templ.Items[MCoun].name);
+							GameObject PooledItem = ItemsPool.ItemsPoolList.Find (m => m.name == Templ.Items[MCoun].name);
 							GameObject ItemInstanceObject = null;
-							if (Instance != null) {
-								ItemsPool.ItemsPoolList.Remove (Instance);
-								Instance.transform.parent = null;
-								ItemInstanceObject = Instance;
+							if (PooledItem != null) {
+								ItemsPool.ItemsPoolList.Remove (PooledItem);
+								PooledItem.transform.parent = null;
+								ItemInstanceObject = PooledItem;
 								ItemInstanceObject.transform.position = Templ.transform.position;
 								ItemInstanceObject.transform.rotation = Templ.transform.rotation;
 							} else {
