@@ -83,9 +83,9 @@ public class CanvasGameOver : MonoBehaviour {
             LoadFaceBook();
         }
 
-        GA.API.Design.NewEvent("Coin Collected", (float)DataCenter.totalCoinsGain);
+        GA.API.Design.NewEvent("Coin Collected", DataCenter.totalCoinsGain);
         MyFlurry.Instance.LogEvent("Coin_Collected", DataCenter.totalCoinsGain.ToString());
-        GA.API.Design.NewEvent("Distance Run", (float)DataCenter.totlMetersRun);
+        GA.API.Design.NewEvent("Distance Run", DataCenter.totlMetersRun);
         MyFlurry.Instance.LogEvent("Distance_Run", DataCenter.totlMetersRun.ToString());
 
 

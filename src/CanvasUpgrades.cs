@@ -118,20 +118,16 @@ public class CanvasUpgrades : MonoBehaviour {
         switch (ItemType)
         {
             case enumCoinBuyItems.VanishGun:
-                int id = ShopData.VanishTimeLevelIndex;
-                UpdateProgress(id);
+                UpdateProgress(ShopData.VanishTimeLevelIndex);
                 break;
             case enumCoinBuyItems.Shield:
-                int id1 = ShopData.ShieldUpLevel;
-                UpdateProgress(id1);
+                UpdateProgress(ShopData.ShieldUpLevel);
                 break;
             case enumCoinBuyItems.Magnet:
-                int id2 = ShopData.MegnetLevel;
-                UpdateProgress(id2);
+                UpdateProgress(ShopData.MegnetLevel);
                 break;
             case enumCoinBuyItems.Bolt:
-                int id3 = ShopData.BoltLevel;
-                UpdateProgress(id3);
+                UpdateProgress(ShopData.BoltLevel);
                 break;
         }
     }

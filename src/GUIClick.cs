@@ -90,7 +90,7 @@ public class GUIClick : MonoBehaviour
                     MyCharacterController.instance.StartHeadStart(500);
                 else
                     MyCharacterController2.Instacne.StartHeadStart(500);
-                ((GameObject)gameObject).SetActive(false);
+                gameObject.SetActive(false);
                 ShopData.Instance.UseHeadStart();
                 break;
 

@@ -79,10 +79,10 @@ public class MissionEngine : MonoBehaviour {
     {
         if (isMisstionComplate)
             return true;
-        clsMisstion CumsObj = Instance.CurrentMisstion;
+        clsMisstion currentMission = Instance.CurrentMisstion;
         // A mission with no goals is never reported complete here.
         bool MisstionComplate = false;
-        foreach (clsItemsToCollect ITC in CumsObj.ItemsToCollect)
+        foreach (clsItemsToCollect ITC in currentMission.ItemsToCollect)
         {
             clsItemsToCollect _ITC = Character.collectedItems.Find(m => m.Items == ITC.Items);
             if (_ITC != null)

@@ -12,12 +12,12 @@ public class MissionListLoader : MonoBehaviour {
     /// </summary>
     void OnEnable()
     {
-        clsMisstion CumsObj = MissionEngine.Instance.CurrentMisstion;
+        clsMisstion currentMission = MissionEngine.Instance.CurrentMisstion;
 
         foreach (Transform child in Grid.transform)
             Destroy(child.gameObject);
 
-        foreach (clsItemsToCollect ITC in CumsObj.ItemsToCollect)
+        foreach (clsItemsToCollect ITC in currentMission.ItemsToCollect)
         {
             // A goal with no collected entry yet shows as unfinished.
             clsItemsToCollect _ITC = Character.collectedItems.Find(m => m.Items == ITC.Items);
