@@ -86,7 +86,7 @@ public class AdMobManager : MonoBehaviour {
 		if (IsInterstisialsAdReady) {
 			GoogleMobileAd.ShowInterstitialAd ();	
 		}
-		StartCoroutine(LoadAnotherBanner());
+		StartCoroutine(LoadAnotherInterstitial());
 
 	}
 	
@@ -99,7 +99,7 @@ public class AdMobManager : MonoBehaviour {
 		IsInterstisialsAdReady = false;
 	}
 	
-	IEnumerator LoadAnotherBanner() 
+	IEnumerator LoadAnotherInterstitial() 
 	{
 		yield return new WaitForSeconds(0.5f);
 		LoadInterstitial();

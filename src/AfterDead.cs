@@ -13,18 +13,18 @@ public class AfterDead : MonoBehaviour
     /// RATED means a review prompt may be shown. OnReview sets NO while a dialog is pending, and
     /// the dialog callback sets RATED again.
     /// </summary>
-    static IOSDialogResult resultDelegate = IOSDialogResult.RATED;
+    static IOSDialogResult promptState = IOSDialogResult.RATED;
 
     /// <summary>
     /// This Funciton used to show review functionality when character is dead.
     /// </summary>
     public static IEnumerator OnReview()
     {
-        if (resultDelegate == IOSDialogResult.RATED)
+        if (promptState == IOSDialogResult.RATED)
         {
             // This is set before the dialog opens, so calls made while it is pending skip the
             // prompt.
-            resultDelegate = IOSDialogResult.NO;
+            promptState = IOSDialogResult.NO;
             RateStory();
             yield return new WaitForSeconds(0.5f);
             // Polls once per frame, with no timeout, until iOSReviewRate.appOpend becomes true. It
@@ -57,10 +57,10 @@ public class AfterDead : MonoBehaviour
                 case IOSDialogResult.NO:
                 default:
                     iOSReviewRate.TargetAppDownloadOrReview(Constents.ReviewLink);
-                    resultDelegate = IOSDialogResult.RATED;
+                    promptState = IOSDialogResult.RATED;
                     break;
                 case IOSDialogResult.REMIND:
-                    resultDelegate = IOSDialogResult.RATED;
+                    promptState = IOSDialogResult.RATED;
                     break;
             }
         }
@@ -68,18 +68,18 @@ public class AfterDead : MonoBehaviour
         {
             PlayerPrefs.SetInt(Constents.PlayerPrefsAlnovan.KeyReviewDone,1);
             AlnovanAd.instance.ShowFullScreenAd ();
-            resultDelegate = IOSDialogResult.RATED;
+            promptState = IOSDialogResult.RATED;
         }
         else if (IOSDialogResult.REMIND == result)
         {
             AlnovanAd.instance.ShowFullScreenAd ();
-            resultDelegate = IOSDialogResult.RATED;
+            promptState = IOSDialogResult.RATED;
         }
         else if (IOSDialogResult.DECLINED == result)
         {
             PlayerPrefs.SetInt(Constents.PlayerPrefsAlnovan.KeyReviewDone,1);
             AlnovanAd.instance.ShowFullScreenAd ();
-            resultDelegate = IOSDialogResult.RATED;
+            promptState = IOSDialogResult.RATED;
         }
 
 

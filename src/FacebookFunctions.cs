@@ -391,8 +391,7 @@ public class FacebookFunctions : MonoBehaviour {
 
     public void AppRequset()
     {
-        FacebookDelegate callback = this.FinishAppRequest;
-        FB.AppRequest("Play This Grate Game", null, null, null, null, string.Empty, string.Empty, callback);
+        FB.AppRequest("Play This Grate Game", null, null, null, null, string.Empty, string.Empty, this.FinishAppRequest);
     }
 
     void FinishAppRequest(FBResult response)
@@ -423,7 +422,7 @@ public class FacebookFunctions : MonoBehaviour {
                 {
                     popUp.SetActive(true);
                     popUp.GetComponentInChildren<Text>().text = "Friend Invitation Complete";
-                    GA.API.Design.NewEvent("Invite_Friend", (float)FriendNumber);
+                    GA.API.Design.NewEvent("Invite_Friend", FriendNumber);
 				 MyFlurry.Instance.LogEvent ("Invite_Friend", FriendNumber.ToString ());
                 }
             }
@@ -452,26 +451,26 @@ public class FacebookFunctions : MonoBehaviour {
                 for (int i =0 ; i < ScroreArrary.Count; i++ )
                 {
 
-                    LeaderboardEntry tempp = new LeaderboardEntry();
+                    LeaderboardEntry entry = new LeaderboardEntry();
 
-                    tempp.Id =(string) ScroreArrary[i]["user"]["id"];
-                    tempp.Name = (string)ScroreArrary[i]["user"]["name"];
-                    tempp.Score = ScroreArrary[i]["score"].AsInt;
+                    entry.Id =(string) ScroreArrary[i]["user"]["id"];
+                    entry.Name = (string)ScroreArrary[i]["user"]["name"];
+                    entry.Score = ScroreArrary[i]["score"].AsInt;
 
-                    leaderboard.Add(tempp);
+                    leaderboard.Add(entry);
 
                     // Keeps the server score and the locally stored best score in step: a higher
                     // local value is posted again, otherwise the local value takes the server's.
-                    if (FacebookManager.Instance.UserID == tempp.Id)
+                    if (FacebookManager.Instance.UserID == entry.Id)
                     {
                         int prScore = P31Prefs.getInt("HigherScore");
-                        if (tempp.Score < prScore)
+                        if (entry.Score < prScore)
                         {
                             PostScore(prScore);
                         }
                         else
                         {
-                            P31Prefs.setInt("HigherScore", tempp.Score);
+                            P31Prefs.setInt("HigherScore", entry.Score);
                         }
 
                     }

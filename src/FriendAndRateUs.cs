@@ -84,12 +84,12 @@ public class FriendAndRateUs : MonoBehaviour
         Application.OpenURL(SupportUrl);
         PlayerPrefs.SetInt("isRateUsComplete", 1);
 
-        GA.API.Design.NewEvent("RateUs",(float)1);
+        GA.API.Design.NewEvent("RateUs",1);
 		MyFlurry.Instance.LogEvent("RateUs");
         GameOverRoot.SetActive(true);
         RateUsPopUp.SetActive(false);
 		
-		GA.API.Design.NewEvent("RateUS_Not_Really",(float)1);
+		GA.API.Design.NewEvent("RateUS_Not_Really",1);
 		MyFlurry.Instance.LogEvent("RateUS_Not_Really");
     }
     
@@ -97,7 +97,7 @@ public class FriendAndRateUs : MonoBehaviour
     {
        PlayerPrefs.SetInt("isRateUsComplete", 1);
         
-	    GA.API.Design.NewEvent("RateUS_DontRemiendMe",(float)1);
+	    GA.API.Design.NewEvent("RateUS_DontRemiendMe",1);
 		MyFlurry.Instance.LogEvent("RateUS_DontRemiendMe");
         GameOverRoot.SetActive(true);
         RateUsPopUp.SetActive(false);
@@ -114,10 +114,9 @@ public class FriendAndRateUs : MonoBehaviour
      }
      else
      {
-            Facebook.FacebookDelegate callback = this.CallbackFriensInvite;
          FB.AppRequest("Run through different cities in City Rush", null, null, null, null, string.Empty,
-             string.Empty, callback);
-         GA.API.Design.NewEvent("Invite_Friend",(float)1);
+             string.Empty, this.CallbackFriensInvite);
+         GA.API.Design.NewEvent("Invite_Friend",1);
 		 MyFlurry.Instance.LogEvent ("Invite_Friend");
      }
     }
@@ -128,7 +127,7 @@ public class FriendAndRateUs : MonoBehaviour
         Application.OpenURL("market://details?id=" + AndroidAppID);
         PlayerPrefs.SetInt("isRateUsComplete", 1);
 
-        GA.API.Design.NewEvent("RateUs",(float)1);
+        GA.API.Design.NewEvent("RateUs",1);
 		MyFlurry.Instance.LogEvent("RateUs");
         GameOverRoot.SetActive(true);
         RateUsPopUp.SetActive(false);
@@ -140,9 +139,8 @@ public class FriendAndRateUs : MonoBehaviour
         // dialog.
         if (FacebookFunctions.Instance.isLogIn())
         {
-            Facebook.FacebookDelegate callback = this.CallbackFriensInvite;
             FB.AppRequest("Run through different cities in City Rush", null, null, null, null, string.Empty,
-                string.Empty, callback);
+                string.Empty, this.CallbackFriensInvite);
         }
     }
 

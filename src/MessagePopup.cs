@@ -51,12 +51,12 @@ public class MessagePopup : MonoBehaviour {
 			}
 			else
 			{
-				string[] testArray = result.Split('|');
+				string[] fields = result.Split('|');
 				
-				messageID = testArray[0];
-				title = testArray[1];
-				message = testArray[2];
-				link = testArray[3];
+				messageID = fields[0];
+				title = fields[1];
+				message = fields[2];
+				link = fields[3];
 				isMessageReady = true;
 				
 				print(title+" - "+message+" - "+link);

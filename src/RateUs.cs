@@ -64,11 +64,7 @@ public class RateUs : MonoBehaviour {
 	public void RateNowHandeler()
 	{
 
-		string appUrl = string.Empty;
-
-		appUrl = AndroideAppUrl;
-
-		Application.OpenURL(appUrl);
+		Application.OpenURL(AndroideAppUrl);
 
 		PlayerPrefs.SetInt("isRated",1);
 		

@@ -206,8 +206,8 @@ public class myParseFunction : MonoBehaviour
             int ReviousPlayed = Po.Get<int>("LastPlayedChallenge");
             ReviousPlayed++;
 
-            ParseObject ritch = Challenges.Find(m => m.Get<int>("ID") == ReviousPlayed);
-            if (ritch != null)
+            ParseObject nextChallenge = Challenges.Find(m => m.Get<int>("ID") == ReviousPlayed);
+            if (nextChallenge != null)
             {
                 Po["CurrentPlayingChallenge"] = ReviousPlayed;
                 Po.SaveAsync();
@@ -225,8 +225,7 @@ public class myParseFunction : MonoBehaviour
             ParseQuery<ParseObject> query = ParseObject.GetQuery("GameScore").WhereEqualTo("FBUserID", FB.UserId);
             query.FirstAsync().ContinueWith(t =>
             {
-                ParseObject po = t.Result;
-                SubmitScore(Score, po);
+                SubmitScore(Score, t.Result);
             });
         }
     }
