@@ -235,6 +235,7 @@ public class SocialTests
 		DataCenter.totlMetersRun = 950;
 		screen.SetActive(true);
 		Scenes.WaitUntil(() => Row("GameScore", "FBUserID", "1").Get<int>("Score") == 950);
+		Scenes.WaitUntil(() => Row("Challenge_Records", "UserID", "1")?.Get<int>("Value") == 950);
 
 		Assert.Equal(1, service.GetPlace());
 	}
